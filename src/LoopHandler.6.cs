@@ -1,0 +1,680 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+public partial class LoopHandler : MonoBehaviour
+{
+	/// <summary>
+	/// Fills the type lists first because the renderer loop below reads weaponsTypeTexList[0],
+	/// weaponsTypeTexList[2] and bulletsTypeTexList[0]; moving these loads after the loop would
+	/// assign nulls to those buttons.
+	/// </summary>
+	private void LoadInGameAssets()
+	{
+		weaponsTypeTexList[0] = (Texture2D)Resources.Load("UI/UserInterface_InGame/Buttons/ui_WepPistol");
+		weaponsTypeTexList[1] = (Texture2D)Resources.Load("UI/UserInterface_InGame/Buttons/ui_WepMachineGun");
+		weaponsTypeTexList[2] = (Texture2D)Resources.Load("UI/UserInterface_InGame/Buttons/ui_WepShotgun");
+		bulletsTypeTexList[0] = (Texture2D)Resources.Load("UI/UserInterface_InGame/Bullets/ui_PistolBullet");
+		bulletsTypeTexList[1] = (Texture2D)Resources.Load("UI/UserInterface_InGame/Bullets/ui_MGBullet");
+		bulletsTypeTexList[2] = (Texture2D)Resources.Load("UI/UserInterface_InGame/Bullets/ui_ShotgunBullet");
+		// The power textures come from the menu folder and share powersModelTexList with the menu.
+		// UnloadMenuAssets nulls all four entries, so if it runs after this method they must be
+		// loaded again.
+		powersModelTexList[0] = (Texture2D)Resources.Load("UI/UserInterface_Menu/ui_ShopItemButtonHellBlast");
+		powersModelTexList[1] = (Texture2D)Resources.Load("UI/UserInterface_Menu/ui_ShopItemButtonTimeFreeze");
+		powersModelTexList[2] = (Texture2D)Resources.Load("UI/UserInterface_Menu/ui_ShopItemButtonHolyLight");
+		powersModelTexList[3] = (Texture2D)Resources.Load("UI/UserInterface_Menu/ui_ShopItemButtonHolyArrow");
+		Renderer component = null;
+		// The true flag includes inactive children, so hidden buttons and images get their
+		// textures too and are ready when they are later shown.
+		Component[] componentsInChildren = ((Component)playScreenTransform).GetComponentsInChildren(typeof(Renderer), true);
+		IEnumerator enumerator = componentsInChildren.GetEnumerator();
+		while (enumerator.MoveNext())
+		{
+			object current = enumerator.Current;
+			// GetComponentsInChildren(typeof(Renderer)) yields Renderers. The Boo runtime coercion
+			// only covers an element that is not already one, and the cast after it still throws
+			// if coercion fails.
+			if (!(current is Renderer))
+			{
+				current = RuntimeServices.Coerce(current, typeof(Renderer));
+			}
+			component = (Renderer)current;
+			// Assigning to sharedMaterial changes the material asset itself, so every renderer
+			// that uses a material with this name shows the new texture, not only this child.
+			if (((UnityEngine.Object)component.sharedMaterial).name.Contains("button_action_reload"))
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Buttons/ui_Reload");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name.Contains("button_action_shoot"))
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Buttons/ui_Shoot");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name.Contains("button_wpn_primary"))
+			{
+				// Both weapon buttons start on fixed slots: primary uses slot 0 and secondary uses
+				// slot 2. Slot 1 is loaded but not assigned here.
+				component.sharedMaterial.mainTexture = weaponsTypeTexList[0];
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name.Contains("button_wpn_secondary"))
+			{
+				component.sharedMaterial.mainTexture = (Texture)weaponsTypeTexList[2];
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "button_power")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ShopItemButton");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "button_pause")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Pause");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "button_resume")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Resume");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_coin")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_VirtualCurrency");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_bar_background")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Bars/ui_EnergyBarBGR");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_bar_foreground")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Bars/ui_EnergyBarFGR");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_life_step")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/ui_HealthBarStep1");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_life_step_lost")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/ui_HealthBarStep2");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_bullet")
+			{
+				// The bullet counter and the reload bullet both start with the slot 0 bullet
+				// image.
+				component.sharedMaterial.mainTexture = (Texture)bulletsTypeTexList[0];
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_reload_bullet")
+			{
+				component.sharedMaterial.mainTexture = (Texture)bulletsTypeTexList[0];
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_reload_bullet_fx")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/FxParticleExplode");
+			}
+		}
+		// The pause and game-over screens are reached through the parent of their transition
+		// script's object, so every sibling under that parent is also searched. Only the material
+		// names listed below are changed.
+		componentsInChildren = ((Component)((Component)pauseScreenTransitionScript).transform.parent).GetComponentsInChildren(typeof(Renderer), true);
+		IEnumerator enumerator2 = componentsInChildren.GetEnumerator();
+		while (enumerator2.MoveNext())
+		{
+			object current2 = enumerator2.Current;
+			if (!(current2 is Renderer))
+			{
+				current2 = RuntimeServices.Coerce(current2, typeof(Renderer));
+			}
+			component = (Renderer)current2;
+			if (((UnityEngine.Object)component.sharedMaterial).name == "button_menu")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Menu");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "button_resume")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Resume");
+			}
+		}
+		componentsInChildren = ((Component)((Component)gameoverScreenTransitionScript).transform.parent).GetComponentsInChildren(typeof(Renderer), true);
+		IEnumerator enumerator3 = componentsInChildren.GetEnumerator();
+		while (enumerator3.MoveNext())
+		{
+			object current3 = enumerator3.Current;
+			if (!(current3 is Renderer))
+			{
+				current3 = RuntimeServices.Coerce(current3, typeof(Renderer));
+			}
+			component = (Renderer)current3;
+			if (((UnityEngine.Object)component.sharedMaterial).name == "button_menu")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Menu");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "button_retry")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Retry");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "button_next")
+			{
+				// The next button reuses the resume texture.
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Resume");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "button_saveMe")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ButtonLargeEmpty");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_gameover_frame")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIFrame");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_gameover_star")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ButtonLevelStar");
+			}
+			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_gameover_star_empty")
+			{
+				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ButtonLevelStar");
+			}
+		}
+		// Audio and how-to assets load after all textures. Each is a separate call, so nothing
+		// here waits on or checks whether they succeeded.
+		AudioManager.LoadInGameAssets();
+		howToManagerScript.LoadInGameAssets();
+	}
+
+	/// <summary>
+	/// Clears the menu, credits, stages and shop screens. Only the main screen is searched from its
+	/// transition script's parent; the others are searched from the script's own object down.
+	/// </summary>
+	private void UnloadMenuAssets()
+	{
+		Renderer component = null;
+		Component[] componentsInChildren = ((Component)((Component)mainScreenTransitionScript).transform.parent).GetComponentsInChildren(typeof(Renderer), true);
+		IEnumerator enumerator = componentsInChildren.GetEnumerator();
+		while (enumerator.MoveNext())
+		{
+			object current = enumerator.Current;
+			if (!(current is Renderer))
+			{
+				current = RuntimeServices.Coerce(current, typeof(Renderer));
+			}
+			component = (Renderer)current;
+			// Children whose object name contains "Text_" are skipped so their text materials keep
+			// their textures. Every other renderer's shared material loses its main texture until
+			// something assigns it again.
+			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			{
+				// Because this is the shared material, any in-game renderer using the same
+				// material also loses its texture at this point.
+				component.sharedMaterial.mainTexture = null;
+			}
+		}
+		componentsInChildren = ((Component)creditsScreenTransitionScript).GetComponentsInChildren(typeof(Renderer), true);
+		IEnumerator enumerator2 = componentsInChildren.GetEnumerator();
+		while (enumerator2.MoveNext())
+		{
+			object current2 = enumerator2.Current;
+			if (!(current2 is Renderer))
+			{
+				current2 = RuntimeServices.Coerce(current2, typeof(Renderer));
+			}
+			component = (Renderer)current2;
+			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			{
+				component.sharedMaterial.mainTexture = null;
+			}
+		}
+		componentsInChildren = ((Component)stagesScreenTransitionScript).GetComponentsInChildren(typeof(Renderer), true);
+		IEnumerator enumerator3 = componentsInChildren.GetEnumerator();
+		while (enumerator3.MoveNext())
+		{
+			object current3 = enumerator3.Current;
+			if (!(current3 is Renderer))
+			{
+				current3 = RuntimeServices.Coerce(current3, typeof(Renderer));
+			}
+			component = (Renderer)current3;
+			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			{
+				component.sharedMaterial.mainTexture = null;
+			}
+		}
+		componentsInChildren = ((Component)shopItemsScreenTransitionScript).GetComponentsInChildren(typeof(Renderer), true);
+		IEnumerator enumerator4 = componentsInChildren.GetEnumerator();
+		while (enumerator4.MoveNext())
+		{
+			object current4 = enumerator4.Current;
+			if (!(current4 is Renderer))
+			{
+				current4 = RuntimeServices.Coerce(current4, typeof(Renderer));
+			}
+			component = (Renderer)current4;
+			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			{
+				component.sharedMaterial.mainTexture = null;
+			}
+		}
+		componentsInChildren = ((Component)shopCoinsScreenTransitionScript).GetComponentsInChildren(typeof(Renderer), true);
+		IEnumerator enumerator5 = componentsInChildren.GetEnumerator();
+		while (enumerator5.MoveNext())
+		{
+			object current5 = enumerator5.Current;
+			if (!(current5 is Renderer))
+			{
+				current5 = RuntimeServices.Coerce(current5, typeof(Renderer));
+			}
+			component = (Renderer)current5;
+			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			{
+				component.sharedMaterial.mainTexture = null;
+			}
+		}
+		// Dropping these references means the menu textures are no longer held by this object or
+		// by the cleared materials. Indexes 0-11 and 0-6 must stay within the lengths of those
+		// lists or this throws.
+		gplayControllerTex = null;
+		gplaySignInTex = null;
+		weaponsModelTexList[0] = null;
+		weaponsModelTexList[1] = null;
+		weaponsModelTexList[2] = null;
+		weaponsModelTexList[3] = null;
+		weaponsModelTexList[4] = null;
+		weaponsModelTexList[5] = null;
+		weaponsModelTexList[6] = null;
+		weaponsModelTexList[7] = null;
+		weaponsModelTexList[8] = null;
+		weaponsModelTexList[9] = null;
+		weaponsModelTexList[10] = null;
+		weaponsModelTexList[11] = null;
+		powersModelTexList[0] = null;
+		powersModelTexList[1] = null;
+		powersModelTexList[2] = null;
+		powersModelTexList[3] = null;
+		kitModelTexList[0] = null;
+		kitModelTexList[1] = null;
+		kitModelTexList[2] = null;
+		kitModelTexList[3] = null;
+		kitModelTexList[4] = null;
+		kitModelTexList[5] = null;
+		kitModelTexList[6] = null;
+		AudioManager.UnloadMenuAssets();
+	}
+
+	/// <summary>
+	/// Mirrors LoadInGameAssets over the same three roots. Renderers whose texture it cleared show
+	/// nothing until LoadInGameAssets runs again.
+	/// </summary>
+	private void UnloadInGameAssets()
+	{
+		Renderer component = null;
+		Component[] componentsInChildren = ((Component)playScreenTransform).GetComponentsInChildren(typeof(Renderer), true);
+		IEnumerator enumerator = componentsInChildren.GetEnumerator();
+		while (enumerator.MoveNext())
+		{
+			object current = enumerator.Current;
+			if (!(current is Renderer))
+			{
+				current = RuntimeServices.Coerce(current, typeof(Renderer));
+			}
+			component = (Renderer)current;
+			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			{
+				component.sharedMaterial.mainTexture = null;
+			}
+		}
+		componentsInChildren = ((Component)((Component)pauseScreenTransitionScript).transform.parent).GetComponentsInChildren(typeof(Renderer), true);
+		IEnumerator enumerator2 = componentsInChildren.GetEnumerator();
+		while (enumerator2.MoveNext())
+		{
+			object current2 = enumerator2.Current;
+			if (!(current2 is Renderer))
+			{
+				current2 = RuntimeServices.Coerce(current2, typeof(Renderer));
+			}
+			component = (Renderer)current2;
+			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			{
+				component.sharedMaterial.mainTexture = null;
+			}
+		}
+		componentsInChildren = ((Component)((Component)gameoverScreenTransitionScript).transform.parent).GetComponentsInChildren(typeof(Renderer), true);
+		IEnumerator enumerator3 = componentsInChildren.GetEnumerator();
+		while (enumerator3.MoveNext())
+		{
+			object current3 = enumerator3.Current;
+			if (!(current3 is Renderer))
+			{
+				current3 = RuntimeServices.Coerce(current3, typeof(Renderer));
+			}
+			component = (Renderer)current3;
+			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			{
+				component.sharedMaterial.mainTexture = null;
+			}
+		}
+		weaponsTypeTexList[0] = null;
+		weaponsTypeTexList[1] = null;
+		weaponsTypeTexList[2] = null;
+		bulletsTypeTexList[0] = null;
+		bulletsTypeTexList[1] = null;
+		bulletsTypeTexList[2] = null;
+		// The power textures are shared with the menu, so after this the menu has to reload them
+		// before they can be shown.
+		powersModelTexList[0] = null;
+		powersModelTexList[1] = null;
+		powersModelTexList[2] = null;
+		powersModelTexList[3] = null;
+		AudioManager.UnloadInGameAssets();
+		howToManagerScript.UnloadInGameAssets();
+	}
+
+	/// <summary>
+	/// stagesUnlockedState holds one value per stage: -1 shows the lock, 0 shows an unlocked stage
+	/// with three empty stars, and 1 to 3 shows that many filled stars.
+	/// </summary>
+	private void UpdateStagesUI()
+	{
+		// All three coin labels get the same text. lastAvailableCoins records the value shown, so
+		// a later change can be detected by comparing against it.
+		textCoinsAvailable01.text = availableCoins + " $";
+		textCoinsAvailable02.text = availableCoins + " $";
+		textCoinsAvailable03.text = availableCoins + " $";
+		lastAvailableCoins = availableCoins;
+		int num = 0;
+		int i;
+		// Only positive values count, so locked stages (-1) do not reduce the total. For example,
+		// states {3, 2, -1, 0} give 5 stars.
+		for (i = 0; i < stagesUnlockedState.Length; i++)
+		{
+			if (stagesUnlockedState[i] > 0)
+			{
+				num += stagesUnlockedState[i];
+			}
+		}
+		// Pads to two digits: 5 shows as "x 05" and 12 as "x 12". A value of 100 or more shows
+		// three digits.
+		if (num < 10)
+		{
+			textStarsCount.text = "x 0" + num;
+		}
+		else
+		{
+			textStarsCount.text = "x " + num;
+		}
+		Component[] componentsInChildren = null;
+		Transform transform = null;
+		// Block 1 button j maps to stage j. stagesUnlockedState must have at least as many entries
+		// as this array.
+		for (int j = 0; j < buttonStagesBlock01Renderer.Length; j++)
+		{
+			// The search includes the button itself and its inactive children, so hidden star
+			// images can be switched on.
+			componentsInChildren = ((Component)buttonStagesBlock01Renderer[j]).GetComponentsInChildren(typeof(Transform), true);
+			IEnumerator enumerator = componentsInChildren.GetEnumerator();
+			while (enumerator.MoveNext())
+			{
+				object current = enumerator.Current;
+				if (!(current is Transform))
+				{
+					current = RuntimeServices.Coerce(current, typeof(Transform));
+				}
+				transform = (Transform)current;
+				// The lock image is set before the star checks on every child. That matters
+				// because the star branches can continue early for a child, and the lock still
+				// needs to be right.
+				if (stagesUnlockedState[j] == -1 && ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Lock")
+				{
+					((Component)transform).gameObject.SetActive(true);
+				}
+				else if (stagesUnlockedState[j] >= 0 && ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Lock")
+				{
+					((Component)transform).gameObject.SetActive(false);
+				}
+				// Covers both locked (-1) and zero-star stages: all filled stars are hidden. Only
+				// 0 turns the empty stars on. For -1 the empty stars keep whatever state they
+				// already had.
+				if (stagesUnlockedState[j] <= 0)
+				{
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					{
+						((Component)transform).gameObject.SetActive(false);
+					}
+					if (stagesUnlockedState[j] == 0 && (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty"))
+					{
+						((Component)transform).gameObject.SetActive(true);
+					}
+				}
+				else if (stagesUnlockedState[j] == 1)
+				{
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01")
+					{
+						((Component)transform).gameObject.SetActive(true);
+						// Each continue moves to the next child as soon as its name has matched,
+						// because a child matches at most one name.
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02")
+					{
+						((Component)transform).gameObject.SetActive(false);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					{
+						((Component)transform).gameObject.SetActive(false);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty")
+					{
+						((Component)transform).gameObject.SetActive(false);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty")
+					{
+						((Component)transform).gameObject.SetActive(true);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty")
+					{
+						((Component)transform).gameObject.SetActive(true);
+						continue;
+					}
+				}
+				else if (stagesUnlockedState[j] == 2)
+				{
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01")
+					{
+						((Component)transform).gameObject.SetActive(true);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02")
+					{
+						((Component)transform).gameObject.SetActive(true);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					{
+						((Component)transform).gameObject.SetActive(false);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty")
+					{
+						((Component)transform).gameObject.SetActive(false);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty")
+					{
+						((Component)transform).gameObject.SetActive(false);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty")
+					{
+						((Component)transform).gameObject.SetActive(true);
+						continue;
+					}
+				}
+				else
+				{
+					// Values above 3, or other values not handled here, leave the star images as
+					// they were. Only the lock check above applies to them.
+					if (stagesUnlockedState[j] != 3)
+					{
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01")
+					{
+						((Component)transform).gameObject.SetActive(true);
+					}
+					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02")
+					{
+						((Component)transform).gameObject.SetActive(true);
+					}
+					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					{
+						((Component)transform).gameObject.SetActive(true);
+					}
+					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty")
+					{
+						((Component)transform).gameObject.SetActive(false);
+					}
+					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty")
+					{
+						((Component)transform).gameObject.SetActive(false);
+					}
+					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty")
+					{
+						((Component)transform).gameObject.SetActive(false);
+					}
+				}
+			}
+		}
+		// Block 2 button k maps to stage k + 10, so block 1 is assumed to cover stages 0-9.
+		// stagesUnlockedState needs at least buttonStagesBlock02Renderer.Length + 10 entries,
+		// otherwise this indexing throws.
+		for (int k = 0; k < buttonStagesBlock02Renderer.Length; k++)
+		{
+			componentsInChildren = ((Component)buttonStagesBlock02Renderer[k]).GetComponentsInChildren(typeof(Transform), true);
+			IEnumerator enumerator2 = componentsInChildren.GetEnumerator();
+			while (enumerator2.MoveNext())
+			{
+				object current2 = enumerator2.Current;
+				if (!(current2 is Transform))
+				{
+					current2 = RuntimeServices.Coerce(current2, typeof(Transform));
+				}
+				transform = (Transform)current2;
+				if (stagesUnlockedState[k + 10] == -1 && ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Lock")
+				{
+					((Component)transform).gameObject.SetActive(true);
+				}
+				else if (stagesUnlockedState[k + 10] >= 0 && ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Lock")
+				{
+					((Component)transform).gameObject.SetActive(false);
+				}
+				// The same star rules as block 1 apply, using the offset stage index.
+				if (stagesUnlockedState[k + 10] <= 0)
+				{
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					{
+						((Component)transform).gameObject.SetActive(false);
+					}
+					if (stagesUnlockedState[k + 10] == 0 && (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty"))
+					{
+						((Component)transform).gameObject.SetActive(true);
+					}
+				}
+				else if (stagesUnlockedState[k + 10] == 1)
+				{
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01")
+					{
+						((Component)transform).gameObject.SetActive(true);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02")
+					{
+						((Component)transform).gameObject.SetActive(false);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					{
+						((Component)transform).gameObject.SetActive(false);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty")
+					{
+						((Component)transform).gameObject.SetActive(false);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty")
+					{
+						((Component)transform).gameObject.SetActive(true);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty")
+					{
+						((Component)transform).gameObject.SetActive(true);
+						continue;
+					}
+				}
+				else if (stagesUnlockedState[k + 10] == 2)
+				{
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01")
+					{
+						((Component)transform).gameObject.SetActive(true);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02")
+					{
+						((Component)transform).gameObject.SetActive(true);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					{
+						((Component)transform).gameObject.SetActive(false);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty")
+					{
+						((Component)transform).gameObject.SetActive(false);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty")
+					{
+						((Component)transform).gameObject.SetActive(false);
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty")
+					{
+						((Component)transform).gameObject.SetActive(true);
+						continue;
+					}
+				}
+				else
+				{
+					if (stagesUnlockedState[k + 10] != 3)
+					{
+						continue;
+					}
+					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01")
+					{
+						((Component)transform).gameObject.SetActive(true);
+					}
+					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02")
+					{
+						((Component)transform).gameObject.SetActive(true);
+					}
+					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					{
+						((Component)transform).gameObject.SetActive(true);
+					}
+					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty")
+					{
+						((Component)transform).gameObject.SetActive(false);
+					}
+					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty")
+					{
+						((Component)transform).gameObject.SetActive(false);
+					}
+					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty")
+					{
+						((Component)transform).gameObject.SetActive(false);
+					}
+				}
+			}
+		}
+	}
+}
