@@ -265,7 +265,7 @@ public partial class LoopHandler : MonoBehaviour
 			textMesh = null;
 			// Labels are given by child order: the first four TextMesh children show accuracy,
 			// damage, speed and critical in that order. Any further children are left unchanged.
-			for (statIndex = 0; statIndex < Extensions.get_length((Array)componentsInChildren); statIndex++)
+			for (statIndex = 0; statIndex < Extensions.get_length((System.Array)componentsInChildren); statIndex++)
 			{
 				statList = null;
 				textMesh = (TextMesh)componentsInChildren[statIndex];
@@ -307,7 +307,7 @@ public partial class LoopHandler : MonoBehaviour
 		if (currentSelectedCategory == CATEGORY_PRIMARY_WPN || currentSelectedCategory == CATEGORY_SECONDARY_WPN)
 		{
 			itemIndex = 0;
-			for (; itemIndex < Extensions.get_length((Array)buttonItemsWeaponsPurchaseCollider); itemIndex++)
+			for (; itemIndex < Extensions.get_length((System.Array)buttonItemsWeaponsPurchaseCollider); itemIndex++)
 			{
 				// The check mark takes the equipped item's button position, then moves 0.1 world
 				// units left.
@@ -328,7 +328,7 @@ public partial class LoopHandler : MonoBehaviour
 		else if (currentSelectedCategory == CATEGORY_POWERS)
 		{
 			itemIndex = 0;
-			for (; itemIndex < Extensions.get_length((Array)buttonItemsPowersPurchaseCollider); itemIndex++)
+			for (; itemIndex < Extensions.get_length((System.Array)buttonItemsPowersPurchaseCollider); itemIndex++)
 			{
 				if (currentSelectedItem == itemIndex)
 					((Renderer)eItemSelectedRenderer).material.mainTexture = powersModelTexList[itemIndex];
@@ -337,7 +337,7 @@ public partial class LoopHandler : MonoBehaviour
 		else if (currentSelectedCategory == CATEGORY_KIT)
 		{
 			itemIndex = 0;
-			for (; itemIndex < Extensions.get_length((Array)buttonItemsKitPurchaseCollider); itemIndex++)
+			for (; itemIndex < Extensions.get_length((System.Array)buttonItemsKitPurchaseCollider); itemIndex++)
 			{
 				if (currentSelectedItem == itemIndex)
 					((Renderer)eItemSelectedRenderer).material.mainTexture = kitModelTexList[itemIndex];
@@ -370,7 +370,7 @@ public partial class LoopHandler : MonoBehaviour
 
 	private void SetupUIForPlayer()
 	{
-		for (int lifeIndex = 0; lifeIndex < Extensions.get_length((Array)eLifeStepsRenderer); lifeIndex++)
+		for (int lifeIndex = 0; lifeIndex < Extensions.get_length((System.Array)eLifeStepsRenderer); lifeIndex++)
 		{
 			// Slots above index 6 always stay visible whatever hp is. Slots 0 to 6 show only below
 			// hp, so hp 3 lights slots 0, 1 and 2 plus every slot past 6.
@@ -379,7 +379,7 @@ public partial class LoopHandler : MonoBehaviour
 			else
 				((Component)eLifeStepsRenderer[lifeIndex]).gameObject.SetActive(false);
 		}
-		for (int bulletIndex = 0; bulletIndex < Extensions.get_length((Array)eWpnBulletsRenderer); bulletIndex++)
+		for (int bulletIndex = 0; bulletIndex < Extensions.get_length((System.Array)eWpnBulletsRenderer); bulletIndex++)
 		{
 			if (bulletIndex < PlayerHandler.primaryCurrentShots)
 				((Component)eWpnBulletsRenderer[bulletIndex]).gameObject.SetActive(true);

@@ -74,7 +74,7 @@ public partial class LoopHandler : MonoBehaviour
                             this.shopItemsScreenTransitionScript.gameObject.SetActive(true);
                             // The Play button is hidden when shopping from the main menu. The Back
                             // button is hidden when shopping during a game.
-                            if (LoopHandler.isMainMenuShopping)
+                            if (this.isMainMenuShopping)
                             {
                                 this.buttonPlayRenderer.gameObject.SetActive(false);
                             }
@@ -299,16 +299,16 @@ public partial class LoopHandler : MonoBehaviour
             // owned on a fresh save.
             if ((j == PlayerHandler.GUN_1))
             {
-                this.weaponsUpgradeState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("weapon", j), "Level"), 1);
+                LoopHandler.weaponsUpgradeState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("weapon", j), "Level"), 1);
             }
             else
             {
-                this.weaponsUpgradeState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("weapon", j), "Level"), 0);
+                LoopHandler.weaponsUpgradeState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("weapon", j), "Level"), 0);
             }
         }
         for (j = 0; (j < Extensions.get_length(this.buttonItemsPowersPurchaseRenderer)); j++)
         {
-            this.powersUpgradeState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("power", j), "Level"), 0);
+            LoopHandler.powersUpgradeState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("power", j), "Level"), 0);
         }
         // The last three kit buttons are skipped. Only the first three entries also have a stat
         // level.
@@ -316,37 +316,37 @@ public partial class LoopHandler : MonoBehaviour
         {
             if ((j < 3))
             {
-                this.statUpgradeState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stat", j), "Level"), 0);
-                this.kitUpgradeState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("kit", j), "Level"), 0);
+                LoopHandler.statUpgradeState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stat", j), "Level"), 0);
+                LoopHandler.kitUpgradeState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("kit", j), "Level"), 0);
             }
             else
             {
-                this.kitUpgradeState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("kit", j), "Level"), 0);
+                LoopHandler.kitUpgradeState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("kit", j), "Level"), 0);
             }
         }
-        for (j = 0; (j < Extensions.get_length(this.stagesUnlockedState)); j++)
+        for (j = 0; (j < Extensions.get_length(LoopHandler.stagesUnlockedState)); j++)
         {
             // Stage 0 defaults to 0 and the others to -1, so a fresh save has only stage 0
             // available.
             if ((j == 0))
             {
-                this.stagesUnlockedState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stage", j), "State"), 0);
+                LoopHandler.stagesUnlockedState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stage", j), "State"), 0);
             }
             else
             {
-                this.stagesUnlockedState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stage", j), "State"), -1);
+                LoopHandler.stagesUnlockedState[j] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stage", j), "State"), -1);
             }
         }
-        LoopHandler.sharedOnGooglePlus = PlayerPrefs.GetInt("sharedOnGooglePlus", 0);
+        this.sharedOnGooglePlus = PlayerPrefs.GetInt("sharedOnGooglePlus", 0);
         LoopHandler.availableCoins = PlayerPrefs.GetInt("availableCoins", 0);
-        LoopHandler.purchasedCoinsAmount = PlayerPrefs.GetInt("purchasedCoinsAmount", 0);
+        this.purchasedCoinsAmount = PlayerPrefs.GetInt("purchasedCoinsAmount", 0);
         if ((PlayerPrefs.GetInt("need_coins", 0) == 1))
         {
-            LoopHandler.needFetchingCoins = true;
+            this.needFetchingCoins = true;
         }
         else
         {
-            LoopHandler.needFetchingCoins = false;
+            this.needFetchingCoins = false;
         }
         PlayerPrefs.Save();
     }
@@ -365,7 +365,7 @@ public partial class LoopHandler : MonoBehaviour
         // If first_launch is missing it defaults to 1, so a reset never triggers the first-launch
         // grant again.
         PlayerPrefs.SetInt("first_launch", i);
-        if (LoopHandler.needFetchingCoins)
+        if (this.needFetchingCoins)
         {
             PlayerPrefs.SetInt("need_coins", 1);
         }
@@ -375,7 +375,7 @@ public partial class LoopHandler : MonoBehaviour
             PlayerPrefs.SetInt("need_coins", 2);
         }
         PlayerPrefs.SetInt("availableCoins", LoopHandler.availableCoins);
-        PlayerPrefs.SetInt("purchasedCoinsAmount", LoopHandler.purchasedCoinsAmount);
+        PlayerPrefs.SetInt("purchasedCoinsAmount", this.purchasedCoinsAmount);
         if (LoopHandler.adsRemoved)
         {
             PlayerPrefs.SetInt("devilslayergun_content_1_no.ads", 1);
@@ -389,27 +389,27 @@ public partial class LoopHandler : MonoBehaviour
         PlayerPrefs.SetInt("secondaryWeaponEquipped", LoopHandler.secondaryWeaponEquipped);
         for (j = 0; (j < Extensions.get_length(this.buttonItemsWeaponsPurchaseRenderer)); j++)
         {
-            PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("weapon", j), "Level"), this.weaponsUpgradeState[j]);
+            PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("weapon", j), "Level"), LoopHandler.weaponsUpgradeState[j]);
         }
         for (j = 0; (j < Extensions.get_length(this.buttonItemsPowersPurchaseRenderer)); j++)
         {
-            PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("power", j), "Level"), this.powersUpgradeState[j]);
+            PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("power", j), "Level"), LoopHandler.powersUpgradeState[j]);
         }
         for (j = 0; (j < (Extensions.get_length(this.buttonItemsKitPurchaseRenderer) - 3)); j++)
         {
             if ((j < 3))
             {
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stat", j), "Level"), this.statUpgradeState[j]);
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("kit", j), "Level"), this.kitUpgradeState[j]);
+                PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stat", j), "Level"), LoopHandler.statUpgradeState[j]);
+                PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("kit", j), "Level"), LoopHandler.kitUpgradeState[j]);
             }
             else
             {
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("kit", j), "Level"), this.kitUpgradeState[j]);
+                PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("kit", j), "Level"), LoopHandler.kitUpgradeState[j]);
             }
         }
-        for (j = 0; (j < Extensions.get_length(this.stagesUnlockedState)); j++)
+        for (j = 0; (j < Extensions.get_length(LoopHandler.stagesUnlockedState)); j++)
         {
-            PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stage", j), "State"), this.stagesUnlockedState[j]);
+            PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stage", j), "State"), LoopHandler.stagesUnlockedState[j]);
         }
         self.InitUserData();
         SocialGaming.ClearSocialGamingData();
@@ -672,11 +672,11 @@ public partial class LoopHandler : MonoBehaviour
         // 4:3 screens it takes the full factor. On wider screens it takes half the factor.
         if (((LoopHandler.deviceScreenAR == SCREEN_AR_3_2) || (LoopHandler.deviceScreenAR == SCREEN_AR_4_3)))
         {
-            this.BALOON_BTN_MAX_SCALE *= newScaleFactor;
+            LoopHandler.BALOON_BTN_MAX_SCALE *= newScaleFactor;
         }
         else
         {
-            this.BALOON_BTN_MAX_SCALE *= (newScaleFactor * 0.5f);
+            LoopHandler.BALOON_BTN_MAX_SCALE *= (newScaleFactor * 0.5f);
         }
         if (((LoopHandler.deviceScreenAR != SCREEN_AR_3_2) && (LoopHandler.deviceScreenAR != SCREEN_AR_4_3)))
         {

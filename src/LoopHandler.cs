@@ -30,6 +30,10 @@ public partial class LoopHandler : MonoBehaviour {
     [System.NonSerialized]
     public static bool gameInPause;
     [System.NonSerialized]
+    public static float MAX_DELTA_TIME = 0.0625f;
+    [System.NonSerialized]
+    public static bool needButtonPressToContinue;
+    [System.NonSerialized]
     public static bool needGamePauseState;
     [System.NonSerialized]
     public static bool needGameOverState;
@@ -128,15 +132,8 @@ public partial class LoopHandler : MonoBehaviour {
     [System.NonSerialized]
     public static int STANDARD;
     /// <summary>
-    /// STANDARD and NONE are both zero until assigned, so they cannot be told apart on that
-    /// default.
-    /// </summary>
-    [System.NonSerialized]
-    public static int NONE;
-    /// <summary>
-    /// This takes the value NONE has when the instance is built. NONE has no initializer, so that
-    /// value is zero unless NONE is assigned before construction. It must stay distinct from
-    /// WATCH_VIDEO (1) and SHARE_ON_GOOGLE_PLUS (2) for the action to be told apart.
+    /// This takes NONE (-1, LoopHandler.2.cs), which stays distinct from WATCH_VIDEO (1) and
+    /// SHARE_ON_GOOGLE_PLUS (2), so the action can be told apart.
     /// </summary>
     private int saveMeForAction = NONE;
     private int WATCH_VIDEO = 1;
