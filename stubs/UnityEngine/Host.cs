@@ -160,7 +160,11 @@ namespace UnityEngine
 			time += DeltaTime;
 			List<Action> callbacks = nextFrame;
 			nextFrame = new List<Action>();
-			foreach (Action a in callbacks) a();
+			foreach (Action a in callbacks)
+			{
+				try { a(); }
+				catch (Exception e) { Report(e, "plug-in", "callback"); }
+			}
 
 			Input.current.Clear();
 			if (fingerOn) Input.current.Add(finger);
@@ -210,7 +214,7 @@ namespace UnityEngine
 			try { more = co.routine.MoveNext(); }
 			catch (Exception e)
 			{
-				Report(e, m, "coroutine");
+				Report(e, m.GetType().Name, "coroutine");
 				more = false;
 			}
 			if (!more) { m.coroutines.Remove(co); return; }
@@ -366,12 +370,12 @@ namespace UnityEngine
 			MethodInfo method = Method(m.GetType(), message, args.Length);
 			if (method == null) return;
 			try { method.Invoke(m, args); }
-			catch (TargetInvocationException e) { Report(e.InnerException, m, message); }
+			catch (TargetInvocationException e) { Report(e.InnerException, m.GetType().Name, message); }
 		}
 
-		static void Report(Exception e, MonoBehaviour m, string message)
+		static void Report(Exception e, string script, string message)
 		{
-			Print("exception " + e.GetType().Name + ": " + e.Message + " (" + m.GetType().Name + "." + message + ")");
+			Print("exception " + e.GetType().Name + ": " + e.Message + " (" + script + "." + message + ")");
 			Console.Error.WriteLine(e);
 		}
 
