@@ -2078,7 +2078,7 @@ public partial class LoopHandler : MonoBehaviour
 				if(shopCoinsScreenTransitionScript.state == ScreenTransition.NONE) shopCoinsScreenTransitionScript.Init(ScreenTransition.START_FADE_OUT, 4f, 0);
 				else if(shopCoinsScreenTransitionScript.state == ScreenTransition.DONE)
 				{
-					creditsScreenTransitionScript.Clear();
+					shopCoinsScreenTransitionScript.Clear();
 					loopMainState = SHOP_ITEMS_STATE;
 					loopSubState = ENTER_STATE;
 					loopPrevState = SHOP_COINS_STATE;
