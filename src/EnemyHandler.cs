@@ -615,6 +615,8 @@ public class EnemyHandler : UnityEngine.MonoBehaviour
                 // This assumes an object at "Game/Stage_Fx" exists; Find returns null otherwise.
                 newKnife.parent=UnityEngine.GameObject.Find("Game/Stage_Fx").transform;
                 knivesPool[i]=(KnifeHandler)newKnife.GetComponent(typeof(KnifeHandler));
+                // Pooled knives start free and inactive, as the enemies below, until InitElement.
+                knivesPool[i].FreeElement();
                 i++;
             }
         }
@@ -626,6 +628,7 @@ public class EnemyHandler : UnityEngine.MonoBehaviour
                 UnityEngine.Transform newFxPlayerHit = (UnityEngine.Transform)UnityEngine.Object.Instantiate(fxBloodPlayerHitPrefab, fxBloodPlayerHitPrefab.position, fxBloodPlayerHitPrefab.rotation);
                 newFxPlayerHit.parent=UnityEngine.GameObject.Find("Game/Stage_Fx").transform;
                 fxPlayerHitPool[i]=(FxPlayerHitHandler)newFxPlayerHit.GetComponent(typeof(FxPlayerHitHandler));
+                fxPlayerHitPool[i].FreeElement();
                 i++;
             }
         }
