@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
 using UnityEngine;
 using Xunit;
 
@@ -14,58 +16,96 @@ public sealed class Run
 	public readonly string Output;
 	public readonly Dictionary<string, int> Prefs = new Dictionary<string, int>();
 	public readonly string PrefsFile;
+	readonly List<string> commands = new List<string>();
+	// What each command printed, its screen line last.
+	readonly List<string> printedBy = new List<string>();
 
-	public Run(string commands, string prefsFile = null)
+	// Commands are separated by "; ". With before, the game runs inside the test process, in a
+	// game of its own (InGame), and before makes the test's own calls into it first.
+	public Run(string script, string prefsFile = null, Action<InGame> before = null)
 	{
 		PrefsFile = prefsFile ?? Path.GetTempFileName();
 		if (prefsFile == null) File.Delete(PrefsFile);
-		string script = Path.GetTempFileName();
-		File.WriteAllText(script, commands.Replace("; ", "\n") + "\n");
-		ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
-		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
-		start.ArgumentList.Add(script);
-		start.ArgumentList.Add("--prefs");
-		start.ArgumentList.Add(PrefsFile);
-		using (Process p = Process.Start(start))
+		commands.AddRange(script.Split("; "));
+		string file = Path.GetTempFileName();
+		File.WriteAllLines(file, commands);
+		string[] args = { file, "--prefs", PrefsFile };
+		if (before != null)
 		{
-			p.ErrorDataReceived += (s, e) => { };
-			p.BeginErrorReadLine();
-			Output = p.StandardOutput.ReadToEnd();
-			p.WaitForExit();
+			InGame game = new InGame();
+			StringWriter output = new StringWriter();
+			game.Static("UnityEngine.Host", "Out", output);
+			before(game);
+			game.Assembly("Example").EntryPoint.Invoke(null, new object[] { args });
+			Output = output.ToString();
+			game.Unload();
 		}
-		File.Delete(script);
+		else
+		{
+			ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
+			start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
+			foreach (string arg in args) start.ArgumentList.Add(arg);
+			using (Process p = Process.Start(start))
+			{
+				p.ErrorDataReceived += (s, e) => { };
+				p.BeginErrorReadLine();
+				Output = p.StandardOutput.ReadToEnd();
+				p.WaitForExit();
+			}
+		}
+		File.Delete(file);
 		if (File.Exists(PrefsFile))
 			foreach (string line in File.ReadAllLines(PrefsFile))
 			{
 				int eq = line.LastIndexOf('=');
 				Prefs[line.Substring(0, eq)] = int.Parse(line.Substring(eq + 1));
 			}
+		string chunk = "";
+		foreach (string line in Output.Split('\n'))
+		{
+			chunk += line + "\n";
+			if (line.StartsWith("screen ")) { printedBy.Add(chunk); chunk = ""; }
+		}
 		Assert.DoesNotContain("exception ", Output);
 	}
 
 	public int Pref(string key) { return Prefs.TryGetValue(key, out int v) ? v : -99; }
 
-	// The last "screen ..." line.
-	public string Screen
+	// The screen line after the last command.
+	public string Screen { get { return printedBy[printedBy.Count - 1].Trim().Split('\n')[^1]; } }
+
+	// What was printed from the given command (its first use in the script) to the end, or up to
+	// the first use of another command after it.
+	public string From(string command, string until = null)
 	{
-		get
-		{
-			string last = null;
-			foreach (string line in Output.Split('\n'))
-				if (line.StartsWith("screen ")) last = line.Trim();
-			return last;
-		}
+		int first = commands.IndexOf(command);
+		Assert.True(first >= 0, "no command " + command);
+		int last = until == null ? printedBy.Count : commands.IndexOf(until, first + 1);
+		return string.Concat(printedBy.GetRange(first, last - first));
+	}
+}
+
+// The game's assemblies loaded afresh inside the test process, so that the scripts' static state
+// starts as in a new run of the app.
+public sealed class InGame : AssemblyLoadContext
+{
+	public InGame() : base(true) { }
+
+	protected override System.Reflection.Assembly Load(AssemblyName name)
+	{
+		bool game = name.Name == "Game" || name.Name == "Stubs" || name.Name == "Example";
+		return game ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
 	}
 
-	public void Has(string line) { Assert.Contains(line, Output); }
+	public System.Reflection.Assembly Assembly(string name) { return LoadFromAssemblyName(new AssemblyName(name)); }
 
-	// Lines after the first that contains marker.
-	public string After(string marker)
-	{
-		int i = Output.IndexOf(marker, StringComparison.Ordinal);
-		Assert.True(i >= 0, "no line with " + marker);
-		return Output.Substring(i + marker.Length);
-	}
+	public Type Type(string name) { return Assembly("Stubs").GetType(name) ?? Assembly("Game").GetType(name); }
+
+	// Calls a static method of the game or the stand-ins.
+	public object Call(string type, string method, params object[] args) { return Type(type).GetMethod(method).Invoke(null, args); }
+
+	// Sets a static field.
+	public void Static(string type, string field, object value) { Type(type).GetField(field).SetValue(null, value); }
 }
 
 // A scene built in the test process through the stand-in engine; what the scripts set in their
@@ -73,9 +113,19 @@ public sealed class Run
 public abstract class InProcess : IDisposable
 {
 	protected readonly StringWriter printed = new StringWriter();
+	// The static fields of the scripts and stand-ins as they were, put back when the test ends.
+	readonly List<(FieldInfo field, object value, Array copy)> statics = new List<(FieldInfo, object, Array)>();
 
 	protected InProcess()
 	{
+		foreach (Type owner in new[] { typeof(LoopHandler), typeof(Host) })
+			foreach (Type type in owner.Assembly.GetTypes())
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!f.IsLiteral && !f.IsInitOnly && !type.ContainsGenericParameters)
+					{
+						object value = f.GetValue(null);
+						statics.Add((f, value, value is Array a ? (Array)a.Clone() : null));
+					}
 		Host.Reset();
 		Host.PrefsFile = null;
 		Host.Out = printed;
@@ -92,6 +142,29 @@ public abstract class InProcess : IDisposable
 		});
 	}
 
+	// The scene as the example loads it: the root "Game" holding LoopHandler and AudioManager.
+	protected static LoopHandler LoadGame()
+	{
+		LoopHandler loop = null;
+		Host.Load(() =>
+		{
+			GameObject game = Host.NewObject("Game");
+			loop = Host.AddComponent<LoopHandler>(game);
+			Host.AddComponent<AudioManager>(game);
+		});
+		return loop;
+	}
+
+	protected static void Tap(string name)
+	{
+		Host.TouchDown(Host.FindObject(name));
+		Host.Step();
+		Host.TouchUp();
+		Host.Step();
+	}
+
+	protected static void Wait(float seconds) { Frames((int)Math.Round(seconds * 30)); }
+
 	protected static T Add<T>(string name) where T : Component
 	{
 		return Host.AddComponent<T>(Host.NewPlaceholder(name));
@@ -105,6 +178,10 @@ public abstract class InProcess : IDisposable
 	public virtual void Dispose()
 	{
 		Host.Reset();
-		Host.Out = Console.Out;
+		foreach (var (field, value, copy) in statics)
+		{
+			if (copy != null) Array.Copy(copy, (Array)value, copy.Length);
+			field.SetValue(null, value);
+		}
 	}
 }
