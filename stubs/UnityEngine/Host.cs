@@ -192,7 +192,6 @@ namespace UnityEngine
 			DestroyQueued();
 
 			Input.keysDown.Clear();
-			for (int i = 0; i < 3; i++) { Input.mouseDown[i] = false; Input.mouseUp[i] = false; }
 			if (fingerLifted) { fingerOn = false; fingerLifted = false; }
 			else if (fingerOn) finger.touchPhase = TouchPhase.Stationary;
 		}

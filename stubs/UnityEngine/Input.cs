@@ -1,5 +1,5 @@
-// Stand-in for the engine's input: the host feeds the touches, the mouse and the keys of each
-// frame (Host.TouchDown, TouchMove, TouchUp, PressKey, SetMouse).
+// Stand-in for the engine's input: the host feeds the touches and the keys of each frame
+// (Host.TouchDown, TouchMove, TouchUp, PressKey); the mouse follows the first finger.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -38,8 +38,6 @@ namespace UnityEngine
 	{
 		internal static List<Touch> current = new List<Touch>();
 		internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-		internal static bool[] mouse = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
-		internal static Vector3 mousePos;
 
 		public static Touch[] touches { get { return current.ToArray(); } }
 		public static int touchCount { get { return current.Count; } }
@@ -47,10 +45,11 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
-		public static Vector3 mousePosition { get { return mousePos; } }
-		public static bool GetMouseButton(int button) { return mouse[button]; }
-		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
-		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
+		// As on a touch screen, the first finger stands for the left mouse button; there is no other.
+		public static Vector3 mousePosition { get { return current.Count > 0 ? (Vector3)current[0].pos : Vector3.zero; } }
+		public static bool GetMouseButton(int button) { return button == 0 && current.Count > 0; }
+		public static bool GetMouseButtonDown(int button) { return GetMouseButton(button) && current[0].touchPhase == TouchPhase.Began; }
+		public static bool GetMouseButtonUp(int button) { return GetMouseButton(button) && current[0].touchPhase == TouchPhase.Ended; }
 
 		// The object under a touch put down at this screen position this frame, if any.
 		internal static GameObject TargetAt(Vector3 position)

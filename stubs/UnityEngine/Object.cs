@@ -239,7 +239,6 @@ namespace UnityEngine
 	{
 		internal readonly IEnumerator routine;
 		internal float resumeAt;
-		internal bool done;
 
 		internal Coroutine(IEnumerator routine) { this.routine = routine; }
 	}
