@@ -1,7 +1,7 @@
 using Xunit;
 
 // The start and the menu jobs, run from the start as a player runs them.
-public class MenuTests
+public class MenuTests : InProcess
 {
 	// The splash is over and the main menu has faded in.
 	public const string Menu = "wait 5";
@@ -67,14 +67,25 @@ public class MenuTests
 		Assert.Contains("chartboost more apps Default", run.From("tap buttonMoreGamesRenderer"));
 	}
 
+	// The social button's texture follows the signed-in state on the next main-menu entry.
 	[Fact]
-	public void SocialSignsInThenShowsLeaderboardsAndAchievements()
+	public void SocialSignsInThenShowsTheBoards()
 	{
-		Run run = new Run(Menu + "; tap buttonSocialGamingRenderer; wait 1; tap buttonSocialGamingRenderer; wait 1");
-		Assert.Contains("review ", run.From(Menu));
-		string first = run.From("tap buttonSocialGamingRenderer", "wait 1");
-		Assert.Contains("play games sign-in local", run.Output);
-		Assert.DoesNotContain("play games leaderboards", first);
-		Assert.Contains("play games leaderboards\nplay games achievements", run.Output);
+		LoopHandler loop = LoadGame();
+		Wait(5);
+		Assert.Contains("review ", printed.ToString());
+		Assert.Equal("UI/UserInterface_Menu/ui_ButtonSmall_G+", loop.buttonSocialGamingRenderer.sharedMaterial.mainTexture.name);
+		Tap("buttonSocialGamingRenderer");
+		Wait(1);
+		Assert.Contains("play games sign-in local", printed.ToString());
+		Assert.DoesNotContain("play games leaderboards", printed.ToString());
+		Tap("buttonSocialGamingRenderer");
+		Wait(1);
+		Assert.Contains("play games leaderboards\nplay games achievements", printed.ToString());
+		Tap("buttonCreditsRenderer");
+		Wait(1);
+		Tap("buttonBack01Renderer");
+		Wait(2);
+		Assert.Equal("UI/UserInterface_Menu/ui_ButtonSmall_PlayGames", loop.buttonSocialGamingRenderer.sharedMaterial.mainTexture.name);
 	}
 }
