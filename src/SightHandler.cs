@@ -117,7 +117,9 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 // under it.
                 t.parent = UnityEngine.GameObject.Find("Game/Stage_Fx").transform;
                 PlayerHandler.holyArrowShootsPool[i] = (HolyArrowHandler)t.GetComponentInChildren(typeof(HolyArrowHandler));
-                // Arrows start inactive and are taken from the pool by their isFree flag.
+                // Arrows start inactive and free (nothing else frees a new one), and are taken from
+                // the pool by their isFree flag.
+                PlayerHandler.holyArrowShootsPool[i].isFree = true;
                 t.gameObject.SetActive(false);
             }
         }

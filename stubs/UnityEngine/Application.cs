@@ -110,7 +110,7 @@ namespace UnityEngine
 	// AudioClip, .prefab a blank placeholder object outside the scene; the same object each time.
 	public static class Resources
 	{
-		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+		internal static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
 		public static Object Load(string path)
 		{

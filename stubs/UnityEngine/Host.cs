@@ -390,7 +390,7 @@ namespace UnityEngine
 			return found;
 		}
 
-		// Clears the scene and the engine's state, for a test that loads another.
+		// Clears the scene, the loaded assets and the engine's state, for a test that loads another.
 		public static void Reset()
 		{
 			foreach (GameObject g in objects.ToArray()) MarkDestroyed(g);
@@ -404,6 +404,7 @@ namespace UnityEngine
 			quitRequested = false;
 			Input.keysDown.Clear();
 			PlayerPrefs.Reload();
+			Resources.loaded.Clear();
 		}
 	}
 }
