@@ -26,11 +26,11 @@ public class PlayTests : InProcess
 		Assert.Equal(0, run.Pref("availableCoins"));
 	}
 
-	// Shots wait for the weapon's fire rate, which starts when the player sets off, and a full
-	// magazine needs no reload, so in a blank stage only the weapon switch and the power button
-	// are reached.
+	// The sight prefab, whose SightHandler carries out shots, reloads and switches, is the scene's
+	// (the rules tests build one); the blank one has none, so here the HUD keys reach the loop,
+	// which hands the requests to PlayerHandler.
 	[Fact]
-	public void HudKeysReachThePlayer()
+	public void HudKeysAreTakenDuringPlay()
 	{
 		Run run = new Run(Running + "; key W; key M; wait 1");
 		Assert.Contains("sound Audio/SFX/ui_wpn_switch", run.From("key W", "key M"));
