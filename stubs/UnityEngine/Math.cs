@@ -91,7 +91,7 @@ namespace UnityEngine
 			{
 				Vector3 axis = Cross(a, b);
 				if (axis.sqrMagnitude < 1e-10f) axis = Math.Abs(a.y) < 0.9f ? Cross(a, up) : Cross(a, new Vector3(1, 0, 0));
-				dir = Quaternion.AngleAxis(maxRadiansDelta * 180f / (float)Math.PI, axis.normalized) * a;
+				dir = Quaternion.AngleAxis(maxRadiansDelta * 180f / (float)Math.PI, axis.normalized).Apply(a);
 			}
 			float mag = tarMag > curMag ? Math.Min(tarMag, curMag + maxMagnitudeDelta) : Math.Max(tarMag, curMag - maxMagnitudeDelta);
 			return dir * mag;
@@ -119,7 +119,7 @@ namespace UnityEngine
 		// Rotation about Z, then X, then Y, as the engine applies Euler angles.
 		internal static Quaternion Euler(Vector3 e)
 		{
-			return AngleAxis(e.y, Vector3.up) * AngleAxis(e.x, new Vector3(1, 0, 0)) * AngleAxis(e.z, new Vector3(0, 0, 1));
+			return Mul(Mul(AngleAxis(e.y, Vector3.up), AngleAxis(e.x, new Vector3(1, 0, 0))), AngleAxis(e.z, new Vector3(0, 0, 1)));
 		}
 
 		internal Quaternion inverse { get { return new Quaternion(-x, -y, -z, w); } }
@@ -186,7 +186,7 @@ namespace UnityEngine
 			return q;
 		}
 
-		public static Quaternion operator *(Quaternion a, Quaternion b)
+		internal static Quaternion Mul(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(
 				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -195,11 +195,12 @@ namespace UnityEngine
 				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 		}
 
-		public static Vector3 operator *(Quaternion q, Vector3 v)
+		// The vector turned by this rotation.
+		internal Vector3 Apply(Vector3 v)
 		{
-			Vector3 u = new Vector3(q.x, q.y, q.z);
+			Vector3 u = new Vector3(x, y, z);
 			Vector3 t = 2f * Vector3.Cross(u, v);
-			return v + q.w * t + Vector3.Cross(u, t);
+			return v + w * t + Vector3.Cross(u, t);
 		}
 	}
 

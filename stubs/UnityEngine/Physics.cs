@@ -48,7 +48,7 @@ namespace UnityEngine
 		{
 			distance = 0;
 			Quaternion inv = transform.rotation.inverse;
-			Vector3 o = inv * (origin - WorldCenter), dir = inv * direction, h = HalfExtents;
+			Vector3 o = inv.Apply(origin - WorldCenter), dir = inv.Apply(direction), h = HalfExtents;
 			float tMin = 0, tMax = float.MaxValue;
 			float[] os = { o.x, o.y, o.z }, ds = { dir.x, dir.y, dir.z }, hs = { Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z) };
 			for (int i = 0; i < 3; i++)
@@ -71,7 +71,7 @@ namespace UnityEngine
 		// The distance from a world point to the box (0 inside).
 		internal float DistanceTo(Vector3 p)
 		{
-			Vector3 l = transform.rotation.inverse * (p - WorldCenter), h = HalfExtents;
+			Vector3 l = transform.rotation.inverse.Apply(p - WorldCenter), h = HalfExtents;
 			float dx = Math.Max(Math.Abs(l.x) - Math.Abs(h.x), 0), dy = Math.Max(Math.Abs(l.y) - Math.Abs(h.y), 0), dz = Math.Max(Math.Abs(l.z) - Math.Abs(h.z), 0);
 			return (float)Math.Sqrt(dx * dx + dy * dy + dz * dz);
 		}
@@ -81,7 +81,7 @@ namespace UnityEngine
 		{
 			Vector3 c = WorldCenter, h = HalfExtents;
 			Quaternion r = transform.rotation;
-			Vector3 ax = r * new Vector3(h.x, 0, 0), ay = r * new Vector3(0, h.y, 0), az = r * new Vector3(0, 0, h.z);
+			Vector3 ax = r.Apply(new Vector3(h.x, 0, 0)), ay = r.Apply(new Vector3(0, h.y, 0)), az = r.Apply(new Vector3(0, 0, h.z));
 			Vector3 e = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x), Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
 			min = c - e;
 			max = c + e;
@@ -146,7 +146,7 @@ namespace UnityEngine
 			if (gravity) velocity = velocity + new Vector3(0, -9.81f, 0) * deltaTime;
 			transform.position = transform.position + velocity * deltaTime;
 			Vector3 turn = angularVelocity * (deltaTime * 180f / (float)Math.PI);
-			transform.rotation = Quaternion.Euler(turn) * transform.rotation;
+			transform.rotation = Quaternion.Mul(Quaternion.Euler(turn), transform.rotation);
 		}
 	}
 

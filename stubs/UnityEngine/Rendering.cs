@@ -138,13 +138,13 @@ namespace UnityEngine
 		{
 			float nx = position.x / Screen.width * 2f - 1f, ny = position.y / Screen.height * 2f - 1f;
 			Vector3 local = new Vector3(nx * TanHalf * Aspect, ny * TanHalf, 1f);
-			return new Ray(transform.position, transform.rotation * local, Input.TargetAt(position));
+			return new Ray(transform.position, transform.rotation.Apply(local), Input.TargetAt(position));
 		}
 
 		// The screen point of a world point; z is the distance in front of the camera.
 		internal Vector3 WorldToScreenPoint(Vector3 p)
 		{
-			Vector3 local = transform.rotation.inverse * (p - transform.position);
+			Vector3 local = transform.rotation.inverse.Apply(p - transform.position);
 			if (local.z <= 1e-4f) return new Vector3(Screen.width / 2f, Screen.height / 2f, local.z);
 			float sx = (local.x / (local.z * TanHalf * Aspect) + 1f) / 2f * Screen.width;
 			float sy = (local.y / (local.z * TanHalf) + 1f) / 2f * Screen.height;

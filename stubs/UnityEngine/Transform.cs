@@ -63,21 +63,21 @@ namespace UnityEngine
 
 		public Quaternion rotation
 		{
-			get { return parentT == null ? localRot : parentT.rotation * localRot; }
-			set { localRot = parentT == null ? value : parentT.rotation.inverse * value; }
+			get { return parentT == null ? localRot : Quaternion.Mul(parentT.rotation, localRot); }
+			set { localRot = parentT == null ? value : Quaternion.Mul(parentT.rotation.inverse, value); }
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
-		public Vector3 forward { get { return rotation * new Vector3(0, 0, 1); } }
-		public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
-		public Vector3 up { get { return rotation * new Vector3(0, 1, 0); } }
+		public Vector3 forward { get { return rotation.Apply(new Vector3(0, 0, 1)); } }
+		public Vector3 right { get { return rotation.Apply(new Vector3(1, 0, 0)); } }
+		public Vector3 up { get { return rotation.Apply(new Vector3(0, 1, 0)); } }
 
-		internal Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+		internal Vector3 TransformPoint(Vector3 p) { return position + rotation.Apply(Vector3.Scale(lossyScale, p)); }
 
 		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
-			Vector3 local = rotation.inverse * (p - position);
+			Vector3 local = rotation.inverse.Apply(p - position);
 			Vector3 s = lossyScale;
 			return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
 		}
@@ -85,7 +85,7 @@ namespace UnityEngine
 		// Rotates by Euler angles about the transform's own axes.
 		public void Rotate(float xAngle, float yAngle, float zAngle)
 		{
-			localRot = localRot * Quaternion.Euler(new Vector3(xAngle, yAngle, zAngle));
+			localRot = Quaternion.Mul(localRot, Quaternion.Euler(new Vector3(xAngle, yAngle, zAngle)));
 		}
 
 		public void LookAt(Transform target)
