@@ -16,6 +16,7 @@ public class PlayTests : InProcess
 		Run run = new Run(Play + "; wait 6");
 		string played = run.From("tap buttonPlayRenderer");
 		Assert.Contains("admob banner YOUR_ADMOB_BANNER_ID_ANDROID phone_320x50 BottomCenter", played);
+		Assert.Contains("admob interstitial YOUR_ADMOB_INTERSTITIAL_ID_ANDROID", played);
 		Assert.Contains("text textStartStage: Stage 01", played);
 		Assert.Contains("music Audio/", played);
 		Assert.Contains("text textStatTotalScore: Total Score: 0 pts", played);
