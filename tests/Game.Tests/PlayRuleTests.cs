@@ -493,12 +493,7 @@ public class PlayRuleTests : InProcess
 		Station(start);
 		EnemyGenerator generator = Generator(new Vector3(0, 0, 18), zombies, next.transform, next.transform.Find("Generator").gameObject);
 		Station(next, generator).stationID = 1;
-		Wait(5);
-		Tap("buttonStartRenderer");
-		Wait(1);
-		Tap("buttonStagesBlock01Renderer[0]");
-		Wait(2);
-		Tap("buttonPlayRenderer");
+		PlayStageOne();
 		// A blank stage root answers EnvHandler's light check with a blank light, so the stand-in
 		// turns it off with all in it; the real stage stays on.
 		Until(() => Host.FindObject("Stage-01(Clone)") != null);

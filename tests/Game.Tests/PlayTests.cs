@@ -73,12 +73,7 @@ public class PlayTests : InProcess
 		Transform[] panels = new Transform[LoopHandler.HOW_TO_COUNT];
 		for (int i = 0; i < panels.Length; i++) panels[i] = Host.NewPlaceholder("tip" + i).transform;
 		loop.howToManagerScript.howToTransformList = panels;
-		Wait(5);
-		Tap("buttonStartRenderer");
-		Wait(1);
-		Tap("buttonStagesBlock01Renderer[0]");
-		Wait(2);
-		Tap("buttonPlayRenderer");
+		PlayStageOne();
 		Wait(3);
 		for (int tip = 0; tip < 7; tip++)
 		{

@@ -165,6 +165,17 @@ public abstract class InProcess : IDisposable
 
 	protected static void Wait(float seconds) { Frames((int)Math.Round(seconds * 30)); }
 
+	// From the start: the main menu, the stage select, stage 1's shop, Play.
+	protected static void PlayStageOne()
+	{
+		Wait(5);
+		Tap("buttonStartRenderer");
+		Wait(1);
+		Tap("buttonStagesBlock01Renderer[0]");
+		Wait(2);
+		Tap("buttonPlayRenderer");
+	}
+
 	protected static T Add<T>(string name) where T : Component
 	{
 		return Host.AddComponent<T>(Host.NewPlaceholder(name));
