@@ -14,21 +14,14 @@ namespace Prime31
 
 		static bool signedIn;
 
-		// Settings kept from init and setToastSettings (the init options as the game passes them).
-		internal static string clientId;
-		internal static bool[] options;
-		internal static GPGToastPlacement toastPlacement;
-
 		public static void init(string clientId, bool option1, bool option2, bool option3)
 		{
-			PlayGameServices.clientId = clientId;
-			options = new[] { option1, option2, option3 };
 			Host.Print("play games init " + clientId);
 		}
 
+		// Where the service's toasts would show: nothing to show here.
 		public static void setToastSettings(GPGToastPlacement placement)
 		{
-			toastPlacement = placement;
 		}
 
 		// Silent sign-in (no sign-in screen): it only keeps a player already signed in.
