@@ -1,13 +1,14 @@
 // The start: plays the engine's part. It makes the scene's root object "Game" holding LoopHandler
-// and AudioManager, loads it through the stand-in engine, steps frames of 1/30 s and reads the
-// player's commands, one a line, from standard input or from the file named as its argument.
+// and AudioManager, and the tip panels, loads it through the stand-in engine, steps frames of
+// 1/30 s and reads the player's commands, one a line, from standard input or from the file named
+// as its argument.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	static int Main(string[] args)
 	{
@@ -20,12 +21,7 @@ static class Program
 		}
 		TextReader input = script != null ? File.OpenText(script) : Console.In;
 
-		Host.Load(() =>
-		{
-			GameObject game = Host.NewObject("Game");
-			Host.AddComponent<LoopHandler>(game);
-			Host.AddComponent<AudioManager>(game);
-		});
+		LoadScene();
 
 		string line;
 		while (!Host.QuitRequested && (line = input.ReadLine()) != null)
@@ -38,6 +34,27 @@ static class Program
 		}
 		Host.ApplicationQuit();
 		return 0;
+	}
+
+	// The scene: the root "Game" holding LoopHandler and AudioManager, and for the how-to manager one
+	// blank tip panel for each tip, hidden until the tip is shown.
+	public static LoopHandler LoadScene()
+	{
+		LoopHandler loop = null;
+		Host.Load(() =>
+		{
+			GameObject game = Host.NewObject("Game");
+			loop = Host.AddComponent<LoopHandler>(game);
+			Host.AddComponent<AudioManager>(game);
+			Transform[] panels = new Transform[LoopHandler.HOW_TO_COUNT];
+			for (int i = 0; i < panels.Length; i++)
+			{
+				panels[i] = Host.NewPlaceholder("howToTransformList[" + i + "]").transform;
+				panels[i].gameObject.SetActive(false);
+			}
+			loop.howToManagerScript.howToTransformList = panels;
+		});
+		return loop;
 	}
 
 	// Runs one command; false when it ends the run.

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -5,7 +6,7 @@ using Xunit;
 // empty station ends two input frames after play begins, so the play commands land there.
 public class PlayTests : InProcess
 {
-	// Tips off (a blank scene has no tip panels), stage 1 from the stage select, then Play.
+	// Tips off (each tip pauses play), stage 1 from the stage select, then Play.
 	const string Play = MenuTests.Menu + "; tap buttonCreditsRenderer; wait 1; tap buttonHowToOnRenderer; wait 1; tap buttonBack01Renderer; wait 2; tap buttonStartRenderer; wait 1; tap buttonStagesBlock01Renderer[0]; wait 2; tap buttonPlayRenderer";
 	// Up to the first frame in which the stage runs.
 	const string Running = Play + "; wait 2.5667";
@@ -64,28 +65,15 @@ public class PlayTests : InProcess
 		Assert.Equal(0, run.Pref("stage2State"));
 	}
 
-	// The tip panels are the scene's; this test gives the how-to manager 16 blank ones.
+	// A new user's first Play: tips are on, and the stage's first seven tips pause it one at a
+	// time; each Resume closes one, and the stage runs on once the last is seen.
 	[Fact]
-	public void TipsShowOneByOneAndTurnOffWhenAllAreSeen()
+	public void TipsPausePlayOneByOneOnANewUsersFirstPlay()
 	{
-		for (int i = 7; i < LoopHandler.HOW_TO_COUNT; i++) PlayerPrefs.SetInt("howTo" + i + "-show", 2);
-		LoopHandler loop = LoadGame();
-		Transform[] panels = new Transform[LoopHandler.HOW_TO_COUNT];
-		for (int i = 0; i < panels.Length; i++) panels[i] = Host.NewPlaceholder("tip" + i).transform;
-		loop.howToManagerScript.howToTransformList = panels;
-		PlayStageOne();
-		Wait(3);
-		for (int tip = 0; tip < 7; tip++)
-		{
-			Assert.True(panels[tip].gameObject.activeSelf);
-			Assert.True(LoopHandler.gameInPause);
-			Tap("buttonResume02Renderer");
-			Wait(1);
-			Assert.False(panels[tip].gameObject.activeSelf);
-			Assert.Equal(2, PlayerPrefs.GetInt("howTo" + tip + "-show", 0));
-		}
-		Wait(1);
-		Assert.Equal(0, PlayerPrefs.GetInt("howToOn", 1));
-		Assert.Equal(LoopHandler.GAMEOVER_STATE, LoopHandler.loopMainState);
+		string resume = "; tap buttonResume02Renderer; wait 1";
+		Run run = new Run(MenuTests.Menu + "; tap buttonStartRenderer; wait 1; tap buttonStagesBlock01Renderer[0]; wait 2; tap buttonPlayRenderer; wait 4" + string.Concat(Enumerable.Repeat(resume, 6)) + "; tap buttonResume02Renderer; wait 6");
+		Assert.DoesNotContain("Stage Completed!", run.From("tap buttonPlayRenderer", "wait 6"));
+		Assert.Contains("text textGameOver: Stage Completed!", run.From("wait 6"));
+		for (int tip = 0; tip < 7; tip++) Assert.Equal(2, run.Pref("howTo" + tip + "-show"));
 	}
 }

@@ -142,18 +142,8 @@ public abstract class InProcess : IDisposable
 		});
 	}
 
-	// The scene as the example loads it: the root "Game" holding LoopHandler and AudioManager.
-	protected static LoopHandler LoadGame()
-	{
-		LoopHandler loop = null;
-		Host.Load(() =>
-		{
-			GameObject game = Host.NewObject("Game");
-			loop = Host.AddComponent<LoopHandler>(game);
-			Host.AddComponent<AudioManager>(game);
-		});
-		return loop;
-	}
+	// The scene as the example loads it.
+	protected static LoopHandler LoadGame() { return Program.LoadScene(); }
 
 	protected static void Tap(string name)
 	{
