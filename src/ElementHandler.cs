@@ -99,8 +99,8 @@ public class ElementHandler : MonoBehaviour
 		{
 			deltaTime = 0.0625f;
 		}
-		// Each state lasts one frame: BORN, then LIVE, then DEAD, so the element is freed a few
-		// frames after spawn even without contact.
+		// BORN lasts one frame; LIVE lasts until the player touches the element (DEAD, freed the
+		// next frame) or it leaves view after being seen.
 		if (state == BORN)
 		{
 			state = LIVE;
@@ -108,7 +108,6 @@ public class ElementHandler : MonoBehaviour
 		}
 		if (state == LIVE)
 		{
-			state = DEAD;
 			return;
 		}
 		if (state == DEAD)
@@ -142,8 +141,7 @@ public class ElementHandler : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		// Triggers are ignored outside LIVE, which with the one-frame states gives a single frame
-		// to register a hit.
+		// Triggers are ignored outside LIVE.
 		if (state != LIVE)
 		{
 			return;

@@ -127,7 +127,7 @@ public class HolyArrowHandler : MonoBehaviour
 			tmpVec = dirVec * speed;
 			tmpVec = tmpVec * num;
 			parentTransform.position = parentTransform.position + tmpVec;
-			distanceCovered += tmpVec.sqrMagnitude;
+			distanceCovered += Mathf.Sqrt(tmpVec.sqrMagnitude);
 			tmpVec.x = objectTransform.localScale.x + 15f * num;
 			tmpVec.y = (tmpVec.z = tmpVec.x);
 			objectTransform.localScale = tmpVec;
@@ -154,7 +154,7 @@ public class HolyArrowHandler : MonoBehaviour
 				tmpVec = dirVec * speed;
 				tmpVec = tmpVec * num;
 				parentTransform.position = parentTransform.position + tmpVec;
-				distanceCovered += tmpVec.sqrMagnitude;
+				distanceCovered += Mathf.Sqrt(tmpVec.sqrMagnitude);
 				if (distanceCovered >= MAX_DISTANCE)
 				{
 					state = DEAD;

@@ -2990,7 +2990,7 @@ public partial class LoopHandler : MonoBehaviour
 					buttonResume03Script.Init(ButtonStandardHandler.SCALE_DOWN, AudioManager.UI_BUTTON_PRESSED);
 					textMissionsScript.Init(SimpleTextHandler.START_FADE_OUT);
 					// The fade-out starts on the press itself. EXIT then waits until the fade
-					// reports NONE and the button is released.
+					// reports DONE and the button is released.
 					missionsScreenTransitionScript.Init(ScreenTransition.START_FADE_OUT, 4f, 0);
 					loopSubState = EXIT_STATE;
 					loopNewState = GAMEOVER_STATE;
@@ -2998,8 +2998,9 @@ public partial class LoopHandler : MonoBehaviour
 			}
 			else if(loopSubState == EXIT_STATE)
 			{
-				if(buttonResume03Script.state == ButtonStandardHandler.RELEASED && missionsScreenTransitionScript.state == ScreenTransition.NONE)
+				if(buttonResume03Script.state == ButtonStandardHandler.RELEASED && missionsScreenTransitionScript.state == ScreenTransition.DONE)
 				{
+					missionsScreenTransitionScript.Clear();
 					// The missions screen always leads on to game over, which then offers
 					// continue, retry or menu.
 					loopMainState = GAMEOVER_STATE;

@@ -1437,8 +1437,8 @@ public class PlayerHandler : MonoBehaviour
 							// Turn speed eases out as the remaining angle shrinks. Example:
 							// angleToReach 90 and angle 90 give 180/90 = 2, clamped to 0.5, so the
 							// speed is 1.5. RotateTowards takes that in radians per second. Near
-							// the end the speed settles at the 0.15 floor.
-							cameraRotAcc = Mathf.Clamp((angle * 2.0f) / angleToReach, 0.15f, maxAcc);
+							// the end, or with nothing to turn, the speed settles at the 0.15 floor.
+							cameraRotAcc = Mathf.Clamp(angleToReach > 0 ? (angle * 2.0f) / angleToReach : 0, 0.15f, maxAcc);
 							cameraRotSpeed = PlayerHandler.CAMERA_ROT_SPEED * cameraRotAcc;
 							newDir = Vector3.RotateTowards(cameraTransform.forward,
 															normalizedDirVector,
@@ -1457,7 +1457,7 @@ public class PlayerHandler : MonoBehaviour
 							angle = Vector3.Angle(cameraTransform.forward, currentStationTransform.forward);
 							maxAcc = angleToReach / 180.0f;
 							if(maxAcc < 0.15f) maxAcc = 0.15f;
-							cameraRotAcc = Mathf.Clamp((angle * 2.0f) / angleToReach, 0.15f, maxAcc);
+							cameraRotAcc = Mathf.Clamp(angleToReach > 0 ? (angle * 2.0f) / angleToReach : 0, 0.15f, maxAcc);
 							cameraRotSpeed = PlayerHandler.CAMERA_ROT_SPEED * cameraRotAcc;
 							newDir = Vector3.RotateTowards(cameraTransform.forward,
 															currentStationTransform.forward,

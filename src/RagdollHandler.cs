@@ -81,8 +81,13 @@ public class RagdollHandler : MonoBehaviour
         float deltaTime = Time.deltaTime;
         if(deltaTime > 0.0625f) deltaTime = 0.0625f;
         
-        // toDestroy is set by VisibilityHandler once the body leaves the view.
-        if(toDestroy) Destroy(gameObject);
+        // toDestroy is set by VisibilityHandler once the body leaves the view; its blood pool goes
+        // with it.
+        if(toDestroy)
+        {
+            if(fxBloodPoolTransform != null) Destroy(fxBloodPoolTransform.gameObject);
+            Destroy(gameObject);
+        }
         else
         {
             // The pool is created on the first physics step after the body touches the floor, and
@@ -90,8 +95,8 @@ public class RagdollHandler : MonoBehaviour
             if(bloodPoolCreated && fxBloodPoolTransform == null)
             {
                 fxBloodPoolTransform = (Transform) Instantiate(fxBloodPoolPrefab, objectTransform.position, fxBloodPoolPrefab.rotation);
-                // Parented next to the body instead of under it, so destroying the body leaves the
-                // pool in place.
+                // Parented next to the body instead of under it, so the body can sink and hide
+                // while the pool stays in place.
                 fxBloodPoolTransform.parent = objectTransform.parent;
                 bloodPoolColor = fxBloodPoolTransform.renderer.material.GetColor("_TintColor");
                 

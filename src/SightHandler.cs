@@ -170,7 +170,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
             else if (LoopHandler.xWidth <= 960)
                 dpiScale = 2;
             else if (LoopHandler.xWidth <= 1024)
-                dpiScale = 0;
+                dpiScale = 1;
             else if (LoopHandler.xWidth <= 1136)
                 dpiScale = 2;
             else if (LoopHandler.xWidth <= 2048)

@@ -162,13 +162,13 @@ public class SocialGaming : MonoBehaviour {
 		    GPGManager.submitScoreSucceededEvent += SubmitScoreSucceededEvent;
 		    GPGManager.submitScoreFailedEvent += SubmitScoreFailedEvent;
 			
-			// Silent authentication
-			SilentPlayerAuthentication();
-			
 			// Init PlayGames
 			PlayGameServices.init("YOUR_PLAY_GAMES_CLIENT_ID", true, false, true); // with or without popupsForAchievements
 			// Toasts are placed at the top of the screen.
 			PlayGameServices.setToastSettings(GPGToastPlacement.Top); // Toasts displayed at the top
+			
+			// Silent authentication, once the service is initialised
+			SilentPlayerAuthentication();
 			
 			// If necessary
 			if (state != CONNECTED) state = CONNECTING;

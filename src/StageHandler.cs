@@ -585,7 +585,7 @@ public class StageHandler : UnityEngine.MonoBehaviour {
                 UnityEngine.RenderSettings.fogStartDistance = 5;
                 UnityEngine.RenderSettings.fogEndDistance = 40;
                 UnityEngine.RenderSettings.ambientLight = new UnityEngine.Color(0.588f, 0.274f, 0.380f, 1f);
-                dayLight.SetActive(true);
+                sunsetLight.SetActive(true);
                 if (LoopHandler.gameGfxQuality > 0) skySunsetTransform.gameObject.SetActive(true);
             }
             else if (envScript.envTime ==  ENV_NIGHT) {
@@ -595,7 +595,7 @@ public class StageHandler : UnityEngine.MonoBehaviour {
                 UnityEngine.RenderSettings.fogStartDistance = 5;
                 UnityEngine.RenderSettings.fogEndDistance = 30;
                 UnityEngine.RenderSettings.ambientLight = new UnityEngine.Color(0.1f, 0.352f, 0.784f, 1f);
-                dayLight.SetActive(true);
+                nightLight.SetActive(true);
                 if (LoopHandler.gameGfxQuality > 0) skyNightTransform.gameObject.SetActive(true);
             }
         }

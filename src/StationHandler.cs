@@ -52,11 +52,11 @@ using UnityEngine;
 				tmpKit = null;
 				if(currentChild.gameObject.layer == StageHandler.KIT){
 					tmpKit = (BonusHandler)currentChild.GetComponent(typeof(BonusHandler));
-					tmpKitList.Add(tmpKit);
+					if(tmpKit != null) tmpKitList.Add(tmpKit);
 				}
 			}
-			// kitList stays null when no child is on the KIT layer. AwakeKits and the DEAD state
-			// check for that null.
+			// kitList holds the KIT-layer children that carry a BonusHandler, and stays null when
+			// none does. AwakeKits and the DEAD state check for that null.
 			if(tmpKitList.length > 0) kitList = (BonusHandler[])tmpKitList.ToBuiltin(typeof(BonusHandler));
 		}
 		

@@ -10,6 +10,7 @@ public class MenuTests : InProcess
 	public void SplashEndsInTheMainMenu()
 	{
 		Run run = new Run("wait 10; quit");
+		Assert.True(run.Output.IndexOf("play games init") < run.Output.IndexOf("play games silent sign-in"));
 		Assert.Contains("music Audio/sweet_elixir_60_loop", run.Output);
 		Assert.Equal("screen MAIN_STATE coins 0 score 0", run.Screen);
 		Assert.Equal(1, run.Pref("first_launch"));

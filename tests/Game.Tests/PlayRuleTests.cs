@@ -121,6 +121,12 @@ public class PlayRuleTests : InProcess
 		Assert.Equal(0, PlayerHandler.energyCharge);
 		Assert.Equal(7, PlayerHandler.primaryCurrentShots);
 		Assert.False(PlayerHandler.holyArrowActive);
+		// An arrow flies 10 units: an enemy 13 units off is out of its reach.
+		Use(ref LoopHandler.needPow04);
+		Spawn(zombie, station, 13);
+		PlayerHandler.executeShootAction = true;
+		Frames(40);
+		Assert.False(zombie.isFree);
 	}
 
 	// Time freeze halves the enemies' speed for a while; heaven light heals the player 1 hp every
@@ -276,6 +282,10 @@ public class PlayRuleTests : InProcess
 				kits[i] = Host.AddComponent<BonusHandler>(Target(holder, StageHandler.KIT));
 				kits[i].bonusType = types[i];
 			}
+			// A part of a kit on the kit layer, with no bonus of its own.
+			GameObject part = Host.NewObject("part");
+			part.layer = StageHandler.KIT;
+			part.transform.parent = kits[0].transform;
 		});
 		Armed(7);
 		Frames(1);
@@ -375,6 +385,94 @@ public class PlayRuleTests : InProcess
 		stage.SaveData();
 		Assert.Equal(2, ScoreHandler.starsCollectedCount);
 		Assert.Equal(0, PlayerPrefs.GetInt("stage2State", -9));
+	}
+
+	// The camera turns toward each station on the way there; it comes to one it already faces
+	// with nothing to turn.
+	[Fact]
+	public void PlayerWalksToAStationAlreadyInView()
+	{
+		PlayerHandler player = null;
+		StationHandler station = null;
+		Load(() =>
+		{
+			player = Add<PlayerHandler>("player");
+			station = Station(Host.NewPlaceholder("station"));
+		});
+		Frames(1);
+		station.transform.position = new Vector3(0, 0, 5);
+		player.SetNextStation(station, false);
+		PlayerHandler.state = PlayerHandler.LIVE;
+		PlayerHandler.subState = PlayerHandler.MOVE;
+		Frames(5);
+		Assert.Equal(0.15f * PlayerHandler.CAMERA_ROT_SPEED, PlayerHandler.cameraRotSpeed);
+		Frames(150);
+		Assert.Equal(station.transform.position, PlayerHandler.cameraTransform.position);
+	}
+
+	// A brick stays in play until the player touches it; the touch frees it the next frame.
+	[Fact]
+	public void BrickStaysUntilThePlayerTouchesIt()
+	{
+		ElementHandler brick = null;
+		Load(() => brick = Add<ElementHandler>("brick"));
+		Frames(1);
+		brick.InitElement(Vector3.zero, Vector3.zero);
+		Frames(10);
+		Assert.Equal(ElementHandler.LIVE, brick.state);
+		GameObject player = Host.NewObject("player");
+		player.layer = StageHandler.PLAYER;
+		brick.OnTriggerEnter(Host.AddComponent<BoxCollider>(player));
+		Frames(2);
+		Assert.True(brick.isFree);
+	}
+
+	// A body that leaves the view is destroyed with the blood pool it left on the floor.
+	[Fact]
+	public void BodyLeavingTheViewTakesItsBloodPool()
+	{
+		RagdollHandler body = null;
+		Load(() => body = Add<RagdollHandler>("body"));
+		Frames(1);
+		GameObject floor = Host.NewObject("floor");
+		floor.layer = StageHandler.PLANE;
+		body.OnTriggerEnter(Host.AddComponent<BoxCollider>(floor));
+		Frames(2);
+		GameObject pool = Host.FindObject("fxBloodPoolPrefab(Clone)");
+		Assert.NotNull(pool);
+		body.toDestroy = true;
+		Frames(1);
+		Assert.True(pool == null);
+	}
+
+	// With no dpi reported, the sight's size comes from the screen width: an eighth of it on a
+	// phone, up to 150 px.
+	[Fact]
+	public void SightOnAScreenWithNoDpiIsSizedByItsWidth()
+	{
+		SightHandler sight = null;
+		Load(() => sight = Add<SightHandler>("sight"));
+		LoopHandler.xWidth = 1000;
+		Frames(1);
+		Assert.Equal(125, sight.GetComponent<GUITexture>().pixelInset.width);
+	}
+
+	// An outdoor stage at sunset or at night is lit by its own light, not the day light.
+	[Fact]
+	public void OutdoorStageIsLitByTheLightOfItsTime()
+	{
+		StageHandler stage = null;
+		Load(() => stage = Add<StageHandler>("stage"));
+		Frames(1);
+		// The scene holds the lights off until a stage is set up.
+		foreach (GameObject light in new[] { stage.dayLight, stage.sunsetLight, stage.nightLight }) light.SetActive(false);
+		Host.AddComponent<EnvHandler>((GameObject)Resources.Load("Stages/Stage-01")).envTime = StageHandler.ENV_SUNSET;
+		Host.AddComponent<EnvHandler>((GameObject)Resources.Load("Stages/Stage-02")).envTime = StageHandler.ENV_NIGHT;
+		stage.CreateStage(1);
+		Assert.True(stage.sunsetLight.activeSelf);
+		stage.CreateStage(2);
+		Assert.True(stage.nightLight.activeSelf);
+		Assert.False(stage.dayLight.activeSelf);
 	}
 
 	// ---- Shared helpers: the level content the rules need.
