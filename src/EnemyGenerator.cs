@@ -480,19 +480,17 @@ public class EnemyGenerator : MonoBehaviour
                                 vampireProbablility = zombieProbablility + this.enemyVampireCount;
                                 werewolfProbablility = vampireProbablility + this.enemyWerewolfCount;
                                 crowProbablility = werewolfProbablility + this.enemyCrowCount;
-                                // Random.Range with int bounds excludes the upper bound. The draw
-                                // therefore runs from 1 to the sum of the four running totals
-                                // minus one, not from 1 to the enemy total. Example: with zombie,
-                                // vampire, werewolf and crow counts 2, 1, 0 and 3, the totals are
-                                // 2, 3, 3 and 6. The draw falls in 1..13, and any draw of 6 or
-                                // more reaches the final else and picks 4, which means NONE.
-                                availableProbRange = UnityEngine.Random.Range((int)1, (int)(((zombieProbablility + vampireProbablility) + werewolfProbablility) + crowProbablility));
+                                // Random.Range with int bounds excludes the upper bound, so the
+                                // draw runs from 0 to the enemy total minus one. Example: with
+                                // zombie, vampire, werewolf and crow counts 2, 1, 0 and 3, the
+                                // totals are 2, 3, 3 and 6 and the draw falls in 0..5.
+                                availableProbRange = UnityEngine.Random.Range((int)0, (int)crowProbablility);
                                 // The bands use the running totals as half-open upper limits. With
-                                // totals 2, 3, 3 and 6, zombie takes 1, vampire takes 2, werewolf
-                                // gets no value and crow takes 3..5. Each band falls through to
-                                // the next type that still has enemies left, so an exhausted type
-                                // is never chosen while another remains.
-                                if (availableProbRange >= 1 && availableProbRange < zombieProbablility)
+                                // totals 2, 3, 3 and 6, zombie takes 0..1, vampire takes 2,
+                                // werewolf gets no value and crow takes 3..5. Each band falls
+                                // through to the next type that still has enemies left, so an
+                                // exhausted type is never chosen while another remains.
+                                if (availableProbRange >= 0 && availableProbRange < zombieProbablility)
                                 {
                                     if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
                                     else if ((this.enemyVampireCount > 0)) currentEnemyType = 1;

@@ -1188,7 +1188,7 @@ public class EnemyHandler : UnityEngine.MonoBehaviour
                                         {
                                             int j = 0;
 				                            // This takes the first free knife. If all 15 are busy,
-				                            // no knife is thrown, but the sound still plays.
+				                            // no knife is thrown, but the sound still plays once.
 				                            while (j<knivesPool.Length)
                                             {
                                                 if (knivesPool[j].isFree)
@@ -1200,6 +1200,7 @@ public class EnemyHandler : UnityEngine.MonoBehaviour
                                                 }
                                                 j++;
                                             }
+				                            knifeCreated=true;
 					                        AudioManager.PlaySoundFX(AudioManager.ENEMY_SHOOT);
 						                }
 					                }

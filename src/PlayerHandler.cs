@@ -134,6 +134,7 @@ public class PlayerHandler : MonoBehaviour
 		hp = 1;
 		isInvincible = true;
 		isHit = false;
+		hitTimer = 0;
 		hitTransform.gameObject.SetActive(false);
 		colorHit.a = 0;
 		hitRenderer.material.SetColor("_TintColor", colorHit);
