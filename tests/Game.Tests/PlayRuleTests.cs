@@ -420,9 +420,7 @@ public class PlayRuleTests : InProcess
 		brick.InitElement(Vector3.zero, Vector3.zero);
 		Frames(10);
 		Assert.Equal(ElementHandler.LIVE, brick.state);
-		GameObject player = Host.NewObject("player");
-		player.layer = StageHandler.PLAYER;
-		brick.OnTriggerEnter(Host.AddComponent<BoxCollider>(player));
+		brick.OnTriggerEnter(Target(brick.transform, StageHandler.PLAYER).collider);
 		Frames(2);
 		Assert.True(brick.isFree);
 	}
@@ -434,9 +432,7 @@ public class PlayRuleTests : InProcess
 		RagdollHandler body = null;
 		Load(() => body = Add<RagdollHandler>("body"));
 		Frames(1);
-		GameObject floor = Host.NewObject("floor");
-		floor.layer = StageHandler.PLANE;
-		body.OnTriggerEnter(Host.AddComponent<BoxCollider>(floor));
+		body.OnTriggerEnter(Target(body.transform, StageHandler.PLANE).collider);
 		Frames(2);
 		GameObject pool = Host.FindObject("fxBloodPoolPrefab(Clone)");
 		Assert.NotNull(pool);
@@ -493,8 +489,8 @@ public class PlayRuleTests : InProcess
 		return ((GameObject)Resources.Load(prefab)).transform.Find(name).gameObject;
 	}
 
-	// A collider on the layer under the parent, for a shot to hit (not a blank object, which would
-	// answer SightHandler's look for a body part with a blank one).
+	// A collider on the layer under the parent, for a shot or a touch to hit (not a blank object,
+	// which would answer SightHandler's look for a body part with a blank one).
 	static GameObject Target(Transform parent, int layer)
 	{
 		GameObject target = Host.NewObject("target");
