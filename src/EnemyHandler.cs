@@ -1195,7 +1195,6 @@ public class EnemyHandler : UnityEngine.MonoBehaviour
                                                 {
                                                     tmpVec=objectTransform.position;
                                                     knivesPool[j].InitElement(tmpVec.x, tmpVec.y, tmpVec.z, objectTransform.localEulerAngles);
-                                                    knifeCreated=true;
                                                     break;
                                                 }
                                                 j++;
