@@ -132,7 +132,7 @@ public partial class LoopHandler : MonoBehaviour {
     [System.NonSerialized]
     public static int STANDARD;
     /// <summary>
-    /// This takes NONE (-1, LoopHandler.2.cs), which stays distinct from WATCH_VIDEO (1) and
+    /// This takes NONE (-1, LoopHandler.Constants.cs), which stays distinct from WATCH_VIDEO (1) and
     /// SHARE_ON_GOOGLE_PLUS (2), so the action can be told apart.
     /// </summary>
     private int saveMeForAction = NONE;
