@@ -375,7 +375,7 @@ public partial class LoopHandler : MonoBehaviour
 		textCoinsAvailable02.text = availableCoins + " $";
 		textCoinsAvailable03.text = availableCoins + " $";
 		lastAvailableCoins = availableCoins;
-		int num = 0;
+		int starCount = 0;
 		int i;
 		// Only positive values count, so locked stages (-1) do not reduce the total. For example,
 		// states {3, 2, -1, 0} give 5 stars.
@@ -383,28 +383,28 @@ public partial class LoopHandler : MonoBehaviour
 		{
 			if (stagesUnlockedState[i] > 0)
 			{
-				num += stagesUnlockedState[i];
+				starCount += stagesUnlockedState[i];
 			}
 		}
 		// Pads to two digits: 5 shows as "x 05" and 12 as "x 12". A value of 100 or more shows
 		// three digits.
-		if (num < 10)
+		if (starCount < 10)
 		{
-			textStarsCount.text = "x 0" + num;
+			textStarsCount.text = "x 0" + starCount;
 		}
 		else
 		{
-			textStarsCount.text = "x " + num;
+			textStarsCount.text = "x " + starCount;
 		}
 		Component[] componentsInChildren = null;
-		Transform transform = null;
+		Transform child = null;
 		// Block 1 button j maps to stage j. stagesUnlockedState must have at least as many entries
 		// as this array.
 		for (int j = 0; j < buttonStagesBlock01Renderer.Length; j++)
 		{
 			// The search includes the button itself and its inactive children, so hidden star
 			// images can be switched on.
-			componentsInChildren = ((Component)buttonStagesBlock01Renderer[j]).GetComponentsInChildren(typeof(Transform), true);
+			componentsInChildren = buttonStagesBlock01Renderer[j].GetComponentsInChildren(typeof(Transform), true);
 			IEnumerator enumerator = componentsInChildren.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
@@ -413,97 +413,97 @@ public partial class LoopHandler : MonoBehaviour
 				{
 					current = RuntimeServices.Coerce(current, typeof(Transform));
 				}
-				transform = (Transform)current;
+				child = (Transform)current;
 				// The lock image is set before the star checks on every child. That matters
 				// because the star branches can continue early for a child, and the lock still
 				// needs to be right.
-				if (stagesUnlockedState[j] == -1 && ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Lock")
+				if (stagesUnlockedState[j] == -1 && child.gameObject.name == "Img_Lock")
 				{
-					((Component)transform).gameObject.SetActive(true);
+					child.gameObject.SetActive(true);
 				}
-				else if (stagesUnlockedState[j] >= 0 && ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Lock")
+				else if (stagesUnlockedState[j] >= 0 && child.gameObject.name == "Img_Lock")
 				{
-					((Component)transform).gameObject.SetActive(false);
+					child.gameObject.SetActive(false);
 				}
 				// Covers both locked (-1) and zero-star stages: all filled stars are hidden. Only
 				// 0 turns the empty stars on. For -1 the empty stars keep whatever state they
 				// already had.
 				if (stagesUnlockedState[j] <= 0)
 				{
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					if (child.gameObject.name == "Img_Star_01" || child.gameObject.name == "Img_Star_02" || child.gameObject.name == "Img_Star_03")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 					}
-					if (stagesUnlockedState[j] == 0 && (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty"))
+					if (stagesUnlockedState[j] == 0 && (child.gameObject.name == "Img_Star_01_Empty" || child.gameObject.name == "Img_Star_02_Empty" || child.gameObject.name == "Img_Star_03_Empty"))
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 					}
 				}
 				else if (stagesUnlockedState[j] == 1)
 				{
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01")
+					if (child.gameObject.name == "Img_Star_01")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 						// Each continue moves to the next child as soon as its name has matched,
 						// because a child matches at most one name.
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02")
+					if (child.gameObject.name == "Img_Star_02")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					if (child.gameObject.name == "Img_Star_03")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty")
+					if (child.gameObject.name == "Img_Star_01_Empty")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty")
+					if (child.gameObject.name == "Img_Star_02_Empty")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty")
+					if (child.gameObject.name == "Img_Star_03_Empty")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 						continue;
 					}
 				}
 				else if (stagesUnlockedState[j] == 2)
 				{
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01")
+					if (child.gameObject.name == "Img_Star_01")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02")
+					if (child.gameObject.name == "Img_Star_02")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					if (child.gameObject.name == "Img_Star_03")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty")
+					if (child.gameObject.name == "Img_Star_01_Empty")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty")
+					if (child.gameObject.name == "Img_Star_02_Empty")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty")
+					if (child.gameObject.name == "Img_Star_03_Empty")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 						continue;
 					}
 				}
@@ -515,29 +515,29 @@ public partial class LoopHandler : MonoBehaviour
 					{
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01")
+					if (child.gameObject.name == "Img_Star_01")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 					}
-					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02")
+					else if (child.gameObject.name == "Img_Star_02")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 					}
-					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					else if (child.gameObject.name == "Img_Star_03")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 					}
-					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty")
+					else if (child.gameObject.name == "Img_Star_01_Empty")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 					}
-					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty")
+					else if (child.gameObject.name == "Img_Star_02_Empty")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 					}
-					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty")
+					else if (child.gameObject.name == "Img_Star_03_Empty")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 					}
 				}
 			}
@@ -547,7 +547,7 @@ public partial class LoopHandler : MonoBehaviour
 		// otherwise this indexing throws.
 		for (int k = 0; k < buttonStagesBlock02Renderer.Length; k++)
 		{
-			componentsInChildren = ((Component)buttonStagesBlock02Renderer[k]).GetComponentsInChildren(typeof(Transform), true);
+			componentsInChildren = buttonStagesBlock02Renderer[k].GetComponentsInChildren(typeof(Transform), true);
 			IEnumerator enumerator2 = componentsInChildren.GetEnumerator();
 			while (enumerator2.MoveNext())
 			{
@@ -556,90 +556,90 @@ public partial class LoopHandler : MonoBehaviour
 				{
 					current2 = RuntimeServices.Coerce(current2, typeof(Transform));
 				}
-				transform = (Transform)current2;
-				if (stagesUnlockedState[k + 10] == -1 && ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Lock")
+				child = (Transform)current2;
+				if (stagesUnlockedState[k + 10] == -1 && child.gameObject.name == "Img_Lock")
 				{
-					((Component)transform).gameObject.SetActive(true);
+					child.gameObject.SetActive(true);
 				}
-				else if (stagesUnlockedState[k + 10] >= 0 && ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Lock")
+				else if (stagesUnlockedState[k + 10] >= 0 && child.gameObject.name == "Img_Lock")
 				{
-					((Component)transform).gameObject.SetActive(false);
+					child.gameObject.SetActive(false);
 				}
 				// The same star rules as block 1 apply, using the offset stage index.
 				if (stagesUnlockedState[k + 10] <= 0)
 				{
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					if (child.gameObject.name == "Img_Star_01" || child.gameObject.name == "Img_Star_02" || child.gameObject.name == "Img_Star_03")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 					}
-					if (stagesUnlockedState[k + 10] == 0 && (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty" || ((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty"))
+					if (stagesUnlockedState[k + 10] == 0 && (child.gameObject.name == "Img_Star_01_Empty" || child.gameObject.name == "Img_Star_02_Empty" || child.gameObject.name == "Img_Star_03_Empty"))
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 					}
 				}
 				else if (stagesUnlockedState[k + 10] == 1)
 				{
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01")
+					if (child.gameObject.name == "Img_Star_01")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02")
+					if (child.gameObject.name == "Img_Star_02")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					if (child.gameObject.name == "Img_Star_03")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty")
+					if (child.gameObject.name == "Img_Star_01_Empty")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty")
+					if (child.gameObject.name == "Img_Star_02_Empty")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty")
+					if (child.gameObject.name == "Img_Star_03_Empty")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 						continue;
 					}
 				}
 				else if (stagesUnlockedState[k + 10] == 2)
 				{
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01")
+					if (child.gameObject.name == "Img_Star_01")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02")
+					if (child.gameObject.name == "Img_Star_02")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					if (child.gameObject.name == "Img_Star_03")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty")
+					if (child.gameObject.name == "Img_Star_01_Empty")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty")
+					if (child.gameObject.name == "Img_Star_02_Empty")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty")
+					if (child.gameObject.name == "Img_Star_03_Empty")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 						continue;
 					}
 				}
@@ -649,29 +649,29 @@ public partial class LoopHandler : MonoBehaviour
 					{
 						continue;
 					}
-					if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01")
+					if (child.gameObject.name == "Img_Star_01")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 					}
-					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02")
+					else if (child.gameObject.name == "Img_Star_02")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 					}
-					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03")
+					else if (child.gameObject.name == "Img_Star_03")
 					{
-						((Component)transform).gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 					}
-					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_01_Empty")
+					else if (child.gameObject.name == "Img_Star_01_Empty")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 					}
-					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_02_Empty")
+					else if (child.gameObject.name == "Img_Star_02_Empty")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 					}
-					else if (((UnityEngine.Object)((Component)transform).gameObject).name == "Img_Star_03_Empty")
+					else if (child.gameObject.name == "Img_Star_03_Empty")
 					{
-						((Component)transform).gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 					}
 				}
 			}
