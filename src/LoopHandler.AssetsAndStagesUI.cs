@@ -29,7 +29,7 @@ public partial class LoopHandler : MonoBehaviour
 		Renderer component = null;
 		// The true flag includes inactive children, so hidden buttons and images get their
 		// textures too and are ready when they are later shown.
-		Component[] componentsInChildren = ((Component)playScreenTransform).GetComponentsInChildren(typeof(Renderer), true);
+		Component[] componentsInChildren = playScreenTransform.GetComponentsInChildren(typeof(Renderer), true);
 		IEnumerator enumerator = componentsInChildren.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
@@ -44,67 +44,67 @@ public partial class LoopHandler : MonoBehaviour
 			component = (Renderer)current;
 			// Assigning to sharedMaterial changes the material asset itself, so every renderer
 			// that uses a material with this name shows the new texture, not only this child.
-			if (((UnityEngine.Object)component.sharedMaterial).name.Contains("button_action_reload"))
+			if (component.sharedMaterial.name.Contains("button_action_reload"))
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Buttons/ui_Reload");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name.Contains("button_action_shoot"))
+			else if (component.sharedMaterial.name.Contains("button_action_shoot"))
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Buttons/ui_Shoot");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name.Contains("button_wpn_primary"))
+			else if (component.sharedMaterial.name.Contains("button_wpn_primary"))
 			{
 				// Both weapon buttons start on fixed slots: primary uses slot 0 and secondary uses
 				// slot 2. Slot 1 is loaded but not assigned here.
 				component.sharedMaterial.mainTexture = weaponsTypeTexList[0];
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name.Contains("button_wpn_secondary"))
+			else if (component.sharedMaterial.name.Contains("button_wpn_secondary"))
 			{
-				component.sharedMaterial.mainTexture = (Texture)weaponsTypeTexList[2];
+				component.sharedMaterial.mainTexture = weaponsTypeTexList[2];
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "button_power")
+			else if (component.sharedMaterial.name == "button_power")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ShopItemButton");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "button_pause")
+			else if (component.sharedMaterial.name == "button_pause")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Pause");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "button_resume")
+			else if (component.sharedMaterial.name == "button_resume")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Resume");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_coin")
+			else if (component.sharedMaterial.name == "img_ingame_coin")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_VirtualCurrency");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_bar_background")
+			else if (component.sharedMaterial.name == "img_ingame_bar_background")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Bars/ui_EnergyBarBGR");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_bar_foreground")
+			else if (component.sharedMaterial.name == "img_ingame_bar_foreground")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Bars/ui_EnergyBarFGR");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_life_step")
+			else if (component.sharedMaterial.name == "img_ingame_life_step")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/ui_HealthBarStep1");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_life_step_lost")
+			else if (component.sharedMaterial.name == "img_ingame_life_step_lost")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/ui_HealthBarStep2");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_bullet")
+			else if (component.sharedMaterial.name == "img_ingame_bullet")
 			{
 				// The bullet counter and the reload bullet both start with the slot 0 bullet
 				// image.
-				component.sharedMaterial.mainTexture = (Texture)bulletsTypeTexList[0];
+				component.sharedMaterial.mainTexture = bulletsTypeTexList[0];
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_reload_bullet")
+			else if (component.sharedMaterial.name == "img_ingame_reload_bullet")
 			{
-				component.sharedMaterial.mainTexture = (Texture)bulletsTypeTexList[0];
+				component.sharedMaterial.mainTexture = bulletsTypeTexList[0];
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_ingame_reload_bullet_fx")
+			else if (component.sharedMaterial.name == "img_ingame_reload_bullet_fx")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/FxParticleExplode");
 			}
@@ -112,7 +112,7 @@ public partial class LoopHandler : MonoBehaviour
 		// The pause and game-over screens are reached through the parent of their transition
 		// script's object, so every sibling under that parent is also searched. Only the material
 		// names listed below are changed.
-		componentsInChildren = ((Component)((Component)pauseScreenTransitionScript).transform.parent).GetComponentsInChildren(typeof(Renderer), true);
+		componentsInChildren = pauseScreenTransitionScript.transform.parent.GetComponentsInChildren(typeof(Renderer), true);
 		IEnumerator enumerator2 = componentsInChildren.GetEnumerator();
 		while (enumerator2.MoveNext())
 		{
@@ -122,16 +122,16 @@ public partial class LoopHandler : MonoBehaviour
 				current2 = RuntimeServices.Coerce(current2, typeof(Renderer));
 			}
 			component = (Renderer)current2;
-			if (((UnityEngine.Object)component.sharedMaterial).name == "button_menu")
+			if (component.sharedMaterial.name == "button_menu")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Menu");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "button_resume")
+			else if (component.sharedMaterial.name == "button_resume")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Resume");
 			}
 		}
-		componentsInChildren = ((Component)((Component)gameoverScreenTransitionScript).transform.parent).GetComponentsInChildren(typeof(Renderer), true);
+		componentsInChildren = gameoverScreenTransitionScript.transform.parent.GetComponentsInChildren(typeof(Renderer), true);
 		IEnumerator enumerator3 = componentsInChildren.GetEnumerator();
 		while (enumerator3.MoveNext())
 		{
@@ -141,32 +141,32 @@ public partial class LoopHandler : MonoBehaviour
 				current3 = RuntimeServices.Coerce(current3, typeof(Renderer));
 			}
 			component = (Renderer)current3;
-			if (((UnityEngine.Object)component.sharedMaterial).name == "button_menu")
+			if (component.sharedMaterial.name == "button_menu")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Menu");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "button_retry")
+			else if (component.sharedMaterial.name == "button_retry")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Retry");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "button_next")
+			else if (component.sharedMaterial.name == "button_next")
 			{
 				// The next button reuses the resume texture.
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Resume");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "button_saveMe")
+			else if (component.sharedMaterial.name == "button_saveMe")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ButtonLargeEmpty");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_gameover_frame")
+			else if (component.sharedMaterial.name == "img_gameover_frame")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIFrame");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_gameover_star")
+			else if (component.sharedMaterial.name == "img_gameover_star")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ButtonLevelStar");
 			}
-			else if (((UnityEngine.Object)component.sharedMaterial).name == "img_gameover_star_empty")
+			else if (component.sharedMaterial.name == "img_gameover_star_empty")
 			{
 				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ButtonLevelStar");
 			}
@@ -184,7 +184,7 @@ public partial class LoopHandler : MonoBehaviour
 	private void UnloadMenuAssets()
 	{
 		Renderer component = null;
-		Component[] componentsInChildren = ((Component)((Component)mainScreenTransitionScript).transform.parent).GetComponentsInChildren(typeof(Renderer), true);
+		Component[] componentsInChildren = mainScreenTransitionScript.transform.parent.GetComponentsInChildren(typeof(Renderer), true);
 		IEnumerator enumerator = componentsInChildren.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
@@ -197,14 +197,14 @@ public partial class LoopHandler : MonoBehaviour
 			// Children whose object name contains "Text_" are skipped so their text materials keep
 			// their textures. Every other renderer's shared material loses its main texture until
 			// something assigns it again.
-			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			if (!component.gameObject.name.Contains("Text_"))
 			{
 				// Because this is the shared material, any in-game renderer using the same
 				// material also loses its texture at this point.
 				component.sharedMaterial.mainTexture = null;
 			}
 		}
-		componentsInChildren = ((Component)creditsScreenTransitionScript).GetComponentsInChildren(typeof(Renderer), true);
+		componentsInChildren = creditsScreenTransitionScript.GetComponentsInChildren(typeof(Renderer), true);
 		IEnumerator enumerator2 = componentsInChildren.GetEnumerator();
 		while (enumerator2.MoveNext())
 		{
@@ -214,12 +214,12 @@ public partial class LoopHandler : MonoBehaviour
 				current2 = RuntimeServices.Coerce(current2, typeof(Renderer));
 			}
 			component = (Renderer)current2;
-			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			if (!component.gameObject.name.Contains("Text_"))
 			{
 				component.sharedMaterial.mainTexture = null;
 			}
 		}
-		componentsInChildren = ((Component)stagesScreenTransitionScript).GetComponentsInChildren(typeof(Renderer), true);
+		componentsInChildren = stagesScreenTransitionScript.GetComponentsInChildren(typeof(Renderer), true);
 		IEnumerator enumerator3 = componentsInChildren.GetEnumerator();
 		while (enumerator3.MoveNext())
 		{
@@ -229,12 +229,12 @@ public partial class LoopHandler : MonoBehaviour
 				current3 = RuntimeServices.Coerce(current3, typeof(Renderer));
 			}
 			component = (Renderer)current3;
-			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			if (!component.gameObject.name.Contains("Text_"))
 			{
 				component.sharedMaterial.mainTexture = null;
 			}
 		}
-		componentsInChildren = ((Component)shopItemsScreenTransitionScript).GetComponentsInChildren(typeof(Renderer), true);
+		componentsInChildren = shopItemsScreenTransitionScript.GetComponentsInChildren(typeof(Renderer), true);
 		IEnumerator enumerator4 = componentsInChildren.GetEnumerator();
 		while (enumerator4.MoveNext())
 		{
@@ -244,12 +244,12 @@ public partial class LoopHandler : MonoBehaviour
 				current4 = RuntimeServices.Coerce(current4, typeof(Renderer));
 			}
 			component = (Renderer)current4;
-			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			if (!component.gameObject.name.Contains("Text_"))
 			{
 				component.sharedMaterial.mainTexture = null;
 			}
 		}
-		componentsInChildren = ((Component)shopCoinsScreenTransitionScript).GetComponentsInChildren(typeof(Renderer), true);
+		componentsInChildren = shopCoinsScreenTransitionScript.GetComponentsInChildren(typeof(Renderer), true);
 		IEnumerator enumerator5 = componentsInChildren.GetEnumerator();
 		while (enumerator5.MoveNext())
 		{
@@ -259,7 +259,7 @@ public partial class LoopHandler : MonoBehaviour
 				current5 = RuntimeServices.Coerce(current5, typeof(Renderer));
 			}
 			component = (Renderer)current5;
-			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			if (!component.gameObject.name.Contains("Text_"))
 			{
 				component.sharedMaterial.mainTexture = null;
 			}
@@ -302,7 +302,7 @@ public partial class LoopHandler : MonoBehaviour
 	private void UnloadInGameAssets()
 	{
 		Renderer component = null;
-		Component[] componentsInChildren = ((Component)playScreenTransform).GetComponentsInChildren(typeof(Renderer), true);
+		Component[] componentsInChildren = playScreenTransform.GetComponentsInChildren(typeof(Renderer), true);
 		IEnumerator enumerator = componentsInChildren.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
@@ -312,12 +312,12 @@ public partial class LoopHandler : MonoBehaviour
 				current = RuntimeServices.Coerce(current, typeof(Renderer));
 			}
 			component = (Renderer)current;
-			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			if (!component.gameObject.name.Contains("Text_"))
 			{
 				component.sharedMaterial.mainTexture = null;
 			}
 		}
-		componentsInChildren = ((Component)((Component)pauseScreenTransitionScript).transform.parent).GetComponentsInChildren(typeof(Renderer), true);
+		componentsInChildren = pauseScreenTransitionScript.transform.parent.GetComponentsInChildren(typeof(Renderer), true);
 		IEnumerator enumerator2 = componentsInChildren.GetEnumerator();
 		while (enumerator2.MoveNext())
 		{
@@ -327,12 +327,12 @@ public partial class LoopHandler : MonoBehaviour
 				current2 = RuntimeServices.Coerce(current2, typeof(Renderer));
 			}
 			component = (Renderer)current2;
-			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			if (!component.gameObject.name.Contains("Text_"))
 			{
 				component.sharedMaterial.mainTexture = null;
 			}
 		}
-		componentsInChildren = ((Component)((Component)gameoverScreenTransitionScript).transform.parent).GetComponentsInChildren(typeof(Renderer), true);
+		componentsInChildren = gameoverScreenTransitionScript.transform.parent.GetComponentsInChildren(typeof(Renderer), true);
 		IEnumerator enumerator3 = componentsInChildren.GetEnumerator();
 		while (enumerator3.MoveNext())
 		{
@@ -342,7 +342,7 @@ public partial class LoopHandler : MonoBehaviour
 				current3 = RuntimeServices.Coerce(current3, typeof(Renderer));
 			}
 			component = (Renderer)current3;
-			if (!((UnityEngine.Object)((Component)component).gameObject).name.Contains("Text_"))
+			if (!component.gameObject.name.Contains("Text_"))
 			{
 				component.sharedMaterial.mainTexture = null;
 			}
