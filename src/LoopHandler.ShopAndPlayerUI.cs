@@ -26,47 +26,47 @@ public partial class LoopHandler : MonoBehaviour
 		{
 			// While the weapon info panel is open, the buy, equip and upgrade buttons and the cost
 			// are hidden. textItemDescr is left as it was.
-			if (!((Component)eWpnInfoTransform).gameObject.activeSelf)
+			if (!eWpnInfoTransform.gameObject.activeSelf)
 			{
 				// Weapon state 0 offers Buy, state 1 offers Equip and Upgrade, and state 2 offers
 				// only Equip. Equip is hidden for the item already equipped in this category.
 				if (weaponsUpgradeState[currentSelectedItem] == 0)
 				{
-					((Component)buttonShopBuyRenderer).gameObject.SetActive(true);
-					((Component)buttonShopEquipRenderer).gameObject.SetActive(false);
-					((Component)buttonShopUpgradeRenderer).gameObject.SetActive(false);
-					((Component)textItemCost).gameObject.SetActive(true);
-					((Component)textItemDescr).gameObject.SetActive(false);
+					buttonShopBuyRenderer.gameObject.SetActive(true);
+					buttonShopEquipRenderer.gameObject.SetActive(false);
+					buttonShopUpgradeRenderer.gameObject.SetActive(false);
+					textItemCost.gameObject.SetActive(true);
+					textItemDescr.gameObject.SetActive(false);
 				}
 				else if (weaponsUpgradeState[currentSelectedItem] == 1)
 				{
-					((Component)buttonShopBuyRenderer).gameObject.SetActive(false);
+					buttonShopBuyRenderer.gameObject.SetActive(false);
 					if (equippedItem != currentSelectedItem)
-						((Component)buttonShopEquipRenderer).gameObject.SetActive(true);
+						buttonShopEquipRenderer.gameObject.SetActive(true);
 					else
-						((Component)buttonShopEquipRenderer).gameObject.SetActive(false);
-					((Component)buttonShopUpgradeRenderer).gameObject.SetActive(true);
-					((Component)textItemCost).gameObject.SetActive(true);
-					((Component)textItemDescr).gameObject.SetActive(false);
+						buttonShopEquipRenderer.gameObject.SetActive(false);
+					buttonShopUpgradeRenderer.gameObject.SetActive(true);
+					textItemCost.gameObject.SetActive(true);
+					textItemDescr.gameObject.SetActive(false);
 				}
 				else if (weaponsUpgradeState[currentSelectedItem] == 2)
 				{
-					((Component)buttonShopBuyRenderer).gameObject.SetActive(false);
+					buttonShopBuyRenderer.gameObject.SetActive(false);
 					if (equippedItem != currentSelectedItem)
-						((Component)buttonShopEquipRenderer).gameObject.SetActive(true);
+						buttonShopEquipRenderer.gameObject.SetActive(true);
 					else
-						((Component)buttonShopEquipRenderer).gameObject.SetActive(false);
-					((Component)buttonShopUpgradeRenderer).gameObject.SetActive(false);
-					((Component)textItemCost).gameObject.SetActive(false);
-					((Component)textItemDescr).gameObject.SetActive(false);
+						buttonShopEquipRenderer.gameObject.SetActive(false);
+					buttonShopUpgradeRenderer.gameObject.SetActive(false);
+					textItemCost.gameObject.SetActive(false);
+					textItemDescr.gameObject.SetActive(false);
 				}
 			}
 			else
 			{
-				((Component)buttonShopBuyRenderer).gameObject.SetActive(false);
-				((Component)buttonShopEquipRenderer).gameObject.SetActive(false);
-				((Component)buttonShopUpgradeRenderer).gameObject.SetActive(false);
-				((Component)textItemCost).gameObject.SetActive(false);
+				buttonShopBuyRenderer.gameObject.SetActive(false);
+				buttonShopEquipRenderer.gameObject.SetActive(false);
+				buttonShopUpgradeRenderer.gameObject.SetActive(false);
+				textItemCost.gameObject.SetActive(false);
 			}
 		}
 		else if (currentSelectedCategory == CATEGORY_POWERS)
@@ -74,19 +74,19 @@ public partial class LoopHandler : MonoBehaviour
 			// Powers stop offering an upgrade from level 5, but the level text stays visible.
 			if (powersUpgradeState[currentSelectedItem] < 5)
 			{
-				((Component)buttonShopBuyRenderer).gameObject.SetActive(false);
-				((Component)buttonShopEquipRenderer).gameObject.SetActive(false);
-				((Component)buttonShopUpgradeRenderer).gameObject.SetActive(true);
-				((Component)textItemCost).gameObject.SetActive(true);
-				((Component)textItemDescr).gameObject.SetActive(true);
+				buttonShopBuyRenderer.gameObject.SetActive(false);
+				buttonShopEquipRenderer.gameObject.SetActive(false);
+				buttonShopUpgradeRenderer.gameObject.SetActive(true);
+				textItemCost.gameObject.SetActive(true);
+				textItemDescr.gameObject.SetActive(true);
 			}
 			else
 			{
-				((Component)buttonShopBuyRenderer).gameObject.SetActive(false);
-				((Component)buttonShopEquipRenderer).gameObject.SetActive(false);
-				((Component)buttonShopUpgradeRenderer).gameObject.SetActive(false);
-				((Component)textItemCost).gameObject.SetActive(false);
-				((Component)textItemDescr).gameObject.SetActive(true);
+				buttonShopBuyRenderer.gameObject.SetActive(false);
+				buttonShopEquipRenderer.gameObject.SetActive(false);
+				buttonShopUpgradeRenderer.gameObject.SetActive(false);
+				textItemCost.gameObject.SetActive(false);
+				textItemDescr.gameObject.SetActive(true);
 			}
 		}
 		else if (currentSelectedCategory == CATEGORY_KIT)
@@ -107,36 +107,36 @@ public partial class LoopHandler : MonoBehaviour
 				// shows the current value.
 				if (statUpgradeState[currentSelectedItem] < maxLevel)
 				{
-					((Component)buttonShopBuyRenderer).gameObject.SetActive(false);
-					((Component)buttonShopEquipRenderer).gameObject.SetActive(false);
-					((Component)buttonShopUpgradeRenderer).gameObject.SetActive(true);
-					((Component)textItemCost).gameObject.SetActive(true);
-					((Component)textItemDescr).gameObject.SetActive(true);
+					buttonShopBuyRenderer.gameObject.SetActive(false);
+					buttonShopEquipRenderer.gameObject.SetActive(false);
+					buttonShopUpgradeRenderer.gameObject.SetActive(true);
+					textItemCost.gameObject.SetActive(true);
+					textItemDescr.gameObject.SetActive(true);
 				}
 				else
 				{
-					((Component)buttonShopBuyRenderer).gameObject.SetActive(false);
-					((Component)buttonShopEquipRenderer).gameObject.SetActive(false);
-					((Component)buttonShopUpgradeRenderer).gameObject.SetActive(false);
-					((Component)textItemCost).gameObject.SetActive(false);
-					((Component)textItemDescr).gameObject.SetActive(true);
+					buttonShopBuyRenderer.gameObject.SetActive(false);
+					buttonShopEquipRenderer.gameObject.SetActive(false);
+					buttonShopUpgradeRenderer.gameObject.SetActive(false);
+					textItemCost.gameObject.SetActive(false);
+					textItemDescr.gameObject.SetActive(true);
 				}
 			}
 			else if (kitUpgradeState[currentSelectedItem - 3] < maxLevel)
 			{
-				((Component)buttonShopBuyRenderer).gameObject.SetActive(false);
-				((Component)buttonShopEquipRenderer).gameObject.SetActive(false);
-				((Component)buttonShopUpgradeRenderer).gameObject.SetActive(true);
-				((Component)textItemCost).gameObject.SetActive(true);
-				((Component)textItemDescr).gameObject.SetActive(true);
+				buttonShopBuyRenderer.gameObject.SetActive(false);
+				buttonShopEquipRenderer.gameObject.SetActive(false);
+				buttonShopUpgradeRenderer.gameObject.SetActive(true);
+				textItemCost.gameObject.SetActive(true);
+				textItemDescr.gameObject.SetActive(true);
 			}
 			else
 			{
-				((Component)buttonShopBuyRenderer).gameObject.SetActive(false);
-				((Component)buttonShopEquipRenderer).gameObject.SetActive(false);
-				((Component)buttonShopUpgradeRenderer).gameObject.SetActive(false);
-				((Component)textItemCost).gameObject.SetActive(false);
-				((Component)textItemDescr).gameObject.SetActive(true);
+				buttonShopBuyRenderer.gameObject.SetActive(false);
+				buttonShopEquipRenderer.gameObject.SetActive(false);
+				buttonShopUpgradeRenderer.gameObject.SetActive(false);
+				textItemCost.gameObject.SetActive(false);
+				textItemDescr.gameObject.SetActive(true);
 			}
 		}
 		Component[] componentsInChildren;
@@ -159,24 +159,24 @@ public partial class LoopHandler : MonoBehaviour
 		if (currentSelectedCategory == CATEGORY_PRIMARY_WPN || currentSelectedCategory == CATEGORY_SECONDARY_WPN || currentSelectedCategory == CATEGORY_POWERS)
 		{
 			selectedX = 0.00115f;
-			localPosition = ((Component)eItemSelectedRenderer).transform.localPosition;
+			localPosition = eItemSelectedRenderer.transform.localPosition;
 			localPosition.x = selectedX;
-			((Component)eItemSelectedRenderer).transform.localPosition = localPosition;
-			((Component)eItemSelectedRenderer).transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
+			eItemSelectedRenderer.transform.localPosition = localPosition;
+			eItemSelectedRenderer.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
 			if (currentSelectedCategory == CATEGORY_POWERS)
 			{
-				((Component)textItemDescr).transform.localPosition = new Vector3(-0.008f, -0.0042f, 0f);
+				textItemDescr.transform.localPosition = new Vector3(-0.008f, -0.0042f, 0f);
 				eFrameTextDescrTransform.localScale = new Vector3(1.2f, 0.8f, 0.8f);
 			}
 			else if (currentSelectedCategory == CATEGORY_PRIMARY_WPN || currentSelectedCategory == CATEGORY_SECONDARY_WPN)
 			{
 				// With the info panel open, the weapon preview moves left from its usual x.
-				if (((Component)eWpnInfoTransform).gameObject.activeSelf)
+				if (eWpnInfoTransform.gameObject.activeSelf)
 				{
 					infoSelectedX = -0.0045f;
-					localPosition2 = ((Component)eItemSelectedRenderer).transform.localPosition;
+					localPosition2 = eItemSelectedRenderer.transform.localPosition;
 					localPosition2.x = infoSelectedX;
-					((Component)eItemSelectedRenderer).transform.localPosition = localPosition2;
+					eItemSelectedRenderer.transform.localPosition = localPosition2;
 				}
 			}
 		}
@@ -185,27 +185,27 @@ public partial class LoopHandler : MonoBehaviour
 			if (currentSelectedItem < 3)
 			{
 				statSelectedX = (-0.00115f);
-				localPosition3 = ((Component)eItemSelectedRenderer).transform.localPosition;
+				localPosition3 = eItemSelectedRenderer.transform.localPosition;
 				localPosition3.x = statSelectedX;
-				((Component)eItemSelectedRenderer).transform.localPosition = localPosition3;
+				eItemSelectedRenderer.transform.localPosition = localPosition3;
 			}
 			else
 			{
 				kitSelectedX = 0.00115f;
-				localPosition4 = ((Component)eItemSelectedRenderer).transform.localPosition;
+				localPosition4 = eItemSelectedRenderer.transform.localPosition;
 				localPosition4.x = kitSelectedX;
-				((Component)eItemSelectedRenderer).transform.localPosition = localPosition4;
+				eItemSelectedRenderer.transform.localPosition = localPosition4;
 			}
 			// Each stat item has its own preview scale. All kits share 0.7.
 			if (currentSelectedItem == 0)
-				((Component)eItemSelectedRenderer).transform.localScale = new Vector3(0.1f, 0.2f, 0.1f);
+				eItemSelectedRenderer.transform.localScale = new Vector3(0.1f, 0.2f, 0.1f);
 			else if (currentSelectedItem == 1)
-				((Component)eItemSelectedRenderer).transform.localScale = new Vector3(0.8f, 0.2f, 0.2f);
+				eItemSelectedRenderer.transform.localScale = new Vector3(0.8f, 0.2f, 0.2f);
 			else if (currentSelectedItem == 2)
-				((Component)eItemSelectedRenderer).transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
+				eItemSelectedRenderer.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
 			else
-				((Component)eItemSelectedRenderer).transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-			((Component)textItemDescr).transform.localPosition = new Vector3(0f, -0.001f, 0f);
+				eItemSelectedRenderer.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
+			textItemDescr.transform.localPosition = new Vector3(0f, -0.001f, 0f);
 			eFrameTextDescrTransform.localScale = new Vector3(5f, 0.8f, 0.8f);
 		}
 		if (currentSelectedCategory == CATEGORY_PRIMARY_WPN || currentSelectedCategory == CATEGORY_SECONDARY_WPN)
@@ -259,9 +259,9 @@ public partial class LoopHandler : MonoBehaviour
 			else if (currentSelectedItem == 6)
 				textItemDescr.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Get +", 50 + kitUpgradeState[3] * 50), " pts");
 		}
-		if (((Component)eWpnInfoTransform).gameObject.activeSelf)
+		if (eWpnInfoTransform.gameObject.activeSelf)
 		{
-			componentsInChildren = ((Component)eWpnInfoTransform).GetComponentsInChildren(typeof(TextMesh));
+			componentsInChildren = eWpnInfoTransform.GetComponentsInChildren(typeof(TextMesh));
 			textMesh = null;
 			// Labels are given by child order: the first four TextMesh children show accuracy,
 			// damage, speed and critical in that order. Any further children are left unchanged.
@@ -313,7 +313,7 @@ public partial class LoopHandler : MonoBehaviour
 				// units left.
 				if (equippedItem == itemIndex)
 				{
-					eItemCheckMarkTransform.position = ((Component)buttonItemsWeaponsPurchaseRenderer[itemIndex]).transform.position;
+					eItemCheckMarkTransform.position = buttonItemsWeaponsPurchaseRenderer[itemIndex].transform.position;
 					checkMarkX = eItemCheckMarkTransform.position.x - 0.1f;
 					checkMarkPosition = eItemCheckMarkTransform.position;
 					checkMarkPosition.x = checkMarkX;
@@ -375,16 +375,16 @@ public partial class LoopHandler : MonoBehaviour
 			// Slots above index 6 always stay visible whatever hp is. Slots 0 to 6 show only below
 			// hp, so hp 3 lights slots 0, 1 and 2 plus every slot past 6.
 			if (lifeIndex < PlayerHandler.hp || lifeIndex > 6)
-				((Component)eLifeStepsRenderer[lifeIndex]).gameObject.SetActive(true);
+				eLifeStepsRenderer[lifeIndex].gameObject.SetActive(true);
 			else
-				((Component)eLifeStepsRenderer[lifeIndex]).gameObject.SetActive(false);
+				eLifeStepsRenderer[lifeIndex].gameObject.SetActive(false);
 		}
 		for (int bulletIndex = 0; bulletIndex < Extensions.get_length((System.Array)eWpnBulletsRenderer); bulletIndex++)
 		{
 			if (bulletIndex < PlayerHandler.primaryCurrentShots)
-				((Component)eWpnBulletsRenderer[bulletIndex]).gameObject.SetActive(true);
+				eWpnBulletsRenderer[bulletIndex].gameObject.SetActive(true);
 			else
-				((Component)eWpnBulletsRenderer[bulletIndex]).gameObject.SetActive(false);
+				eWpnBulletsRenderer[bulletIndex].gameObject.SetActive(false);
 			// This writes sharedMaterial, so every renderer using that material gets the texture.
 			// If none of the three weapon flags is set, the texture is left as it was.
 			if (PlayerHandler.gunEnabled)
@@ -440,7 +440,7 @@ public partial class LoopHandler : MonoBehaviour
 		}
 		else if (needPow01 || needPow02 || needPow03 || needPow04)
 		{
-			((Component)buttonPowerUpRenderer).gameObject.SetActive(true);
+			buttonPowerUpRenderer.gameObject.SetActive(true);
 			buttonPowerUpScript.Init();
 		}
 		// No real count equals -1, so the next HUD update always redraws shots and lives.
@@ -472,7 +472,7 @@ public partial class LoopHandler : MonoBehaviour
 		// running again after resuming.
 		saveMeForAction = NONE;
 		stageScript.ResumeStage();
-		((Component)saveMeUITransform).gameObject.SetActive(false);
+		saveMeUITransform.gameObject.SetActive(false);
 		loopSubState = EXIT_STATE;
 		loopNewState = PLAY_STATE;
 	}
