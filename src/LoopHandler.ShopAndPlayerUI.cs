@@ -14,8 +14,7 @@ public partial class LoopHandler : MonoBehaviour
 		// Recording the shown amount here means UpdateCoinsEarned sees no difference for coins
 		// already displayed, so it raises no alert for them.
 		lastAvailableCoins = availableCoins;
-		int equippedItem;
-		equippedItem = default(int);
+		int equippedItem = 0;
 		if (currentSelectedCategory == CATEGORY_PRIMARY_WPN)
 			equippedItem = primaryWeaponEquipped;
 		else if (currentSelectedCategory == CATEGORY_SECONDARY_WPN)
