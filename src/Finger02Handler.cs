@@ -4,7 +4,7 @@ using System;
 public class Finger02Handler : UnityEngine.MonoBehaviour
 {
     private UnityEngine.Vector3 defaultPos = UnityEngine.Vector3.zero;
-    private float angle = (float) 0;
+    private float angle = 0f;
     private UnityEngine.Transform eTransform;
 
     public virtual void Awake()
@@ -19,14 +19,14 @@ public class Finger02Handler : UnityEngine.MonoBehaviour
 
     public virtual void Update()
     {
-        float num = UnityEngine.Time.deltaTime;
-        if (num > 0.0625f)
+        float deltaTime = UnityEngine.Time.deltaTime;
+        if (deltaTime > 0.0625f)
         {
-            num = 0.0625f;
+            deltaTime = 0.0625f;
         }
         // Two radians per second gives one full circle about every 3.1 s.
-        angle += num * 2;
-        eTransform.localPosition = defaultPos + new UnityEngine.Vector3(UnityEngine.Mathf.Cos(angle) * 0.03f, UnityEngine.Mathf.Sin(angle) * 0.03f, (float) 0);
+        angle += deltaTime * 2;
+        eTransform.localPosition = defaultPos + new UnityEngine.Vector3(UnityEngine.Mathf.Cos(angle) * 0.03f, UnityEngine.Mathf.Sin(angle) * 0.03f, 0f);
     }
 
     public virtual void Main()
