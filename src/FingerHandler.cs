@@ -5,7 +5,7 @@ public class FingerHandler : UnityEngine.MonoBehaviour
 {
     private UnityEngine.Vector3 defaultPos = UnityEngine.Vector3.zero;
     private int slideAnimState = SLIDE_LEFT;
-    private float timer = (float) 0;
+    private float timer = 0f;
     private UnityEngine.Transform eTransform;
     private UnityEngine.MeshRenderer eRenderer;
     public UnityEngine.MeshRenderer leftArrowRenderer;
@@ -33,7 +33,7 @@ public class FingerHandler : UnityEngine.MonoBehaviour
         defaultPos = eTransform.position;
         // Starting at 0.5 means the first swipe begins half a second after activation; later ones
         // wait a full second.
-        timer = (float) 0.5f;
+        timer = 0.5f;
         eRenderer.enabled = false;
         leftArrowRenderer.enabled = false;
         rightArrowRenderer.enabled = false;
@@ -51,7 +51,7 @@ public class FingerHandler : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void OnBecomeActive()
     {
-        timer = (float) 0.5f;
+        timer = 0.5f;
         eRenderer.enabled = false;
         leftArrowRenderer.enabled = false;
         rightArrowRenderer.enabled = false;
@@ -70,15 +70,15 @@ public class FingerHandler : UnityEngine.MonoBehaviour
 
     public virtual void Update()
     {
-        float num2 = UnityEngine.Time.deltaTime;
-        if (num2 > 0.0625f)
+        float deltaTime = UnityEngine.Time.deltaTime;
+        if (deltaTime > 0.0625f)
         {
-            num2 = 0.0625f;
+            deltaTime = 0.0625f;
         }
-        timer += num2;
-        float num3;
+        timer += deltaTime;
+        float stopPos;
         UnityEngine.Vector3 position;
-        UnityEngine.Vector3 vector5;
+        UnityEngine.Vector3 resetPos;
         // Each phase waits until timer reaches 1, then moves the hand 0.3 units per second until
         // it is 0.15 from defaultPos, about half a second.
         if ((slideAnimState == SLIDE_LEFT) && (timer >= 1))
@@ -91,20 +91,20 @@ public class FingerHandler : UnityEngine.MonoBehaviour
                 leftArrowRenderer.enabled = true;
                 leftTextRenderer.enabled = true;
             }
-            num3 = defaultPos.x + 0.15f;
+            stopPos = defaultPos.x + 0.15f;
             position = eTransform.position;
-            position.x = eTransform.position.x + (num2 * 0.3f);
+            position.x = eTransform.position.x + (deltaTime * 0.3f);
             eTransform.position = position;
-            if (eTransform.position.x >= num3)
+            if (eTransform.position.x >= stopPos)
             {
                 // Only the hand is hidden and put back on that axis before the next direction's
                 // one-second wait.
                 eRenderer.enabled = false;
-                vector5 = eTransform.position;
-                vector5.x = defaultPos.x;
-                eTransform.position = vector5;
+                resetPos = eTransform.position;
+                resetPos.x = defaultPos.x;
+                eTransform.position = resetPos;
                 slideAnimState = SLIDE_RIGHT;
-                timer = (float) 0;
+                timer = 0f;
             }
         }
         else
@@ -117,18 +117,18 @@ public class FingerHandler : UnityEngine.MonoBehaviour
                     rightArrowRenderer.enabled = true;
                     rightTextRenderer.enabled = true;
                 }
-                num3 = defaultPos.x - 0.15f;
+                stopPos = defaultPos.x - 0.15f;
                 position = eTransform.position;
-                position.x = eTransform.position.x - (num2 * 0.3f);
+                position.x = eTransform.position.x - (deltaTime * 0.3f);
                 eTransform.position = position;
-                if (eTransform.position.x <= num3)
+                if (eTransform.position.x <= stopPos)
                 {
                     eRenderer.enabled = false;
-                    vector5 = eTransform.position;
-                    vector5.x = defaultPos.x;
-                    eTransform.position = vector5;
+                    resetPos = eTransform.position;
+                    resetPos.x = defaultPos.x;
+                    eTransform.position = resetPos;
                     slideAnimState = SLIDE_UP;
-                    timer = (float) 0;
+                    timer = 0f;
                 }
             }
             else
@@ -141,18 +141,18 @@ public class FingerHandler : UnityEngine.MonoBehaviour
                         upArrowRenderer.enabled = true;
                         upTextRenderer.enabled = true;
                     }
-                    num3 = defaultPos.y + 0.15f;
+                    stopPos = defaultPos.y + 0.15f;
                     position = eTransform.position;
-                    position.y = eTransform.position.y + (num2 * 0.3f);
+                    position.y = eTransform.position.y + (deltaTime * 0.3f);
                     eTransform.position = position;
-                    if (eTransform.position.y >= num3)
+                    if (eTransform.position.y >= stopPos)
                     {
                         eRenderer.enabled = false;
-                        vector5 = eTransform.position;
-                        vector5.y = defaultPos.y;
-                        eTransform.position = vector5;
+                        resetPos = eTransform.position;
+                        resetPos.y = defaultPos.y;
+                        eTransform.position = resetPos;
                         slideAnimState = SLIDE_DOWN;
-                        timer = (float) 0;
+                        timer = 0f;
                     }
                 }
                 else
@@ -165,19 +165,19 @@ public class FingerHandler : UnityEngine.MonoBehaviour
                             downArrowRenderer.enabled = true;
                             downTextRenderer.enabled = true;
                         }
-                        num3 = defaultPos.y - 0.15f;
+                        stopPos = defaultPos.y - 0.15f;
                         position = eTransform.position;
-                        position.y = eTransform.position.y - (num2 * 0.3f);
+                        position.y = eTransform.position.y - (deltaTime * 0.3f);
                         eTransform.position = position;
-                        if (eTransform.position.y <= num3)
+                        if (eTransform.position.y <= stopPos)
                         {
                             eRenderer.enabled = false;
-                            vector5 = eTransform.position;
-                            vector5.y = defaultPos.y;
-                            eTransform.position = vector5;
+                            resetPos = eTransform.position;
+                            resetPos.y = defaultPos.y;
+                            eTransform.position = resetPos;
                             // After the down swipe the cycle returns to left.
                             slideAnimState = SLIDE_LEFT;
-                            timer = (float) 0;
+                            timer = 0f;
                         }
                     }
                 }
