@@ -27,50 +27,50 @@ public class HowToPlayManager : UnityEngine.MonoBehaviour
 
     public virtual void Awake()
     {
-        // num2 is the screen aspect ratio relative to 3:2; for example 4:3 gives 1.333 / 1.5 =
+        // scaleFactorX is the screen aspect ratio relative to 3:2; for example 4:3 gives 1.333 / 1.5 =
         // 0.889, then 0.97 makes it about 0.862.
-        float num = LoopHandler.xWidth / LoopHandler.yHeight;
-        float num2 = num / 1.5f;
-        float num3 = 1f;
+        float screenAR = LoopHandler.xWidth / LoopHandler.yHeight;
+        float scaleFactorX = screenAR / 1.5f;
+        float scaleFactorCorrection = 1f;
         if (LoopHandler.deviceScreenAR == LoopHandler.SCREEN_AR_3_2)
         {
-            num3 = 1f;
+            scaleFactorCorrection = 1f;
         }
         else
         {
             if (LoopHandler.deviceScreenAR == LoopHandler.SCREEN_AR_4_3)
             {
-                num3 = 0.97f;
+                scaleFactorCorrection = 0.97f;
             }
             else
             {
                 if (LoopHandler.deviceScreenAR == LoopHandler.SCREEN_AR_16_10)
                 {
-                    num3 = 1f;
+                    scaleFactorCorrection = 1f;
                 }
                 else
                 {
                     if (LoopHandler.deviceScreenAR == LoopHandler.SCREEN_AR_5_3)
                     {
-                        num3 = 1f;
+                        scaleFactorCorrection = 1f;
                     }
                     else
                     {
                         if (LoopHandler.deviceScreenAR == LoopHandler.SCREEN_AR_5_3_B)
                         {
-                            num3 = 1f;
+                            scaleFactorCorrection = 1f;
                         }
                         else
                         {
                             if (LoopHandler.deviceScreenAR == LoopHandler.SCREEN_AR_16_9)
                             {
-                                num3 = 1f;
+                                scaleFactorCorrection = 1f;
                             }
                             else
                             {
                                 if (LoopHandler.deviceScreenAR == LoopHandler.SCREEN_AR_9_5)
                                 {
-                                    num3 = 1f;
+                                    scaleFactorCorrection = 1f;
                                 }
                             }
                         }
@@ -79,29 +79,27 @@ public class HowToPlayManager : UnityEngine.MonoBehaviour
             }
         }
         // Only 4:3 uses a factor other than 1, and the hand offset below is changed only on 4:3.
-        num2 *= num3;
+        scaleFactorX *= scaleFactorCorrection;
         if (LoopHandler.deviceScreenAR == LoopHandler.SCREEN_AR_4_3)
         {
-            UnityEngine.Transform[] array = howToTransformList;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < howToTransformList.Length; i++)
             {
-                UnityEngine.Transform transform = array[i];
+                UnityEngine.Transform panel = howToTransformList[i];
                 // Includes inactive children, since hint panels are normally inactive until Init
                 // turns one on.
-                UnityEngine.Component[] componentsInChildren = transform.GetComponentsInChildren(typeof(UnityEngine.Transform), true);
+                UnityEngine.Component[] componentsInChildren = panel.GetComponentsInChildren(typeof(UnityEngine.Transform), true);
                 if (componentsInChildren != null)
                 {
-                    UnityEngine.Component[] array2 = componentsInChildren;
-                    for (int i2 = 0; i2 < array2.Length; i2++)
+                    for (int j = 0; j < componentsInChildren.Length; j++)
                     {
-                        UnityEngine.Component component = array2[i2];
-                        if (component.gameObject.name == "Img_Hand")
+                        UnityEngine.Component child = componentsInChildren[j];
+                        if (child.gameObject.name == "Img_Hand")
                         {
-                            UnityEngine.Vector3 localPosition = component.transform.localPosition;
+                            UnityEngine.Vector3 localPosition = child.transform.localPosition;
                             // Only local x is scaled, pulling hands toward their panel centre on
                             // narrower screens.
-                            localPosition.x = component.transform.localPosition.x * num2;
-                            component.transform.localPosition = localPosition;
+                            localPosition.x = child.transform.localPosition.x * scaleFactorX;
+                            child.transform.localPosition = localPosition;
                         }
                     }
                 }
@@ -112,20 +110,20 @@ public class HowToPlayManager : UnityEngine.MonoBehaviour
     public virtual void LoadInGameAssets()
     {
         int i = 0;
-        bool flag = false;
+        bool needTextures = false;
         for (i = 0; i < LoopHandler.howToTextsNeededList.Length; i++)
         {
             // Textures are loaded only if some entry is 0; if every entry is 1 or 2, nothing
             // loads.
             if (LoopHandler.howToTextsNeededList[i] == 0)
             {
-                flag = true;
+                needTextures = true;
                 break;
             }
         }
         if (LoopHandler.enableHowToPlay == 1)
         {
-            if (flag)
+            if (needTextures)
             {
                 if (element01Renderer != null)
                 {
@@ -186,12 +184,11 @@ public class HowToPlayManager : UnityEngine.MonoBehaviour
                     element14Renderer.sharedMaterial.mainTexture = (UnityEngine.Resources.Load("UI/UserInterface_Menu/") as UnityEngine.Texture);
                 }
                 // All background panels share one frame texture loaded once.
-                UnityEngine.Texture2D texture = (UnityEngine.Texture2D)UnityEngine.Resources.Load("UI/UserInterface_Menu/UIFrame");
-                UnityEngine.MeshRenderer[] array = bgRendererList;
-                for (int j = 0; j < array.Length; j++)
+                UnityEngine.Texture2D frameTexture = (UnityEngine.Texture2D)UnityEngine.Resources.Load("UI/UserInterface_Menu/UIFrame");
+                for (int j = 0; j < bgRendererList.Length; j++)
                 {
-                    UnityEngine.MeshRenderer mR = array[j];
-                    ((UnityEngine.Renderer)mR).sharedMaterial.mainTexture = (UnityEngine.Texture)texture;
+                    UnityEngine.MeshRenderer mR = bgRendererList[j];
+                    mR.sharedMaterial.mainTexture = frameTexture;
                 }
             }
         }
@@ -260,10 +257,9 @@ public class HowToPlayManager : UnityEngine.MonoBehaviour
             {
                 element14Renderer.sharedMaterial.mainTexture = null;
             }
-            UnityEngine.MeshRenderer[] array = bgRendererList;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < bgRendererList.Length; i++)
             {
-                UnityEngine.MeshRenderer mR = array[i];
+                UnityEngine.MeshRenderer mR = bgRendererList[i];
                 mR.sharedMaterial.mainTexture = null;
             }
         }
@@ -301,31 +297,31 @@ public class HowToPlayManager : UnityEngine.MonoBehaviour
             howToTransformList[currentHowToID].gameObject.SetActive(false);
             currentHowToID = -1;
         }
-        bool flag = true;
-        bool flag2 = true;
+        bool nonePending = true;
+        bool allSeen = true;
         for (int i = 0; i < LoopHandler.howToTextsNeededList.Length; i++)
         {
             // A pending hint found here sets the pause flag and returns false so the caller can
             // show it next.
             if (LoopHandler.howToTextsNeededList[i] == 1)
             {
-                flag = false;
-                flag2 = false;
+                nonePending = false;
+                allSeen = false;
                 LoopHandler.needHowToPlayPause = true;
                 break;
             }
             if (LoopHandler.howToTextsNeededList[i] == 0)
             {
-                flag2 = false;
+                allSeen = false;
             }
         }
         // Only when every entry is 2 is the tutorial switched off and "howToOn" saved as 0.
-        if (flag2)
+        if (allSeen)
         {
             LoopHandler.enableHowToPlay = 0;
             UnityEngine.PlayerPrefs.SetInt("howToOn", LoopHandler.enableHowToPlay);
         }
-        return flag;
+        return nonePending;
     }
 
     public virtual void Main()
