@@ -155,8 +155,8 @@ public class StageHandler : UnityEngine.MonoBehaviour {
     /// the camera.
     /// </summary>
     public void Awake() {
-        objectTransform = ((UnityEngine.Component)this).transform;
-        cameraTransform = ((UnityEngine.Component)UnityEngine.Camera.main).transform.parent;
+        objectTransform = transform;
+        cameraTransform = UnityEngine.Camera.main.transform.parent;
         AdjustUIToCurrentScreen();
     }
     public void AdjustUIToCurrentScreen() {
@@ -182,7 +182,7 @@ public class StageHandler : UnityEngine.MonoBehaviour {
     public void UnloadUnusedGameAssets() {
         var count = 0;
         // Counts stages that are unlocked, meaning any state of 0 or more.
-        for (var i = 0; i < ((System.Array)LoopHandler.stagesUnlockedState).Length; i++) if (LoopHandler.stagesUnlockedState[(System.Int32)(i)] >=  0) count += 1;
+        for (var i = 0; i < LoopHandler.stagesUnlockedState.Length; i++) if (LoopHandler.stagesUnlockedState[i] >=  0) count += 1;
         // The castle stage prefab references are dropped when fewer than nine stages are unlocked,
         // or always on iOS. CreateStage then loads those stages from Resources. Clearing the
         // references first lets UnloadUnusedAssets free them.
@@ -202,10 +202,10 @@ public class StageHandler : UnityEngine.MonoBehaviour {
         // Player and sight are spawned at their prefab poses under this object, so ClearFinal's
         // child sweep removes them too.
         playerTransform = ((UnityEngine.Transform)(UnityEngine.MonoBehaviour.Instantiate(playerPrefab, playerPrefab.position, playerPrefab.rotation)));
-        playerTransform.parent = (UnityEngine.Transform)objectTransform;
-        playerScript = (PlayerHandler)((UnityEngine.Component)playerTransform).GetComponent((typeof(PlayerHandler) as System.Type));
+        playerTransform.parent = objectTransform;
+        playerScript = (PlayerHandler)playerTransform.GetComponent(typeof(PlayerHandler));
         sightTransform = ((UnityEngine.Transform)(UnityEngine.MonoBehaviour.Instantiate(sightPrefab, sightPrefab.position, sightPrefab.rotation)));
-        sightTransform.parent = (UnityEngine.Transform)objectTransform;
+        sightTransform.parent = objectTransform;
     }
     /// <summary>
     /// Resuming brings the existing player back, without rebuilding the stage.
@@ -214,7 +214,7 @@ public class StageHandler : UnityEngine.MonoBehaviour {
         playerScript.RegeneratePlayer();
     }
     public void CreateStage(System.Int32 stageID) {
-        UnityEngine.GameObject currentStagePrefabLocal =  default(UnityEngine.GameObject);
+        UnityEngine.GameObject currentStagePrefabLocal =  null;
         if (stageID ==  1) {
             currentStagePrefabLocal = ((UnityEngine.GameObject)(UnityEngine.Resources.Load("Stages/Stage-01")));
             lightmapCurrentStage = ((UnityEngine.Texture2D)(UnityEngine.Resources.Load("Stages/Light-Mapping/LightmapFar-0-Stg01")));
@@ -304,19 +304,19 @@ public class StageHandler : UnityEngine.MonoBehaviour {
         }
         // An unknown stageID leaves currentStagePrefabLocal null, so this line throws. Only IDs 1
         // to 20 are handled.
-        currentStagePrefab = ((UnityEngine.Transform)(currentStagePrefabLocal.transform));
-        stageTransform = ((UnityEngine.Transform)(UnityEngine.MonoBehaviour.Instantiate(currentStagePrefab as UnityEngine.Transform, currentStagePrefab.position, currentStagePrefab.rotation)));
-        stageTransform.parent = (UnityEngine.Transform)objectTransform;
-        envScript = (EnvHandler)((UnityEngine.Component)stageTransform).GetComponent((typeof(EnvHandler) as System.Type));
+        currentStagePrefab = currentStagePrefabLocal.transform;
+        stageTransform = ((UnityEngine.Transform)(UnityEngine.MonoBehaviour.Instantiate(currentStagePrefab, currentStagePrefab.position, currentStagePrefab.rotation)));
+        stageTransform.parent = objectTransform;
+        envScript = (EnvHandler)stageTransform.GetComponent(typeof(EnvHandler));
         envScript.Init();
         // The true argument includes inactive stations; every station found is then activated.
-        var componentArray = ((UnityEngine.Component)stageTransform).GetComponentsInChildren((typeof(StationHandler) as System.Type), true);
-        stageStationList = new StationHandler[((System.Array)componentArray).Length];
-        for (var i = 0; i < ((System.Array)stageStationList).Length; i++) {
-            stageStationList[(System.Int32)(i)] = (StationHandler)(componentArray[(System.Int32)(i)] as StationHandler);
-            ((UnityEngine.Component)stageStationList[(System.Int32)(i)]).gameObject.SetActive(true);
+        var componentArray = stageTransform.GetComponentsInChildren(typeof(StationHandler), true);
+        stageStationList = new StationHandler[componentArray.Length];
+        for (var i = 0; i < stageStationList.Length; i++) {
+            stageStationList[i] = componentArray[i] as StationHandler;
+            stageStationList[i].gameObject.SetActive(true);
         }
-        colliderPlaneTransform = ((UnityEngine.Transform)(stageTransform.Find("ColliderPlane")));
+        colliderPlaneTransform = stageTransform.Find("ColliderPlane");
         currentStationID = 0;
         // GetComponentsInChildren returns hierarchy order, so sorting by stationID sets the order
         // the player travels in.
@@ -332,19 +332,19 @@ public class StageHandler : UnityEngine.MonoBehaviour {
     public void Init() {
         cameraTransform.position = CAM_INGAME_POS;
         cameraTransform.eulerAngles = CAM_INGAME_ROT;
-        ((UnityEngine.Transform)UnityEngine.Camera.main.transform).localEulerAngles = UnityEngine.Vector3.zero;
-        var stageFxTransform = ((UnityEngine.Transform)(UnityEngine.GameObject.Find("Game/CameraNode/Camera/Stage_Fx").transform));
-        var gameFxTransform = ((UnityEngine.Transform)(UnityEngine.GameObject.Find("Game/Stage_Fx").transform));
-        var componentsInChildren01 = ((UnityEngine.Component)stageFxTransform).GetComponentsInChildren((typeof(UnityEngine.Transform) as System.Type), true);
-        var componentsInChildren02 = ((UnityEngine.Component)gameFxTransform).GetComponentsInChildren((typeof(UnityEngine.Transform) as System.Type), true);
+        UnityEngine.Camera.main.transform.localEulerAngles = UnityEngine.Vector3.zero;
+        var stageFxTransform = UnityEngine.GameObject.Find("Game/CameraNode/Camera/Stage_Fx").transform;
+        var gameFxTransform = UnityEngine.GameObject.Find("Game/Stage_Fx").transform;
+        var componentsInChildren01 = stageFxTransform.GetComponentsInChildren(typeof(UnityEngine.Transform), true);
+        var componentsInChildren02 = gameFxTransform.GetComponentsInChildren(typeof(UnityEngine.Transform), true);
         // Activate every effect under the camera node except the node itself, whose own active
         // state is left as it is.
-        for (var irs = 0; irs < ((System.Array)componentsInChildren01).Length; irs++) if ((((UnityEngine.Transform)(componentsInChildren01[(System.Int32)(irs)] as UnityEngine.Transform)) != ((UnityEngine.Transform)stageFxTransform))) ((UnityEngine.Component)((UnityEngine.Transform)(componentsInChildren01[(System.Int32)(irs)] as UnityEngine.Transform))).gameObject.SetActive(true);
+        for (var irs = 0; irs < componentsInChildren01.Length; irs++) if ((componentsInChildren01[irs] as UnityEngine.Transform) != stageFxTransform) (componentsInChildren01[irs] as UnityEngine.Transform).gameObject.SetActive(true);
         // Under Game/Stage_Fx, only objects named FxHellBlast are activated.
-        for (var irs = 0; irs < ((System.Array)componentsInChildren02).Length; irs++) if ((((UnityEngine.Component)((UnityEngine.Transform)(componentsInChildren02[(System.Int32)(irs)] as UnityEngine.Transform))).gameObject as UnityEngine.GameObject).name ==  "FxHellBlast") ((UnityEngine.Component)((UnityEngine.Transform)(componentsInChildren02[(System.Int32)(irs)] as UnityEngine.Transform))).gameObject.SetActive(true);
+        for (var irs = 0; irs < componentsInChildren02.Length; irs++) if ((componentsInChildren02[irs] as UnityEngine.Transform).gameObject.name ==  "FxHellBlast") (componentsInChildren02[irs] as UnityEngine.Transform).gameObject.SetActive(true);
         LoadInGameAssets();
         WarmUp();
-        ((UnityEngine.Behaviour)this).enabled = true;
+        enabled = true;
         stageState = INITIALIZING;
     }
     public void Update() {
@@ -365,7 +365,7 @@ public class StageHandler : UnityEngine.MonoBehaviour {
             CreateStage(currentStage);
             // currentStationID is 0 here, set by CreateStage. The second argument is true only for
             // this first station.
-            playerScript.SetNextStation(stageStationList[(System.Int32)(currentStationID)], true);
+            playerScript.SetNextStation(stageStationList[currentStationID], true);
             playerScript.SetFootstepSFX(envScript.envType);
             skyDayTransform.position = new UnityEngine.Vector3(cameraTransform.position.x, skyDayTransform.position.y, cameraTransform.position.z);
             skySunsetTransform.position = new UnityEngine.Vector3(cameraTransform.position.x, skySunsetTransform.position.y, cameraTransform.position.z);
@@ -383,29 +383,29 @@ public class StageHandler : UnityEngine.MonoBehaviour {
         else if (stageState ==  UPDATING) {
             // Only the first HOW_TO_COUNT - 9 hints are shown from here. Each one is shown once,
             // then stored as 1 under "howTo<k>-show" so it does not show again in later sessions.
-            for (var k = 0; k < LoopHandler.HOW_TO_COUNT - 9; k++) if ((LoopHandler.enableHowToPlay ==  1 && LoopHandler.howToTextsNeededList[(System.Int32)(k)] ==  0)) {
+            for (var k = 0; k < LoopHandler.HOW_TO_COUNT - 9; k++) if ((LoopHandler.enableHowToPlay ==  1 && LoopHandler.howToTextsNeededList[k] ==  0)) {
                 LoopHandler.needHowToPlayPause = true;
-                LoopHandler.howToTextsNeededList[(System.Int32)(k)] = 1;
+                LoopHandler.howToTextsNeededList[k] = 1;
                 UnityEngine.PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("howTo", (object)k), "-show"), (System.Int32)(LoopHandler.howToTextsNeededList[(System.Int32)(k)]));
             }
             // Stations are visited in the order given by stationID. Reaching END on the last
             // station ends the level, rather than advancing past the end of the array.
-            if (stageStationList[(System.Int32)(currentStationID)].stationState ==  StationHandler.END) {
-                if ((currentStationID < ((System.Array)stageStationList).Length - 1)) {
-                    stageStationList[(System.Int32)(currentStationID)].Clear();
+            if (stageStationList[currentStationID].stationState ==  StationHandler.END) {
+                if ((currentStationID < stageStationList.Length - 1)) {
+                    stageStationList[currentStationID].Clear();
                     currentStationID += 1;
-                    playerScript.SetNextStation(stageStationList[(System.Int32)(currentStationID)], false);
+                    playerScript.SetNextStation(stageStationList[currentStationID], false);
                     // With awakeNextStation, the station after the new current one wakes its
                     // generators, maidens and kits early. Each flag check stops a second wake-up.
                     // The bounds test keeps currentStationID + 1 inside the array.
-                    if (currentStationID < ((System.Array)stageStationList).Length - 1 && stageStationList[(System.Int32)(currentStationID)].awakeNextStation) {
-                        if (stageStationList[(System.Int32)(currentStationID + 1)].genAwakened == false) stageStationList[(System.Int32)(currentStationID + 1)].AwakeStaticEnemyGen();
-                        if (stageStationList[(System.Int32)(currentStationID + 1)].maidenAwakened == false) stageStationList[(System.Int32)(currentStationID + 1)].AwakeMaidens();
-                        if (stageStationList[(System.Int32)(currentStationID + 1)].kitAwakened == false) stageStationList[(System.Int32)(currentStationID + 1)].AwakeKits();
+                    if (currentStationID < stageStationList.Length - 1 && stageStationList[currentStationID].awakeNextStation) {
+                        if (stageStationList[currentStationID + 1].genAwakened == false) stageStationList[currentStationID + 1].AwakeStaticEnemyGen();
+                        if (stageStationList[currentStationID + 1].maidenAwakened == false) stageStationList[currentStationID + 1].AwakeMaidens();
+                        if (stageStationList[currentStationID + 1].kitAwakened == false) stageStationList[currentStationID + 1].AwakeKits();
                     }
                     // currentStationID was just incremented, so currentStationID - 1 is always a
                     // valid index here.
-                    if (debugModeOn) UnityEngine.Debug.DrawLine(stageStationList[(System.Int32)(currentStationID - 1)].transform.position, stageStationList[(System.Int32)(currentStationID)].transform.position, UnityEngine.Color.red, 5);
+                    if (debugModeOn) UnityEngine.Debug.DrawLine(stageStationList[currentStationID - 1].transform.position, stageStationList[currentStationID].transform.position, UnityEngine.Color.red, 5);
                 }
                 else {
                     LoopHandler.needGameOverState = true;
@@ -420,12 +420,12 @@ public class StageHandler : UnityEngine.MonoBehaviour {
             colliderPlaneTransform.position =  tempVec3;
             // Only one sky is moved, the first active one in this order. Its height stays fixed
             // while x and z follow the camera.
-            if (((UnityEngine.GameObject)skyDayTransform.gameObject as UnityEngine.GameObject).activeSelf) skyDayTransform.position = new UnityEngine.Vector3(cameraTransform.position.x, skyDayTransform.position.y, cameraTransform.position.z);
-            else if (((UnityEngine.GameObject)skySunsetTransform.gameObject as UnityEngine.GameObject).activeSelf) skySunsetTransform.position = new UnityEngine.Vector3(cameraTransform.position.x, skySunsetTransform.position.y, cameraTransform.position.z);
-            else if (((UnityEngine.GameObject)skyNightTransform.gameObject as UnityEngine.GameObject).activeSelf) skyNightTransform.position = new UnityEngine.Vector3(cameraTransform.position.x, skyNightTransform.position.y, cameraTransform.position.z);
+            if (skyDayTransform.gameObject.activeSelf) skyDayTransform.position = new UnityEngine.Vector3(cameraTransform.position.x, skyDayTransform.position.y, cameraTransform.position.z);
+            else if (skySunsetTransform.gameObject.activeSelf) skySunsetTransform.position = new UnityEngine.Vector3(cameraTransform.position.x, skySunsetTransform.position.y, cameraTransform.position.z);
+            else if (skyNightTransform.gameObject.activeSelf) skyNightTransform.position = new UnityEngine.Vector3(cameraTransform.position.x, skyNightTransform.position.y, cameraTransform.position.z);
         }
         else if (stageState ==  CLEARING) {
-            ((UnityEngine.Behaviour)this).enabled = false;
+            enabled = false;
             stageState = NONE;
         }
     }
@@ -456,21 +456,21 @@ public class StageHandler : UnityEngine.MonoBehaviour {
         enemyPoolScript.Clear();
         scoreScript.Clear(false);
         stageStationList =  null;
-        if ((playerTransform != null)) UnityEngine.Object.Destroy((UnityEngine.Object)(playerTransform.gameObject as UnityEngine.GameObject));
-        if ((sightTransform != null)) UnityEngine.Object.Destroy((UnityEngine.Object)(sightTransform.gameObject as UnityEngine.GameObject));
-        var componentArray = ((UnityEngine.Component)this).GetComponentsInChildren((typeof(UnityEngine.Transform) as System.Type), true);
+        if ((playerTransform != null)) UnityEngine.Object.Destroy(playerTransform.gameObject);
+        if ((sightTransform != null)) UnityEngine.Object.Destroy(sightTransform.gameObject);
+        var componentArray = GetComponentsInChildren(typeof(UnityEngine.Transform), true);
         UnityEngine.Transform childTransform =  null;
         System.Collections.IEnumerator childEnumerator = (System.Collections.IEnumerator) componentArray.GetEnumerator();
         while (childEnumerator.MoveNext()) {
             UnityEngine.Transform childTransformLocal = (UnityEngine.Transform) childEnumerator.Current;
-            childTransform = ((UnityEngine.Transform)(childTransformLocal as UnityEngine.Transform));
-            if ((childTransform != objectTransform)) UnityEngine.Object.Destroy((UnityEngine.Object)(childTransform.gameObject as UnityEngine.GameObject));
+            childTransform = childTransformLocal;
+            if ((childTransform != objectTransform)) UnityEngine.Object.Destroy(childTransform.gameObject);
         }
         // Return the camera and render settings to the menu look, reversing Init and
         // SetupEnvRenderSettings.
         cameraTransform.position = CAM_MENU_POS;
         cameraTransform.eulerAngles = CAM_MENU_ROT;
-        ((UnityEngine.Transform)UnityEngine.Camera.main.transform).localEulerAngles = UnityEngine.Vector3.zero;
+        UnityEngine.Camera.main.transform.localEulerAngles = UnityEngine.Vector3.zero;
         UnityEngine.RenderSettings.fog = false;
         UnityEngine.RenderSettings.ambientLight = UnityEngine.Color.white;
         UnityEngine.Camera.main.backgroundColor = UnityEngine.Color.black;
@@ -480,22 +480,22 @@ public class StageHandler : UnityEngine.MonoBehaviour {
         skyDayTransform.position = UnityEngine.Vector3.zero;
         skySunsetTransform.position = UnityEngine.Vector3.zero;
         skyNightTransform.position = UnityEngine.Vector3.zero;
-        ((UnityEngine.Component)skyDayTransform).gameObject.SetActive(false);
-        ((UnityEngine.Component)skySunsetTransform).gameObject.SetActive(false);
-        ((UnityEngine.Component)skyNightTransform).gameObject.SetActive(false);
+        skyDayTransform.gameObject.SetActive(false);
+        skySunsetTransform.gameObject.SetActive(false);
+        skyNightTransform.gameObject.SetActive(false);
         UnloadInGameAssets();
     }
     /// <summary>
     /// Unlike ClearFinal, this removes only children tagged NEED_DESTROY.
     /// </summary>
     public void CleanUpScene() {
-        var componentArray = ((UnityEngine.Component)this).GetComponentsInChildren((typeof(UnityEngine.Transform) as System.Type), true);
+        var componentArray = GetComponentsInChildren(typeof(UnityEngine.Transform), true);
         UnityEngine.Transform childTransform =  null;
         System.Collections.IEnumerator childEnumerator = (System.Collections.IEnumerator) componentArray.GetEnumerator();
         while (childEnumerator.MoveNext()) {
             UnityEngine.Transform childTransformLocal = (UnityEngine.Transform) childEnumerator.Current;
-            childTransform = ((UnityEngine.Transform)(childTransformLocal as UnityEngine.Transform));
-            if ((childTransform != objectTransform) && childTransform.CompareTag(NEED_DESTROY)) UnityEngine.Object.Destroy((UnityEngine.Object)(childTransform.gameObject as UnityEngine.GameObject));
+            childTransform = childTransformLocal;
+            if ((childTransform != objectTransform) && childTransform.CompareTag(NEED_DESTROY)) UnityEngine.Object.Destroy(childTransform.gameObject);
         }
     }
     public void SaveData() {
@@ -537,17 +537,17 @@ public class StageHandler : UnityEngine.MonoBehaviour {
         // Each stagesUnlockedState entry is -1 while the stage is locked, 0 once unlocked, and the
         // best star count after that. It is only raised, so a worse replay never lowers the stored
         // stars.
-        if (ScoreHandler.starsCollectedCount > LoopHandler.stagesUnlockedState[(System.Int32)(currentStage - 1)]) LoopHandler.stagesUnlockedState[(System.Int32)(currentStage - 1)] = ScoreHandler.starsCollectedCount;
+        if (ScoreHandler.starsCollectedCount > LoopHandler.stagesUnlockedState[currentStage - 1]) LoopHandler.stagesUnlockedState[currentStage - 1] = ScoreHandler.starsCollectedCount;
         var totalStarsCollected = 0;
         // Skip negative entries, so locked stages (-1) do not reduce the star total.
-        for (var k = 0; k < ((System.Array)LoopHandler.stagesUnlockedState).Length; k++) if (LoopHandler.stagesUnlockedState[(System.Int32)(k)] > 0) totalStarsCollected += LoopHandler.stagesUnlockedState[(System.Int32)(k)];
+        for (var k = 0; k < LoopHandler.stagesUnlockedState.Length; k++) if (LoopHandler.stagesUnlockedState[k] > 0) totalStarsCollected += LoopHandler.stagesUnlockedState[k];
         // A locked stage k unlocks when stage k-1 has at least one star and the total stars reach
         // starsNeededForNextStage. The scan runs upward from k = 1 and reads the state of k-1, so
         // one save can unlock a chain of stages. For example, if stage 0 gets 1 star and stage 1
         // unlocks, stage 1 is set to 0 stars and does not unlock stage 2 in the same pass. While
         // starsNeededForNextStage is still -1, the star check always passes.
-        for (var k = 1; k < ((System.Array)LoopHandler.stagesUnlockedState).Length; k++) if (LoopHandler.stagesUnlockedState[(System.Int32)(k - 1)] > 0 && LoopHandler.stagesUnlockedState[(System.Int32)(k)] ==  -1 && totalStarsCollected >= starsNeededForNextStage) {
-            LoopHandler.stagesUnlockedState[(System.Int32)(k)] = 0;
+        for (var k = 1; k < LoopHandler.stagesUnlockedState.Length; k++) if (LoopHandler.stagesUnlockedState[k - 1] > 0 && LoopHandler.stagesUnlockedState[k] ==  -1 && totalStarsCollected >= starsNeededForNextStage) {
+            LoopHandler.stagesUnlockedState[k] = 0;
             UnityEngine.PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("stage", (object)k), "State"), (System.Int32)(LoopHandler.stagesUnlockedState[(System.Int32)(k)]));
         }
         UnityEngine.PlayerPrefs.SetInt("availableCoins", (System.Int32)(LoopHandler.availableCoins));
@@ -557,7 +557,7 @@ public class StageHandler : UnityEngine.MonoBehaviour {
         // A three-star result marks the stage's missions as complete. Nothing here resets this
         // flag to 0.
         if (ScoreHandler.starsCollectedCount ==  3) {
-            LoopHandler.missionsGlobalStatus[(System.Int32)(currentStage - 1)] = 1;
+            LoopHandler.missionsGlobalStatus[currentStage - 1] = 1;
             UnityEngine.PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition("missionsGlobalStatus-", (object)(currentStage - 1)), (System.Int32)(LoopHandler.missionsGlobalStatus[(System.Int32)(currentStage - 1)]));
         }
         // Write all keys set above to disk in one call.
@@ -654,12 +654,12 @@ public class StageHandler : UnityEngine.MonoBehaviour {
         var done = false;
         while ((!done)) {
             done = true;
-            for (var k = 0; k < ((System.Array)stageStationList).Length - 1; k++) {
-                var stat01 = (StationHandler)(stageStationList[(System.Int32)(k)] as StationHandler);
-                var stat02 = (StationHandler)(stageStationList[(System.Int32)(k + 1)] as StationHandler);
+            for (var k = 0; k < stageStationList.Length - 1; k++) {
+                var stat01 = stageStationList[k];
+                var stat02 = stageStationList[k + 1];
                 if (stat01.stationID > stat02.stationID) {
-                    stageStationList[(System.Int32)(k)] = (StationHandler)(stat02 as StationHandler);
-                    stageStationList[(System.Int32)(k + 1)] = (StationHandler)(stat01 as StationHandler);
+                    stageStationList[k] = stat02;
+                    stageStationList[k + 1] = stat01;
                     done = false;
                 }
             }
