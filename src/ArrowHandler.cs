@@ -25,40 +25,40 @@ public class ArrowHandler : UnityEngine.MonoBehaviour
 
     public virtual void Update()
     {
-        float num = (float) 0;
-        float num2 = UnityEngine.Time.deltaTime;
+        float distance = 0f;
+        float deltaTime = UnityEngine.Time.deltaTime;
         // Clamps the frame step to 1/16 s so a long stall cannot throw the arrow far past delta in
         // one frame.
-        if (num2 > 0.0625f)
+        if (deltaTime > 0.0625f)
         {
-            num2 = 0.0625f;
+            deltaTime = 0.0625f;
         }
         dirVector.x = eTransform.position.x - pointingTransform.position.x;
         dirVector.y = eTransform.position.y - pointingTransform.position.y;
         dirVector.Normalize();
         
-        num = (float)0;
+        distance = 0f;
         // Phase 0 moves toward the target three times faster than phase 1 moves back out.
         if (slideDir == 0)
         {
-            eTransform.localPosition -= dirVector * num2 * speed * 3;
-            num = UnityEngine.Vector3.Distance(eTransform.localPosition, originalPos);
+            eTransform.localPosition -= dirVector * deltaTime * speed * 3;
+            distance = UnityEngine.Vector3.Distance(eTransform.localPosition, originalPos);
             // Stepping back after the switch keeps the arrow within delta of originalPos; it would
             // otherwise drift one frame further each cycle.
-            if (num > delta)
+            if (distance > delta)
             {
                 slideDir = 1;
-                eTransform.localPosition += dirVector * num2 * speed * 3;
+                eTransform.localPosition += dirVector * deltaTime * speed * 3;
             }
         }
         else if (slideDir == 1)
         {
-            eTransform.localPosition += dirVector * num2 * speed;
-            num = UnityEngine.Vector3.Distance(eTransform.localPosition, originalPos);
-            if (num > delta)
+            eTransform.localPosition += dirVector * deltaTime * speed;
+            distance = UnityEngine.Vector3.Distance(eTransform.localPosition, originalPos);
+            if (distance > delta)
             {
                 slideDir = 0;
-                eTransform.localPosition -= dirVector * num2 * speed;
+                eTransform.localPosition -= dirVector * deltaTime * speed;
             }
         }
     }
