@@ -9,7 +9,7 @@ public class ButtonStandardHandler : UnityEngine.MonoBehaviour
     public bool fixColor;
     public UnityEngine.Color pressedColor = UnityEngine.Color.cyan;
     public UnityEngine.Color baseColor = UnityEngine.Color.white;
-    private float changeColorTimer = (float) 0;
+    private float changeColorTimer = 0f;
     private UnityEngine.Vector3 baseScale = UnityEngine.Vector3.zero;
     private UnityEngine.MeshRenderer buttonRenderer;
     private UnityEngine.Transform buttonTransform;
@@ -44,7 +44,7 @@ public class ButtonStandardHandler : UnityEngine.MonoBehaviour
          enabled = true;
         state = PRESSED;
         graphicFxType = COLOR_CHANGE;
-        changeColorTimer = (float) 0;
+        changeColorTimer = 0f;
         if (!fixColor)
         {
             buttonRenderer.material.color = baseColor;
@@ -71,7 +71,7 @@ public class ButtonStandardHandler : UnityEngine.MonoBehaviour
          enabled = true;
         state = PRESSED;
         graphicFxType = gfxType;
-        changeColorTimer = (float) 0;
+        changeColorTimer = 0f;
         if (!fixColor)
         {
             buttonRenderer.material.color = baseColor;
@@ -81,10 +81,10 @@ public class ButtonStandardHandler : UnityEngine.MonoBehaviour
 
     public virtual void Update()
     {
-        float num = UnityEngine.Time.deltaTime;
-        if (num > 0.0625f)
+        float deltaTime = UnityEngine.Time.deltaTime;
+        if (deltaTime > 0.0625f)
         {
-            num = 0.0625f;
+            deltaTime = 0.0625f;
         }
         if (state == PRESSED)
         {
@@ -92,7 +92,7 @@ public class ButtonStandardHandler : UnityEngine.MonoBehaviour
             {
                 // At 4 units per second the tint reaches pressedColor in about 0.25 s, since Lerp
                 // clamps the timer at 1.
-                changeColorTimer += num * 4;
+                changeColorTimer += deltaTime * 4;
                 buttonRenderer.material.color = UnityEngine.Color.Lerp(baseColor, pressedColor, changeColorTimer);
                 // Exact equality holds only once the timer reaches 1 and Lerp returns pressedColor
                 // itself.
@@ -107,7 +107,7 @@ public class ButtonStandardHandler : UnityEngine.MonoBehaviour
                 UnityEngine.Vector3 localScale = buttonTransform.localScale;
                 // Shrinks by 4 x dt of the current scale each frame, so the step gets smaller as
                 // the button shrinks; z is left unchanged.
-                buttonTransform.localScale = buttonTransform.localScale - new UnityEngine.Vector3(localScale.x * num * 4, localScale.y * num * 4, (float) 0);
+                buttonTransform.localScale = buttonTransform.localScale - new UnityEngine.Vector3(localScale.x * deltaTime * 4, localScale.y * deltaTime * 4, 0f);
                 if (buttonTransform.localScale.x <= (baseScale.x * 0.7f) || (buttonTransform.localScale.y <= (baseScale.y * 0.7f)))
                 {
                     state = WAITING;
@@ -136,7 +136,7 @@ public class ButtonStandardHandler : UnityEngine.MonoBehaviour
     {
         enabled = false;
         state = RELEASED;
-        changeColorTimer = (float) 0;
+        changeColorTimer = 0f;
         if (!fixColor)
         {
             buttonRenderer.material.color = baseColor;
