@@ -72,10 +72,10 @@ public class FxPlayerHitHandler : MonoBehaviour
 		{
 			return;
 		}
-		float num = Time.deltaTime;
-		if (num > 0.0625f)
+		float deltaTime = Time.deltaTime;
+		if (deltaTime > 0.0625f)
 		{
-			num = 0.0625f;
+			deltaTime = 0.0625f;
 		}
 		if (PlayerHandler.state == PlayerHandler.DEAD && state != DEAD)
 		{
@@ -87,7 +87,7 @@ public class FxPlayerHitHandler : MonoBehaviour
 			tmpVec = objectTransform.localEulerAngles;
 			tmpVec.z = rndRot;
 			objectTransform.localEulerAngles = tmpVec;
-			fxColor.a = Mathf.Clamp(fxColor.a + 2f * num, 0f, 1f);
+			fxColor.a = Mathf.Clamp(fxColor.a + 2f * deltaTime, 0f, 1f);
 			objectRenderer.material.SetColor("_TintColor", fxColor);
 			if (fxColor.a >= 1f)
 			{
@@ -102,12 +102,12 @@ public class FxPlayerHitHandler : MonoBehaviour
 				tmpVec = objectTransform.localEulerAngles;
 				tmpVec.z = rndRot;
 				objectTransform.localEulerAngles = tmpVec;
-				deadTimer += num;
+				deadTimer += deltaTime;
 				if (deadTimer >= DEAD_TIMER_TTL && fxColor.a <= 0f)
 				{
 					FreeElement();
 				}
-				fxColor.a = Mathf.Clamp(fxColor.a - 2f * num, 0f, 1f);
+				fxColor.a = Mathf.Clamp(fxColor.a - 2f * deltaTime, 0f, 1f);
 				objectRenderer.material.SetColor("_TintColor", fxColor);
 			}
 		}

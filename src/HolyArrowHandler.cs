@@ -87,8 +87,8 @@ public class HolyArrowHandler : MonoBehaviour
 		}
 		else
 		{
-			Vector3 vector = Vector3.RotateTowards(parentTransform.forward, dirVec, 360f, 0f);
-			parentTransform.rotation = Quaternion.LookRotation(vector);
+			Vector3 targetDir = Vector3.RotateTowards(parentTransform.forward, dirVec, 360f, 0f);
+			parentTransform.rotation = Quaternion.LookRotation(targetDir);
 		}
 		scaleToReach = 1f;
 		speed = SPEED;
@@ -113,10 +113,10 @@ public class HolyArrowHandler : MonoBehaviour
 		{
 			return;
 		}
-		float num = Time.deltaTime;
-		if (num > 0.0625f)
+		float deltaTime = Time.deltaTime;
+		if (deltaTime > 0.0625f)
 		{
-			num = 0.0625f;
+			deltaTime = 0.0625f;
 		}
 		if (PlayerHandler.state == PlayerHandler.DEAD && state != DEAD)
 		{
@@ -125,14 +125,14 @@ public class HolyArrowHandler : MonoBehaviour
 		if (state == BORN)
 		{
 			tmpVec = dirVec * speed;
-			tmpVec = tmpVec * num;
+			tmpVec = tmpVec * deltaTime;
 			parentTransform.position = parentTransform.position + tmpVec;
 			distanceCovered += Mathf.Sqrt(tmpVec.sqrMagnitude);
-			tmpVec.x = objectTransform.localScale.x + 15f * num;
+			tmpVec.x = objectTransform.localScale.x + 15f * deltaTime;
 			tmpVec.y = (tmpVec.z = tmpVec.x);
 			objectTransform.localScale = tmpVec;
 			Vector2 mainTextureOffset = objectRenderer.material.mainTextureOffset;
-			mainTextureOffset.x = objectRenderer.material.mainTextureOffset.x + num * 1.8f;
+			mainTextureOffset.x = objectRenderer.material.mainTextureOffset.x + deltaTime * 1.8f;
 			objectRenderer.material.mainTextureOffset = mainTextureOffset;
 			if (objectRenderer.material.mainTextureOffset.x > 1f)
 			{
@@ -152,7 +152,7 @@ public class HolyArrowHandler : MonoBehaviour
 			if (state == LIVE)
 			{
 				tmpVec = dirVec * speed;
-				tmpVec = tmpVec * num;
+				tmpVec = tmpVec * deltaTime;
 				parentTransform.position = parentTransform.position + tmpVec;
 				distanceCovered += Mathf.Sqrt(tmpVec.sqrMagnitude);
 				if (distanceCovered >= MAX_DISTANCE)
@@ -160,7 +160,7 @@ public class HolyArrowHandler : MonoBehaviour
 					state = DEAD;
 				}
 				Vector2 mainTextureOffset3 = objectRenderer.material.mainTextureOffset;
-				mainTextureOffset3.x = objectRenderer.material.mainTextureOffset.x + num * 1.8f;
+				mainTextureOffset3.x = objectRenderer.material.mainTextureOffset.x + deltaTime * 1.8f;
 				objectRenderer.material.mainTextureOffset = mainTextureOffset3;
 				if (objectRenderer.material.mainTextureOffset.x > 1f)
 				{
@@ -177,15 +177,15 @@ public class HolyArrowHandler : MonoBehaviour
 					{
 						parentCollider.enabled = false;
 					}
-					speed -= 2f * num;
+					speed -= 2f * deltaTime;
 					if (speed < 0f)
 					{
 						speed = 0f;
 					}
 					tmpVec = dirVec * speed;
-					tmpVec = tmpVec * num;
+					tmpVec = tmpVec * deltaTime;
 					parentTransform.position = parentTransform.position + tmpVec;
-					tmpVec.x = objectTransform.localScale.x - SCALE_SPEED * num;
+					tmpVec.x = objectTransform.localScale.x - SCALE_SPEED * deltaTime;
 					tmpVec.y = (tmpVec.z = tmpVec.x);
 					objectTransform.localScale = tmpVec;
 					if (objectTransform.localScale.x <= 0f)
@@ -205,7 +205,7 @@ public class HolyArrowHandler : MonoBehaviour
 							arrowParticles2.enableEmission = false;
 						}
 						Color startColor = arrowParticles1.startColor;
-						startColor.a = arrowParticles1.startColor.a - num;
+						startColor.a = arrowParticles1.startColor.a - deltaTime;
 						arrowParticles1.startColor = startColor;
 						if (arrowParticles1.startColor.a <= 0f)
 						{
