@@ -186,10 +186,10 @@ public class BonusHandler : MonoBehaviour
 			}
 			// Each how-to text is shown once: the flag is set to 1 and saved, so later kits of
 			// that type do not pause the game again.
-			if (howToIndex != -1 && LoopHandler.enableHowToPlay == 1 && LoopHandler.howToTextsNeededList[howToIndex] == 0)
+			if (howToIndex != -1 && LoopHandler.enableHowToPlay == 1 && LoopHandler.howToTextsNeededList[howToIndex] == HowToPrefab.NOT_SHOWN_YET)
 			{
 				LoopHandler.needHowToPlayPause = true;
-				LoopHandler.howToTextsNeededList[howToIndex] = 1;
+				LoopHandler.howToTextsNeededList[howToIndex] = HowToPrefab.SHOWED_ONCE;
 				PlayerPrefs.SetInt("howTo" + howToIndex + "-show", LoopHandler.howToTextsNeededList[howToIndex]);
 			}
 			// The parent turns to the camera, while scale and bob act on this child, so facing and
