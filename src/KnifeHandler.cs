@@ -54,8 +54,7 @@ public class KnifeHandler : MonoBehaviour
         
         isFree = false;
         
-        CapsuleCollider tmpCollider = null;
-        tmpCollider = (CapsuleCollider) gameObject.collider;
+        CapsuleCollider tmpCollider = (CapsuleCollider) gameObject.collider;
         tmpCollider.enabled = true;
         tmpCollider.radius = 0.275f;
         tmpCollider.isTrigger = true;
@@ -77,10 +76,10 @@ public class KnifeHandler : MonoBehaviour
         dirVec.z = tmpVec.z - tmpVec2.z;
         dirVec.Normalize();
         
-        float tmpFloat = Vector3.Angle(dirVec, objectTransform.forward);
+        float angle = Vector3.Angle(dirVec, objectTransform.forward);
         // When the knife faces directly away from the target, RotateTowards has no single rotation
         // axis, so the turn is done as an explicit 180° yaw.
-        if(Mathf.Approximately(tmpFloat, 180f)) objectTransform.Rotate(0, 180, 0);
+        if(Mathf.Approximately(angle, 180f)) objectTransform.Rotate(0, 180, 0);
         else
         {
             Vector3 targetDir = Vector3.RotateTowards(objectTransform.forward, dirVec, 360, 0);
@@ -146,8 +145,7 @@ public class KnifeHandler : MonoBehaviour
             // once.
             if(!gameObject.rigidbody.useGravity)
             {
-                CapsuleCollider tmpCollider = null;
-                tmpCollider = (CapsuleCollider) gameObject.collider;
+                CapsuleCollider tmpCollider = (CapsuleCollider) gameObject.collider;
                 tmpCollider.radius = 0.05f;
                 tmpCollider.isTrigger = false;
                 gameObject.rigidbody.useGravity = true;
@@ -165,8 +163,7 @@ public class KnifeHandler : MonoBehaviour
             if(deadTimer >= FADE_OUT_TTL)
             {
                 gameObject.collider.enabled = false;
-                Vector3 tmpPos = Vector3.zero;
-                tmpPos = objectTransform.position;
+                Vector3 tmpPos = objectTransform.position;
                 tmpPos.y -= 0.5f * deltaTime;
                 objectTransform.position = tmpPos;
             }
