@@ -116,7 +116,7 @@ public class EnvHandler : MonoBehaviour{
 				}
 				// The swing is ±2.5 degrees on all three axes; the angle keeps growing without
 				// wrapping, which Sin tolerates.
-				tmpValue = (float)(Mathf.Sin(bushEnvDataList[i].angle) * 2.5f);
+				tmpValue = Mathf.Sin(bushEnvDataList[i].angle) * 2.5f;
 				bushEnvDataList[i].objectTransform.localEulerAngles = new Vector3(tmpValue,tmpValue,tmpValue);
 			}
 		}
@@ -129,7 +129,7 @@ public class EnvHandler : MonoBehaviour{
 					treeEnvDataList[i].angle -= dt * treeEnvDataList[i].speed;
 				}
 				// Trees swing less, ±1.5 degrees.
-				tmpValue = (float)(Mathf.Sin(treeEnvDataList[i].angle) * 1.5f);
+				tmpValue = Mathf.Sin(treeEnvDataList[i].angle) * 1.5f;
 				treeEnvDataList[i].objectTransform.localEulerAngles = new Vector3(tmpValue,tmpValue,tmpValue);
 			}
 		}
