@@ -4,11 +4,11 @@ using UnityEngine;
 public class PlayerShotHandler : MonoBehaviour 
 {
 	[System.NonSerialized]
-	static int BORN = new int();
+	static int BORN = 0;
   [System.NonSerialized]
-  static int ON_AIR = new int();
+  static int ON_AIR = 0;
 	[System.NonSerialized]
-	public static int TYPE_AXE = new int();
+	public static int TYPE_AXE = 0;
 	
 	[HideInInspector]
   public bool isFree = true;
