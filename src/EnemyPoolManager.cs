@@ -137,7 +137,6 @@ public class EnemyPoolManager : MonoBehaviour
         if(count <= 0) return null;
         UnityScript.Lang.Array tmpArray = new UnityScript.Lang.Array();
         EnemyHandler[] typeArray = null;
-        EnemyHandler tmpPool = null;
         
         // An unknown type leaves typeArray null, and the foreach below then throws.
         if(type == EnemyHandler.ZOMBIE) typeArray = enemy01List;
@@ -145,19 +144,18 @@ public class EnemyPoolManager : MonoBehaviour
         else if(type == EnemyHandler.VAMPIRE || type == EnemyHandler.VAMPIRE_M || type == EnemyHandler.VAMPIRE_F) typeArray = enemy03List;
         else if(type == EnemyHandler.CROW) typeArray = enemy04List;
         
-        foreach(EnemyHandler pool in typeArray)
+        foreach(EnemyHandler enemy in typeArray)
         {
-            tmpPool = pool;
             // The generic VAMPIRE type takes either sex; a sexed type skips the other sex.
-            if((type == EnemyHandler.VAMPIRE_M || type == EnemyHandler.VAMPIRE_F) && type != tmpPool.enemySubType) continue;
+            if((type == EnemyHandler.VAMPIRE_M || type == EnemyHandler.VAMPIRE_F) && type != enemy.enemySubType) continue;
             
-            if(!tmpPool.isAssigned)
+            if(!enemy.isAssigned)
 			{
                 count--;
 				// Setting isAssigned here is what keeps the next fetch from handing out the same
 				// instance.
-				tmpPool.isAssigned = true;
-                tmpArray.Add(tmpPool);
+				enemy.isAssigned = true;
+                tmpArray.Add(enemy);
                 if(count <= 0)
                 {
                     break;
@@ -176,19 +174,17 @@ public class EnemyPoolManager : MonoBehaviour
         if(count <= 0) return null;
         UnityScript.Lang.Array tmpArray = new UnityScript.Lang.Array();
         MaidenHandler[] typeArray = null;
-        MaidenHandler tmpPool = null;
         
         if(type == EnemyHandler.MAIDEN) typeArray = maidenList;
         
-        foreach(MaidenHandler pool in typeArray)
+        foreach(MaidenHandler maiden in typeArray)
         {
-            tmpPool = pool;
             
-            if(!tmpPool.isAssigned)
+            if(!maiden.isAssigned)
 			{
                 count--;
-				tmpPool.isAssigned = true;
-                tmpArray.Add(tmpPool);
+				maiden.isAssigned = true;
+                tmpArray.Add(maiden);
                 if(count <= 0)
                 {
                     break;
