@@ -136,9 +136,9 @@ public class HolyArrowHandler : MonoBehaviour
 			objectRenderer.material.mainTextureOffset = mainTextureOffset;
 			if (objectRenderer.material.mainTextureOffset.x > 1f)
 			{
-				Vector2 mainTextureOffset2 = objectRenderer.material.mainTextureOffset;
-				mainTextureOffset2.x = objectRenderer.material.mainTextureOffset.x - 1f;
-				objectRenderer.material.mainTextureOffset = mainTextureOffset2;
+				Vector2 wrappedOffset = objectRenderer.material.mainTextureOffset;
+				wrappedOffset.x = objectRenderer.material.mainTextureOffset.x - 1f;
+				objectRenderer.material.mainTextureOffset = wrappedOffset;
 			}
 			if (objectTransform.localScale.x >= scaleToReach)
 			{
@@ -159,14 +159,14 @@ public class HolyArrowHandler : MonoBehaviour
 				{
 					state = DEAD;
 				}
-				Vector2 mainTextureOffset3 = objectRenderer.material.mainTextureOffset;
-				mainTextureOffset3.x = objectRenderer.material.mainTextureOffset.x + deltaTime * 1.8f;
-				objectRenderer.material.mainTextureOffset = mainTextureOffset3;
+				Vector2 mainTextureOffset = objectRenderer.material.mainTextureOffset;
+				mainTextureOffset.x = objectRenderer.material.mainTextureOffset.x + deltaTime * 1.8f;
+				objectRenderer.material.mainTextureOffset = mainTextureOffset;
 				if (objectRenderer.material.mainTextureOffset.x > 1f)
 				{
-					Vector2 mainTextureOffset4 = objectRenderer.material.mainTextureOffset;
-					mainTextureOffset4.x = objectRenderer.material.mainTextureOffset.x - 1f;
-					objectRenderer.material.mainTextureOffset = mainTextureOffset4;
+					Vector2 wrappedOffset = objectRenderer.material.mainTextureOffset;
+					wrappedOffset.x = objectRenderer.material.mainTextureOffset.x - 1f;
+					objectRenderer.material.mainTextureOffset = wrappedOffset;
 				}
 			}
 			else
@@ -209,15 +209,15 @@ public class HolyArrowHandler : MonoBehaviour
 						arrowParticles1.startColor = startColor;
 						if (arrowParticles1.startColor.a <= 0f)
 						{
-							Color startColor2 = arrowParticles1.startColor;
-							startColor2.a = 0f;
-							arrowParticles1.startColor = startColor2;
+							Color clearedColor = arrowParticles1.startColor;
+							clearedColor.a = 0f;
+							arrowParticles1.startColor = clearedColor;
 							arrowParticles1.gameObject.SetActive(false);
 							arrowParticles2.gameObject.SetActive(false);
 						}
-						Color startColor3 = arrowParticles2.startColor;
-						startColor3.a = arrowParticles1.startColor.a;
-						arrowParticles2.startColor = startColor3;
+						Color startColor2 = arrowParticles2.startColor;
+						startColor2.a = arrowParticles1.startColor.a;
+						arrowParticles2.startColor = startColor2;
 					}
 				}
 			}
