@@ -64,22 +64,22 @@ public class EnvHandler : MonoBehaviour{
 			}
 		}
 
-		Transform[] BushList = (Transform[])tmpBushList.ToBuiltin(typeof(Transform));
-		Transform[] TreeList = (Transform[])tmpTreeList.ToBuiltin(typeof(Transform));
+		Transform[] bushList = (Transform[])tmpBushList.ToBuiltin(typeof(Transform));
+		Transform[] treeList = (Transform[])tmpTreeList.ToBuiltin(typeof(Transform));
 		
-		bushEnvDataList = new EnvElementData[BushList.Length];
-		treeEnvDataList = new EnvElementData[TreeList.Length];
+		bushEnvDataList = new EnvElementData[bushList.Length];
+		treeEnvDataList = new EnvElementData[treeList.Length];
 		
 		int i = 0;
 		for (i = 0; i < bushEnvDataList.Length; i++) {
 			// Random speed in [0.5, 1.5) and dir 0 or 1 (the int Range excludes 2), so
 			// neighbouring bushes sway out of step.
-			bushEnvDataList[i] = new EnvElementData(0, UnityEngine.Random.Range(0.5f, 1.5f), UnityEngine.Random.Range(0,2), BushList[i].transform, BushList[i].renderer);
+			bushEnvDataList[i] = new EnvElementData(0, UnityEngine.Random.Range(0.5f, 1.5f), UnityEngine.Random.Range(0,2), bushList[i].transform, bushList[i].renderer);
 		}
 
 		for (i = 0; i < treeEnvDataList.Length; i++) {
 			// Trees sway at half the bush speed range, [0.25, 0.75).
-			treeEnvDataList[i] = new EnvElementData(0, UnityEngine.Random.Range(0.25f,0.75f), UnityEngine.Random.Range(0,2), TreeList[i].transform, TreeList[i].renderer);
+			treeEnvDataList[i] = new EnvElementData(0, UnityEngine.Random.Range(0.25f,0.75f), UnityEngine.Random.Range(0,2), treeList[i].transform, treeList[i].renderer);
 		}
 
 	}
