@@ -50,7 +50,7 @@ public class EnemyGenerator : MonoBehaviour
     /// <summary>
     /// This is the minimum time, in seconds, between dynamic releases.
     /// </summary>
-    public float basicGenTTL = (float)1;
+    public float basicGenTTL = 1f;
     public float extraRandomGenTTL;
     public int enemyZombieCount;
     public int enemyVampireCount;
@@ -85,15 +85,15 @@ public class EnemyGenerator : MonoBehaviour
         this.genState = NONE;
         this.genType = DYNAMIC;
         this.dynGenMode = DYN_SEQUENCE_FULL;
-        this.basicGenTTL = (float)1;
+        this.basicGenTTL = 1f;
         this.pathNodeList = new Transform[0];
         this.enemyProxyList = null;
         this.enemyZombieList = null;
         this.enemyVampireList = null;
         this.enemyWerewolfList = null;
         this.enemyCrowList = null;
-        this.waitTimer = default(float);
-        this.additionalTTL = default(float);
+        this.waitTimer = 0f;
+        this.additionalTTL = 0f;
         // NONE here means no type has been chosen yet, so the first dynamic release takes the
         // first type in the fixed order that still has enemies.
         this.currentEnemySeq = NONE;
@@ -122,16 +122,14 @@ public class EnemyGenerator : MonoBehaviour
         // generator's own transform.
         if (this.genType == STATIC)
         {
-            this.enemyZombieCount = (int)0;
-            this.enemyVampireCount = (int)0;
-            this.enemyWerewolfCount = (int)0;
-            this.enemyCrowCount = (int)0;
+            this.enemyZombieCount = 0;
+            this.enemyVampireCount = 0;
+            this.enemyWerewolfCount = 0;
+            this.enemyCrowCount = 0;
             Component[] enemyGenChilds = this.objectTransform.GetComponentsInChildren(typeof(Transform));
-            int countIndex = 0;
-            Component[] countChildList = enemyGenChilds;
-            for (countIndex = (int)0; countIndex < countChildList.Length; countIndex++)
+            for (int countIndex = 0; countIndex < enemyGenChilds.Length; countIndex++)
             {
-                Component child = countChildList[countIndex];
+                Component child = enemyGenChilds[countIndex];
                 if (((Transform)child).gameObject.name == StageHandler.ZOMBIE)
                 {
                     this.enemyZombieCount++;
@@ -157,14 +155,12 @@ public class EnemyGenerator : MonoBehaviour
             // The marker array is sized to exactly the matched children, so the second pass fills
             // every slot.
             this.enemyProxyList = new Transform[this.enemyZombieCount + this.enemyVampireCount + this.enemyWerewolfCount + this.enemyCrowCount];
-            int proxyIndex = 0;
-            Component[] proxyChildList = enemyGenChilds;
-            for (proxyIndex = (int)0; proxyIndex < proxyChildList.Length; proxyIndex++)
+            for (int proxyIndex = 0; proxyIndex < enemyGenChilds.Length; proxyIndex++)
             {
-                Component child = proxyChildList[proxyIndex];
+                Component child = enemyGenChilds[proxyIndex];
                 if (child.gameObject.name == StageHandler.ZOMBIE || child.gameObject.name == StageHandler.VAMPIRE || child.gameObject.name == StageHandler.WEREWOLF || child.gameObject.name == StageHandler.CROW)
                 {
-                    this.enemyProxyList[(int)counter] = (Transform)child;
+                    this.enemyProxyList[counter] = (Transform)child;
                     counter++;
                 }
             }
@@ -179,10 +175,10 @@ public class EnemyGenerator : MonoBehaviour
         this.enemyCrowList = EnemyPoolManager.FetchFreeEnemiesFromPool(this.enemyCrowCount, EnemyHandler.CROW);
         // Each count is reset to what the pool actually supplied, so a generator never waits on
         // enemies it could not get.
-        if ((this.enemyZombieList != null)) this.enemyZombieCount = (int)this.enemyZombieList.Length; else this.enemyZombieCount = (int)0;
-        if ((this.enemyVampireList != null)) this.enemyVampireCount = (int)this.enemyVampireList.Length; else this.enemyVampireCount = (int)0;
-        if ((this.enemyWerewolfList != null)) this.enemyWerewolfCount = (int)this.enemyWerewolfList.Length; else this.enemyWerewolfCount = (int)0;
-        if ((this.enemyCrowList != null)) this.enemyCrowCount = (int)this.enemyCrowList.Length; else this.enemyCrowCount = (int)0;
+        if ((this.enemyZombieList != null)) this.enemyZombieCount = this.enemyZombieList.Length; else this.enemyZombieCount = 0;
+        if ((this.enemyVampireList != null)) this.enemyVampireCount = this.enemyVampireList.Length; else this.enemyVampireCount = 0;
+        if ((this.enemyWerewolfList != null)) this.enemyWerewolfCount = this.enemyWerewolfList.Length; else this.enemyWerewolfCount = 0;
+        if ((this.enemyCrowList != null)) this.enemyCrowCount = this.enemyCrowList.Length; else this.enemyCrowCount = 0;
         // The station is stored after the fetch, and every released enemy receives it.
         this.currentStation = station;
     }
@@ -195,8 +191,7 @@ public class EnemyGenerator : MonoBehaviour
         // Caps the step at 0.0625 s, one sixteenth of a second. After a hitch, a long frame then
         // adds at most that much to waitTimer, so one slow frame cannot cover a whole spawn
         // interval. For example, a 0.5 s frame counts as 0.0625 s.
-        if ((deltaTime > 0.0625f)) deltaTime = (float)0.0625f;
-        EnemyHandler enemyElement = null;
+        if ((deltaTime > 0.0625f)) deltaTime = 0.0625f;
         EnemyHandler[] enemyElementList = null;
 
         // BORN waits for the optional door. A closed door is started here, and spawning begins
@@ -242,11 +237,10 @@ public class EnemyGenerator : MonoBehaviour
                         {
                             foreach (EnemyHandler enemy in enemyElementList)
                             {
-                                enemyElement = enemy;
                                 // Only a free element is started, and only one per marker.
-                                if (((enemyElement != null && ((EnemyHandler)enemyElement).isFree)))
+                                if (((enemy != null && enemy.isFree)))
                                 {
-                                    ((EnemyHandler)enemyElement).InitElement(proxy.position, Vector3.zero, this.enemyStartState, this.enemyBaseSpeed, StageHandler.enemyPriorityCounter, this.pathNodeList, this.currentStation, true);
+                                    enemy.InitElement(proxy.position, Vector3.zero, this.enemyStartState, this.enemyBaseSpeed, StageHandler.enemyPriorityCounter, this.pathNodeList, this.currentStation, true);
                                     if (enemyElementList == this.enemyZombieList) this.enemyZombieCount--;
                                     else if (enemyElementList == this.enemyVampireList) this.enemyVampireCount--;
                                     else if (enemyElementList == this.enemyWerewolfList) this.enemyWerewolfCount--;
@@ -257,7 +251,7 @@ public class EnemyGenerator : MonoBehaviour
                                     StageHandler.enemyPriorityCounter++;
                                     // Each STATIC release adds 0.2 s to the station's enemy delay.
                                     // For example, five markers filled add 1.0 s.
-                                    this.currentStation.stationEnemyDelayTTL += (float)0.2f;
+                                    this.currentStation.stationEnemyDelayTTL += 0.2f;
                                     break;
                                 }
                             }
@@ -276,8 +270,7 @@ public class EnemyGenerator : MonoBehaviour
                     {
                         foreach (EnemyHandler enemy in this.enemyZombieList)
                         {
-                            enemyElement = enemy;
-                            if (enemyElement != null && !enemyElement.isFree)
+                            if (enemy != null && !enemy.isFree)
                             {
                                 isZombieFree = false;
                                 break;
@@ -288,8 +281,7 @@ public class EnemyGenerator : MonoBehaviour
                     {
                         foreach (EnemyHandler enemy in this.enemyVampireList)
                         {
-                            enemyElement = enemy;
-                            if (enemyElement != null && !enemyElement.isFree)
+                            if (enemy != null && !enemy.isFree)
                             {
                                 isVampireFree = false;
                                 break;
@@ -300,8 +292,7 @@ public class EnemyGenerator : MonoBehaviour
                     {
                         foreach (EnemyHandler enemy in this.enemyWerewolfList)
                         {
-                            enemyElement = enemy;
-                            if (enemyElement != null && !enemyElement.isFree)
+                            if (enemy != null && !enemy.isFree)
                             {
                                 isWerewolfFree = false;
                                 break;
@@ -312,8 +303,7 @@ public class EnemyGenerator : MonoBehaviour
                     {
                         foreach (EnemyHandler enemy in this.enemyCrowList)
                         {
-                            enemyElement = enemy;
-                            if (enemyElement != null && !enemyElement.isFree)
+                            if (enemy != null && !enemy.isFree)
                             {
                                 isCrowFree = false;
                                 break;
@@ -374,12 +364,11 @@ public class EnemyGenerator : MonoBehaviour
     /// </summary>
     private void GenerateDynamicEnemy(float dt)
     {
-        EnemyHandler enemyElement = null;
-        var availableProbRange = default(int);
-        var zombieProbablility = default(int);
-        var vampireProbablility = default(int);
-        var werewolfProbablility = default(int);
-        var crowProbablility = default(int);
+        int availableProbRange = 0;
+        int zombieProbablility = 0;
+        int vampireProbablility = 0;
+        int werewolfProbablility = 0;
+        int crowProbablility = 0;
         int currentEnemyType = 0;
         // There is one branch per type, tried in zombie, vampire, werewolf, crow order. A branch
         // runs only if its type has enemies left and either no type is chosen (NONE) or this type
@@ -398,22 +387,21 @@ public class EnemyGenerator : MonoBehaviour
                 {
                     // The timer resets only when an interval completes, so time spent in the other
                     // branches never builds up here.
-                    this.waitTimer = (int)0;
+                    this.waitTimer = 0f;
                     // The count drops before the pool list is searched, so it falls even when no
                     // free element is found in this pass. The DEAD check in Update relies on these
                     // counts reaching zero.
-                    this.enemyZombieCount = (int)this.enemyZombieCount - 1;
+                    this.enemyZombieCount = this.enemyZombieCount - 1;
                     foreach (EnemyHandler enemy in this.enemyZombieList)
                     {
-                        enemyElement = enemy;
-                        if ((enemyElement != null && ((EnemyHandler)enemyElement).isFree))
+                        if ((enemy != null && enemy.isFree))
                         {
-                            ((EnemyHandler)enemyElement).InitElement(this.objectTransform.position, Vector3.zero, this.enemyStartState, this.enemyBaseSpeed, StageHandler.enemyPriorityCounter, this.pathNodeList, this.currentStation, false);
+                            enemy.InitElement(this.objectTransform.position, Vector3.zero, this.enemyStartState, this.enemyBaseSpeed, StageHandler.enemyPriorityCounter, this.pathNodeList, this.currentStation, false);
                             // The extra delay is rolled anew after each release, uniformly in [0,
                             // extraRandomGenTTL]. It is then added to basicGenTTL. For example,
                             // with a base of 1 and an extra of 0.5, the intervals fall between 1
                             // and 1.5 s.
-                            if ((this.extraRandomGenTTL > 0)) this.additionalTTL = UnityEngine.Random.Range((float)0, this.extraRandomGenTTL);
+                            if ((this.extraRandomGenTTL > 0)) this.additionalTTL = UnityEngine.Random.Range(0f, this.extraRandomGenTTL);
                             // In DYN_SEQUENCE_FULL the choice is always cleared. Zombies then go
                             // out until none are left, then vampires, and so on, in the fixed
                             // branch order.
@@ -434,7 +422,7 @@ public class EnemyGenerator : MonoBehaviour
                             {
                                 // The int overload returns 0..3, one value per type, with equal
                                 // chance whatever the remaining counts are.
-                                availableProbRange = UnityEngine.Random.Range((int)0, (int)4);
+                                availableProbRange = UnityEngine.Random.Range(0, 4);
                                 // If the rolled type has nothing left, the roll moves forward
                                 // through the cycle to the next type that does. It becomes 4
                                 // (NONE) only when all counts are zero.
@@ -484,7 +472,7 @@ public class EnemyGenerator : MonoBehaviour
                                 // draw runs from 0 to the enemy total minus one. Example: with
                                 // zombie, vampire, werewolf and crow counts 2, 1, 0 and 3, the
                                 // totals are 2, 3, 3 and 6 and the draw falls in 0..5.
-                                availableProbRange = UnityEngine.Random.Range((int)0, (int)crowProbablility);
+                                availableProbRange = UnityEngine.Random.Range(0, crowProbablility);
                                 // The bands use the running totals as half-open upper limits. With
                                 // totals 2, 3, 3 and 6, zombie takes 0..1, vampire takes 2,
                                 // werewolf gets no value and crow takes 3..5. Each band falls
@@ -551,15 +539,14 @@ public class EnemyGenerator : MonoBehaviour
                 this.waitTimer += dt;
                 if (this.waitTimer >= this.basicGenTTL + this.additionalTTL)
                 {
-                    this.waitTimer = (int)0;
-                    this.enemyVampireCount = (int)this.enemyVampireCount - 1;
+                    this.waitTimer = 0f;
+                    this.enemyVampireCount = this.enemyVampireCount - 1;
                     foreach (EnemyHandler enemy in this.enemyVampireList)
                     {
-                        enemyElement = enemy;
-                        if ((enemyElement != null && ((EnemyHandler)enemyElement).isFree))
+                        if ((enemy != null && enemy.isFree))
                         {
-                            ((EnemyHandler)enemyElement).InitElement(this.objectTransform.position, Vector3.zero, this.enemyStartState, this.enemyBaseSpeed, StageHandler.enemyPriorityCounter, this.pathNodeList, this.currentStation, false);
-                            if ((this.extraRandomGenTTL > 0)) this.additionalTTL = UnityEngine.Random.Range((float)0, this.extraRandomGenTTL);
+                            enemy.InitElement(this.objectTransform.position, Vector3.zero, this.enemyStartState, this.enemyBaseSpeed, StageHandler.enemyPriorityCounter, this.pathNodeList, this.currentStation, false);
+                            if ((this.extraRandomGenTTL > 0)) this.additionalTTL = UnityEngine.Random.Range(0f, this.extraRandomGenTTL);
                             if (this.dynGenMode == DYN_SEQUENCE_FULL) this.currentEnemySeq = NONE;
                             else if (this.dynGenMode == DYN_SEQUENCE_EACH)
                             {
@@ -572,7 +559,7 @@ public class EnemyGenerator : MonoBehaviour
                             }
                             else if (this.dynGenMode == DYN_RANDOMIZE_FULL)
                             {
-                                availableProbRange = UnityEngine.Random.Range((int)0, (int)4);
+                                availableProbRange = UnityEngine.Random.Range(0, 4);
                                 if ((this.enemyZombieCount == 0 && availableProbRange == 0))
                                 {
                                     if ((this.enemyVampireCount > 0)) availableProbRange = 1;
@@ -613,7 +600,7 @@ public class EnemyGenerator : MonoBehaviour
                                 vampireProbablility = zombieProbablility + this.enemyVampireCount;
                                 werewolfProbablility = vampireProbablility + this.enemyWerewolfCount;
                                 crowProbablility = werewolfProbablility + this.enemyCrowCount;
-                                availableProbRange = UnityEngine.Random.Range((int)1, (int)(((zombieProbablility + vampireProbablility) + werewolfProbablility) + crowProbablility));
+                                availableProbRange = UnityEngine.Random.Range(1, ((zombieProbablility + vampireProbablility) + werewolfProbablility) + crowProbablility);
                                 if (availableProbRange >= 1 && availableProbRange < zombieProbablility)
                                 {
                                     if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
@@ -668,15 +655,14 @@ public class EnemyGenerator : MonoBehaviour
                 this.waitTimer += dt;
                 if (this.waitTimer >= this.basicGenTTL + this.additionalTTL)
                 {
-                    this.waitTimer = (int)0;
-                    this.enemyWerewolfCount = (int)this.enemyWerewolfCount - 1;
+                    this.waitTimer = 0f;
+                    this.enemyWerewolfCount = this.enemyWerewolfCount - 1;
                     foreach (EnemyHandler enemy in this.enemyWerewolfList)
                     {
-                        enemyElement = enemy;
-                        if ((enemyElement != null && ((EnemyHandler)enemyElement).isFree))
+                        if ((enemy != null && enemy.isFree))
                         {
-                            ((EnemyHandler)enemyElement).InitElement(this.objectTransform.position, Vector3.zero, this.enemyStartState, this.enemyBaseSpeed, StageHandler.enemyPriorityCounter, this.pathNodeList, this.currentStation, false);
-                            if ((this.extraRandomGenTTL > 0)) this.additionalTTL = UnityEngine.Random.Range((float)0, this.extraRandomGenTTL);
+                            enemy.InitElement(this.objectTransform.position, Vector3.zero, this.enemyStartState, this.enemyBaseSpeed, StageHandler.enemyPriorityCounter, this.pathNodeList, this.currentStation, false);
+                            if ((this.extraRandomGenTTL > 0)) this.additionalTTL = UnityEngine.Random.Range(0f, this.extraRandomGenTTL);
                             if (this.dynGenMode == DYN_SEQUENCE_FULL) this.currentEnemySeq = NONE;
                             else if (this.dynGenMode == DYN_SEQUENCE_EACH)
                             {
@@ -689,7 +675,7 @@ public class EnemyGenerator : MonoBehaviour
                             }
                             else if (this.dynGenMode == DYN_RANDOMIZE_FULL)
                             {
-                                availableProbRange = UnityEngine.Random.Range((int)0, (int)4);
+                                availableProbRange = UnityEngine.Random.Range(0, 4);
                                 if ((this.enemyZombieCount == 0 && availableProbRange == 0))
                                 {
                                     if ((this.enemyVampireCount > 0)) availableProbRange = 1;
@@ -730,7 +716,7 @@ public class EnemyGenerator : MonoBehaviour
                                 vampireProbablility = zombieProbablility + this.enemyVampireCount;
                                 werewolfProbablility = vampireProbablility + this.enemyWerewolfCount;
                                 crowProbablility = werewolfProbablility + this.enemyCrowCount;
-                                availableProbRange = UnityEngine.Random.Range((int)1, (int)(((zombieProbablility + vampireProbablility) + werewolfProbablility) + crowProbablility));
+                                availableProbRange = UnityEngine.Random.Range(1, ((zombieProbablility + vampireProbablility) + werewolfProbablility) + crowProbablility);
                                 if (availableProbRange >= 1 && availableProbRange < zombieProbablility)
                                 {
                                     if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
@@ -785,15 +771,14 @@ public class EnemyGenerator : MonoBehaviour
                 this.waitTimer += dt;
                 if (this.waitTimer >= this.basicGenTTL + this.additionalTTL)
                 {
-                    this.waitTimer = (int)0;
-                    this.enemyCrowCount = (int)this.enemyCrowCount - 1;
+                    this.waitTimer = 0f;
+                    this.enemyCrowCount = this.enemyCrowCount - 1;
                     foreach (EnemyHandler enemy in this.enemyCrowList)
                     {
-                        enemyElement = enemy;
-                        if ((enemyElement != null && ((EnemyHandler)enemyElement).isFree))
+                        if ((enemy != null && enemy.isFree))
                         {
-                            ((EnemyHandler)enemyElement).InitElement(this.objectTransform.position, Vector3.zero, this.enemyStartState, this.enemyBaseSpeed, StageHandler.enemyPriorityCounter, this.pathNodeList, this.currentStation, false);
-                            if ((this.extraRandomGenTTL > 0)) this.additionalTTL = UnityEngine.Random.Range((float)0, this.extraRandomGenTTL);
+                            enemy.InitElement(this.objectTransform.position, Vector3.zero, this.enemyStartState, this.enemyBaseSpeed, StageHandler.enemyPriorityCounter, this.pathNodeList, this.currentStation, false);
+                            if ((this.extraRandomGenTTL > 0)) this.additionalTTL = UnityEngine.Random.Range(0f, this.extraRandomGenTTL);
                             if (this.dynGenMode == DYN_SEQUENCE_FULL) this.currentEnemySeq = NONE;
                             else if (this.dynGenMode == DYN_SEQUENCE_EACH)
                             {
@@ -806,7 +791,7 @@ public class EnemyGenerator : MonoBehaviour
                             }
                             else if (this.dynGenMode == DYN_RANDOMIZE_FULL)
                             {
-                                availableProbRange = UnityEngine.Random.Range((int)0, (int)4);
+                                availableProbRange = UnityEngine.Random.Range(0, 4);
                                 if ((this.enemyZombieCount == 0 && availableProbRange == 0))
                                 {
                                     if ((this.enemyVampireCount > 0)) availableProbRange = 1;
@@ -847,7 +832,7 @@ public class EnemyGenerator : MonoBehaviour
                                 vampireProbablility = zombieProbablility + this.enemyVampireCount;
                                 werewolfProbablility = vampireProbablility + this.enemyWerewolfCount;
                                 crowProbablility = werewolfProbablility + this.enemyCrowCount;
-                                availableProbRange = UnityEngine.Random.Range((int)1, (int)(((zombieProbablility + vampireProbablility) + werewolfProbablility) + crowProbablility));
+                                availableProbRange = UnityEngine.Random.Range(1, ((zombieProbablility + vampireProbablility) + werewolfProbablility) + crowProbablility);
                                 if (availableProbRange >= 1 && availableProbRange < zombieProbablility)
                                 {
                                     if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
@@ -903,10 +888,10 @@ public class EnemyGenerator : MonoBehaviour
     /// </summary>
     private void SortProxyByDistance()
     {
-        bool flag = true;
-        while (flag)
+        bool swapped = true;
+        while (swapped)
         {
-            flag = false;
+            swapped = false;
 
             // With zero or one marker the loop body never runs, and the first path node is not
             // read.
@@ -920,7 +905,7 @@ public class EnemyGenerator : MonoBehaviour
                 {
                     this.enemyProxyList[i] = next;
                     this.enemyProxyList[i + 1] = current;
-                    flag = true;
+                    swapped = true;
                 }
             }
         }
