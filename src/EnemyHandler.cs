@@ -247,23 +247,23 @@ public class EnemyHandler : UnityEngine.MonoBehaviour
     }
     
     /// <summary>
-    /// Resets every per-spawn field and configures the enemy for one spawn. pnList must hold at
+    /// Resets every per-spawn field and configures the enemy for one spawn. pathNodes must hold at
     /// least one node, because node 0 is read for the initial facing. When staticGen is true,
     /// station must be non-null, because its delay is read. station is also kept as
     /// currentStationScript, which Update reads every frame while BORN, so it must be non-null in
     /// either case.
     /// </summary>
-    public virtual void InitElement (UnityEngine.Vector3 pos, UnityEngine.Vector3 rot, int ess, float ebs, int p, UnityEngine.Transform[] pnList, StationHandler station, bool staticGen)
+    public virtual void InitElement (UnityEngine.Vector3 pos, UnityEngine.Vector3 rot, int startState, float baseSpeed, int spawnPriority, UnityEngine.Transform[] pathNodes, StationHandler station, bool staticGen)
     {
         isFree=false;
         // BORN holds the enemy in place until the station is live and the delay has run out.
         state=BORN;
-        priority=p;
+        priority=spawnPriority;
         destinationReached=false;
         destinationIsPlayer=false;
         destinationIsMaiden=false;
         currentPathID=0;
-        pathNodeList=pnList;
+        pathNodeList=pathNodes;
         waitTimer=0;
         finalDestination=UnityEngine.Vector3.zero;
         needOrientation=false;
@@ -305,7 +305,7 @@ public class EnemyHandler : UnityEngine.MonoBehaviour
         // Restores the scale captured in Start, because a previous spawn of this pooled object may
         // have left a different one.
         objectTransform.localScale=baseScale;
-        maxSpeed=ebs;
+        maxSpeed=baseSpeed;
         speed=0;
         // Clamps the spawn speed to a per-type range. For example, a zombie given 3.5 moves at 2,
         // and a vampire given 1 moves at 2.5.
@@ -390,7 +390,7 @@ public class EnemyHandler : UnityEngine.MonoBehaviour
         // A Stay speed other than 1 or 0.5 makes the next Update reapply all animation speeds for
         // the current time mode.
         this.animation["Stay"].speed=0;
-        enemyStartState=ess;
+        enemyStartState=startState;
         if (enemyType==ZOMBIE)
         {
             if (enemyLevel==1)
@@ -1821,16 +1821,16 @@ public class EnemyHandler : UnityEngine.MonoBehaviour
                             int i=currentPathID;
                             // This copies nodes from the current one to the end. With none left,
                             // the array has one empty slot.
-                            int j=pathNodeList.Length-currentPathID;
-                            if (j>0)
+                            int nodesLeft=pathNodeList.Length-currentPathID;
+                            if (nodesLeft>0)
                             {
-                                vampirePathNodeList=new UnityEngine.Transform[j];
+                                vampirePathNodeList=new UnityEngine.Transform[nodesLeft];
                             }
                             else
                             {
                                 vampirePathNodeList=new UnityEngine.Transform[1];
                             }
-                            for (int k=0; k<j; k++)
+                            for (int k=0; k<nodesLeft; k++)
                             {
                                 vampirePathNodeList[k]=pathNodeList[i];
                                 i++;
