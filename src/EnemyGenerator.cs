@@ -365,10 +365,10 @@ public class EnemyGenerator : MonoBehaviour
     private void GenerateDynamicEnemy(float dt)
     {
         int availableProbRange = 0;
-        int zombieProbablility = 0;
-        int vampireProbablility = 0;
-        int werewolfProbablility = 0;
-        int crowProbablility = 0;
+        int zombieLimit = 0;
+        int vampireLimit = 0;
+        int werewolfLimit = 0;
+        int crowLimit = 0;
         int currentEnemyType = 0;
         // There is one branch per type, tried in zombie, vampire, werewolf, crow order. A branch
         // runs only if its type has enemies left and either no type is chosen (NONE) or this type
@@ -464,21 +464,21 @@ public class EnemyGenerator : MonoBehaviour
                             {
                                 // The counts are turned into running totals, so each type's share
                                 // grows with how many of that type are left.
-                                zombieProbablility = this.enemyZombieCount;
-                                vampireProbablility = zombieProbablility + this.enemyVampireCount;
-                                werewolfProbablility = vampireProbablility + this.enemyWerewolfCount;
-                                crowProbablility = werewolfProbablility + this.enemyCrowCount;
+                                zombieLimit = this.enemyZombieCount;
+                                vampireLimit = zombieLimit + this.enemyVampireCount;
+                                werewolfLimit = vampireLimit + this.enemyWerewolfCount;
+                                crowLimit = werewolfLimit + this.enemyCrowCount;
                                 // Random.Range with int bounds excludes the upper bound, so the
                                 // draw runs from 0 to the enemy total minus one. Example: with
                                 // zombie, vampire, werewolf and crow counts 2, 1, 0 and 3, the
                                 // totals are 2, 3, 3 and 6 and the draw falls in 0..5.
-                                availableProbRange = UnityEngine.Random.Range(0, crowProbablility);
+                                availableProbRange = UnityEngine.Random.Range(0, crowLimit);
                                 // The bands use the running totals as half-open upper limits. With
                                 // totals 2, 3, 3 and 6, zombie takes 0..1, vampire takes 2,
                                 // werewolf gets no value and crow takes 3..5. Each band falls
                                 // through to the next type that still has enemies left, so an
                                 // exhausted type is never chosen while another remains.
-                                if (availableProbRange >= 0 && availableProbRange < zombieProbablility)
+                                if (availableProbRange >= 0 && availableProbRange < zombieLimit)
                                 {
                                     if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
                                     else if ((this.enemyVampireCount > 0)) currentEnemyType = 1;
@@ -486,7 +486,7 @@ public class EnemyGenerator : MonoBehaviour
                                     else if ((this.enemyCrowCount > 0)) currentEnemyType = 3;
                                     else currentEnemyType = 4;
                                 }
-                                else if (availableProbRange >= zombieProbablility && availableProbRange < vampireProbablility)
+                                else if (availableProbRange >= zombieLimit && availableProbRange < vampireLimit)
                                 {
                                     if ((this.enemyVampireCount > 0)) currentEnemyType = 1;
                                     else if ((this.enemyWerewolfCount > 0)) currentEnemyType = 2;
@@ -494,7 +494,7 @@ public class EnemyGenerator : MonoBehaviour
                                     else if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
                                     else currentEnemyType = 4;
                                 }
-                                else if (availableProbRange >= vampireProbablility && availableProbRange < werewolfProbablility)
+                                else if (availableProbRange >= vampireLimit && availableProbRange < werewolfLimit)
                                 {
                                     if ((this.enemyWerewolfCount > 0)) currentEnemyType = 2;
                                     else if ((this.enemyCrowCount > 0)) currentEnemyType = 3;
@@ -502,7 +502,7 @@ public class EnemyGenerator : MonoBehaviour
                                     else if ((this.enemyVampireCount > 0)) currentEnemyType = 1;
                                     else currentEnemyType = 4;
                                 }
-                                else if (availableProbRange >= werewolfProbablility && availableProbRange < crowProbablility)
+                                else if (availableProbRange >= werewolfLimit && availableProbRange < crowLimit)
                                 {
                                     if ((this.enemyCrowCount > 0)) currentEnemyType = 3;
                                     else if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
@@ -596,12 +596,12 @@ public class EnemyGenerator : MonoBehaviour
                             }
                             else if (this.dynGenMode == DYN_RANDOMIZE_WEIGHTED)
                             {
-                                zombieProbablility = this.enemyZombieCount;
-                                vampireProbablility = zombieProbablility + this.enemyVampireCount;
-                                werewolfProbablility = vampireProbablility + this.enemyWerewolfCount;
-                                crowProbablility = werewolfProbablility + this.enemyCrowCount;
-                                availableProbRange = UnityEngine.Random.Range(1, ((zombieProbablility + vampireProbablility) + werewolfProbablility) + crowProbablility);
-                                if (availableProbRange >= 1 && availableProbRange < zombieProbablility)
+                                zombieLimit = this.enemyZombieCount;
+                                vampireLimit = zombieLimit + this.enemyVampireCount;
+                                werewolfLimit = vampireLimit + this.enemyWerewolfCount;
+                                crowLimit = werewolfLimit + this.enemyCrowCount;
+                                availableProbRange = UnityEngine.Random.Range(1, ((zombieLimit + vampireLimit) + werewolfLimit) + crowLimit);
+                                if (availableProbRange >= 1 && availableProbRange < zombieLimit)
                                 {
                                     if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
                                     else if ((this.enemyVampireCount > 0)) currentEnemyType = 1;
@@ -609,7 +609,7 @@ public class EnemyGenerator : MonoBehaviour
                                     else if ((this.enemyCrowCount > 0)) currentEnemyType = 3;
                                     else currentEnemyType = 4;
                                 }
-                                else if (availableProbRange >= zombieProbablility && availableProbRange < vampireProbablility)
+                                else if (availableProbRange >= zombieLimit && availableProbRange < vampireLimit)
                                 {
                                     if ((this.enemyVampireCount > 0)) currentEnemyType = 1;
                                     else if ((this.enemyWerewolfCount > 0)) currentEnemyType = 2;
@@ -617,7 +617,7 @@ public class EnemyGenerator : MonoBehaviour
                                     else if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
                                     else currentEnemyType = 4;
                                 }
-                                else if (availableProbRange >= vampireProbablility && availableProbRange < werewolfProbablility)
+                                else if (availableProbRange >= vampireLimit && availableProbRange < werewolfLimit)
                                 {
                                     if ((this.enemyWerewolfCount > 0)) currentEnemyType = 2;
                                     else if ((this.enemyCrowCount > 0)) currentEnemyType = 3;
@@ -625,7 +625,7 @@ public class EnemyGenerator : MonoBehaviour
                                     else if ((this.enemyVampireCount > 0)) currentEnemyType = 1;
                                     else currentEnemyType = 4;
                                 }
-                                else if (availableProbRange >= werewolfProbablility && availableProbRange < crowProbablility)
+                                else if (availableProbRange >= werewolfLimit && availableProbRange < crowLimit)
                                 {
                                     if ((this.enemyCrowCount > 0)) currentEnemyType = 3;
                                     else if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
@@ -712,12 +712,12 @@ public class EnemyGenerator : MonoBehaviour
                             }
                             else if (this.dynGenMode == DYN_RANDOMIZE_WEIGHTED)
                             {
-                                zombieProbablility = this.enemyZombieCount;
-                                vampireProbablility = zombieProbablility + this.enemyVampireCount;
-                                werewolfProbablility = vampireProbablility + this.enemyWerewolfCount;
-                                crowProbablility = werewolfProbablility + this.enemyCrowCount;
-                                availableProbRange = UnityEngine.Random.Range(1, ((zombieProbablility + vampireProbablility) + werewolfProbablility) + crowProbablility);
-                                if (availableProbRange >= 1 && availableProbRange < zombieProbablility)
+                                zombieLimit = this.enemyZombieCount;
+                                vampireLimit = zombieLimit + this.enemyVampireCount;
+                                werewolfLimit = vampireLimit + this.enemyWerewolfCount;
+                                crowLimit = werewolfLimit + this.enemyCrowCount;
+                                availableProbRange = UnityEngine.Random.Range(1, ((zombieLimit + vampireLimit) + werewolfLimit) + crowLimit);
+                                if (availableProbRange >= 1 && availableProbRange < zombieLimit)
                                 {
                                     if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
                                     else if ((this.enemyVampireCount > 0)) currentEnemyType = 1;
@@ -725,7 +725,7 @@ public class EnemyGenerator : MonoBehaviour
                                     else if ((this.enemyCrowCount > 0)) currentEnemyType = 3;
                                     else currentEnemyType = 4;
                                 }
-                                else if (availableProbRange >= zombieProbablility && availableProbRange < vampireProbablility)
+                                else if (availableProbRange >= zombieLimit && availableProbRange < vampireLimit)
                                 {
                                     if ((this.enemyVampireCount > 0)) currentEnemyType = 1;
                                     else if ((this.enemyWerewolfCount > 0)) currentEnemyType = 2;
@@ -733,7 +733,7 @@ public class EnemyGenerator : MonoBehaviour
                                     else if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
                                     else currentEnemyType = 4;
                                 }
-                                else if (availableProbRange >= vampireProbablility && availableProbRange < werewolfProbablility)
+                                else if (availableProbRange >= vampireLimit && availableProbRange < werewolfLimit)
                                 {
                                     if ((this.enemyWerewolfCount > 0)) currentEnemyType = 2;
                                     else if ((this.enemyCrowCount > 0)) currentEnemyType = 3;
@@ -741,7 +741,7 @@ public class EnemyGenerator : MonoBehaviour
                                     else if ((this.enemyVampireCount > 0)) currentEnemyType = 1;
                                     else currentEnemyType = 4;
                                 }
-                                else if (availableProbRange >= werewolfProbablility && availableProbRange < crowProbablility)
+                                else if (availableProbRange >= werewolfLimit && availableProbRange < crowLimit)
                                 {
                                     if ((this.enemyCrowCount > 0)) currentEnemyType = 3;
                                     else if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
@@ -828,12 +828,12 @@ public class EnemyGenerator : MonoBehaviour
                             }
                             else if (this.dynGenMode == DYN_RANDOMIZE_WEIGHTED)
                             {
-                                zombieProbablility = this.enemyZombieCount;
-                                vampireProbablility = zombieProbablility + this.enemyVampireCount;
-                                werewolfProbablility = vampireProbablility + this.enemyWerewolfCount;
-                                crowProbablility = werewolfProbablility + this.enemyCrowCount;
-                                availableProbRange = UnityEngine.Random.Range(1, ((zombieProbablility + vampireProbablility) + werewolfProbablility) + crowProbablility);
-                                if (availableProbRange >= 1 && availableProbRange < zombieProbablility)
+                                zombieLimit = this.enemyZombieCount;
+                                vampireLimit = zombieLimit + this.enemyVampireCount;
+                                werewolfLimit = vampireLimit + this.enemyWerewolfCount;
+                                crowLimit = werewolfLimit + this.enemyCrowCount;
+                                availableProbRange = UnityEngine.Random.Range(1, ((zombieLimit + vampireLimit) + werewolfLimit) + crowLimit);
+                                if (availableProbRange >= 1 && availableProbRange < zombieLimit)
                                 {
                                     if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
                                     else if ((this.enemyVampireCount > 0)) currentEnemyType = 1;
@@ -841,7 +841,7 @@ public class EnemyGenerator : MonoBehaviour
                                     else if ((this.enemyCrowCount > 0)) currentEnemyType = 3;
                                     else currentEnemyType = 4;
                                 }
-                                else if (availableProbRange >= zombieProbablility && availableProbRange < vampireProbablility)
+                                else if (availableProbRange >= zombieLimit && availableProbRange < vampireLimit)
                                 {
                                     if ((this.enemyVampireCount > 0)) currentEnemyType = 1;
                                     else if ((this.enemyWerewolfCount > 0)) currentEnemyType = 2;
@@ -849,7 +849,7 @@ public class EnemyGenerator : MonoBehaviour
                                     else if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
                                     else currentEnemyType = 4;
                                 }
-                                else if (availableProbRange >= vampireProbablility && availableProbRange < werewolfProbablility)
+                                else if (availableProbRange >= vampireLimit && availableProbRange < werewolfLimit)
                                 {
                                     if ((this.enemyWerewolfCount > 0)) currentEnemyType = 2;
                                     else if ((this.enemyCrowCount > 0)) currentEnemyType = 3;
@@ -857,7 +857,7 @@ public class EnemyGenerator : MonoBehaviour
                                     else if ((this.enemyVampireCount > 0)) currentEnemyType = 1;
                                     else currentEnemyType = 4;
                                 }
-                                else if (availableProbRange >= werewolfProbablility && availableProbRange < crowProbablility)
+                                else if (availableProbRange >= werewolfLimit && availableProbRange < crowLimit)
                                 {
                                     if ((this.enemyCrowCount > 0)) currentEnemyType = 3;
                                     else if ((this.enemyZombieCount > 0)) currentEnemyType = 0;
