@@ -1231,7 +1231,6 @@ public class SightHandler : UnityEngine.MonoBehaviour
                                         insetRect.width = factor;
                                         guiMuzzle.pixelInset = insetRect;
 
-                                        factor = factor;
                                         insetRect = guiMuzzle.pixelInset;
                                         insetRect.height = factor;
                                         guiMuzzle.pixelInset = insetRect;
@@ -1245,7 +1244,6 @@ public class SightHandler : UnityEngine.MonoBehaviour
                                         insetRect.width = factor;
                                         guiMuzzle.pixelInset = insetRect;
 
-                                        factor = factor;
                                         insetRect = guiMuzzle.pixelInset;
                                         insetRect.height = factor;
                                         guiMuzzle.pixelInset = insetRect;
@@ -1258,7 +1256,6 @@ public class SightHandler : UnityEngine.MonoBehaviour
                                         insetRect.width = factor;
                                         guiMuzzle.pixelInset = insetRect;
 
-                                        factor = factor;
                                         insetRect = guiMuzzle.pixelInset;
                                         insetRect.height = factor;
                                         guiMuzzle.pixelInset = insetRect;
@@ -1338,13 +1335,11 @@ public class SightHandler : UnityEngine.MonoBehaviour
 
                                     for (int i = 0; i < numShoots; i++)
                                     {
-                                        int nextStep = i;
-
                                         // Ray 0 goes through the sight centre. Rays 1 to 4 go
                                         // through the four diagonal points at ±25% of the sight
                                         // size for the shotgun and ±10% for the pistol. Example: a
                                         // 160 px sight gives offsets of 40 px and 16 px.
-                                        if (nextStep == 0)
+                                        if (i == 0)
                                         {
                                             // The inset is measured from the screen centre, so
                                             // adding half the screen size gives the pixel
@@ -1352,7 +1347,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                                             basePos.x = guiSight.pixelInset.center.x + halfWidth;
                                             basePos.y = guiSight.pixelInset.center.y + halfHeight;
                                         }
-                                        else if (nextStep == 1)
+                                        else if (i == 1)
                                         {
                                             if (PlayerHandler.shotgunEnabled)
                                             {
@@ -1369,7 +1364,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                                                     guiSight.pixelInset.height * 0.1f + halfHeight;
                                             }
                                         }
-                                        else if (nextStep == 2)
+                                        else if (i == 2)
                                         {
                                             if (PlayerHandler.shotgunEnabled)
                                             {
@@ -1386,7 +1381,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                                                     guiSight.pixelInset.height * 0.1f + halfHeight;
                                             }
                                         }
-                                        else if (nextStep == 3)
+                                        else if (i == 3)
                                         {
                                             if (PlayerHandler.shotgunEnabled)
                                             {
@@ -1403,7 +1398,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                                                     guiSight.pixelInset.height * 0.1f + halfHeight;
                                             }
                                         }
-                                        else if (nextStep == 4)
+                                        else if (i == 4)
                                         {
                                             if (PlayerHandler.shotgunEnabled)
                                             {
@@ -1557,9 +1552,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                         {
                             UnityEngine.Touch touch = UnityEngine.Input.GetTouch(i);
                             UnityEngine.Vector2 fingerPos = touch.position;
-                            bool validTouch = false;
-
-                            validTouch = true;
+                            bool validTouch = true;
 
                             // Only one finger steers the sight. The first touch seen while none is
                             // latched is adopted, and its start position is recorded so its first
