@@ -185,18 +185,18 @@ public class SightHandler : UnityEngine.MonoBehaviour
         // capped at 150 px per dpiScale unit.
         if (LoopHandler.isTablet == false)
         {
-            float factor = LoopHandler.xWidth / 8;
+            float sightWidth = LoopHandler.xWidth / 8;
             UnityEngine.Rect insetRect = guiSight.pixelInset;
 
-            insetRect.width = factor;
+            insetRect.width = sightWidth;
             guiSight.pixelInset = insetRect;
 
             // Example: xWidth 1280 and dpiScale 2 give 160 px, under the 300 px cap.
             if (guiSight.pixelInset.width > 150 * dpiScale)
             {
-                factor = 150 * dpiScale;
+                sightWidth = 150 * dpiScale;
                 insetRect = guiSight.pixelInset;
-                insetRect.width = factor;
+                insetRect.width = sightWidth;
                 guiSight.pixelInset = insetRect;
             }
 
@@ -213,17 +213,17 @@ public class SightHandler : UnityEngine.MonoBehaviour
         }
         else
         {
-            float factor = LoopHandler.xWidth / 4;
+            float sightWidth = LoopHandler.xWidth / 4;
             UnityEngine.Rect insetRect = guiSight.pixelInset;
 
-            insetRect.width = factor;
+            insetRect.width = sightWidth;
             guiSight.pixelInset = insetRect;
 
             if (guiSight.pixelInset.width > 150 * dpiScale)
             {
-                factor = 150 * dpiScale;
+                sightWidth = 150 * dpiScale;
                 insetRect = guiSight.pixelInset;
-                insetRect.width = factor;
+                insetRect.width = sightWidth;
                 guiSight.pixelInset = insetRect;
             }
 
@@ -239,25 +239,25 @@ public class SightHandler : UnityEngine.MonoBehaviour
         }
 
         // The sight is made square, using the width chosen above.
-        float factor2 = guiSight.pixelInset.width;
-        UnityEngine.Rect insetRect2 = guiSight.pixelInset;
+        float sightSize = guiSight.pixelInset.width;
+        UnityEngine.Rect squareRect = guiSight.pixelInset;
 
-        insetRect2.height = factor2;
-        guiSight.pixelInset = insetRect2;
+        squareRect.height = sightSize;
+        guiSight.pixelInset = squareRect;
 
-        UnityEngine.Vector2 insetVec = UnityEngine.Vector2.zero;
-        UnityEngine.Rect insetRect3 = guiSight.pixelInset;
+        UnityEngine.Vector2 sightCentre = UnityEngine.Vector2.zero;
+        UnityEngine.Rect sightRect = guiSight.pixelInset;
 
         // A centre of (0,0) puts the sight in the middle of the screen. All later positions are
         // offsets from there.
-        insetRect3.center = insetVec;
-        guiSight.pixelInset = insetRect3;
+        sightRect.center = sightCentre;
+        guiSight.pixelInset = sightRect;
 
-        UnityEngine.Vector2 insetVec2 = UnityEngine.Vector2.zero;
-        UnityEngine.Rect insetRect4 = guiMuzzle.pixelInset;
+        UnityEngine.Vector2 muzzleCentre = UnityEngine.Vector2.zero;
+        UnityEngine.Rect muzzleRect = guiMuzzle.pixelInset;
 
-        insetRect4.center = insetVec2;
-        guiMuzzle.pixelInset = insetRect4;
+        muzzleRect.center = muzzleCentre;
+        guiMuzzle.pixelInset = muzzleRect;
 
         guiMuzzle.enabled = false;
 
@@ -276,11 +276,11 @@ public class SightHandler : UnityEngine.MonoBehaviour
         rotationCounter = 0;
         reloadBulletTransform.localEulerAngles = UnityEngine.Vector3.zero;
         reloadBulletTransform.localScale = UnityEngine.Vector3.zero;
-        float alpha1 = 0;
-        UnityEngine.Color color2 = reloadBulletRenderer.material.color;
+        float alpha = 0;
+        UnityEngine.Color color = reloadBulletRenderer.material.color;
 
-        color2.a = alpha1;
-        reloadBulletRenderer.material.color = color2;
+        color.a = alpha;
+        reloadBulletRenderer.material.color = color;
         reloadBulletRenderer.gameObject.SetActive(false);
 
         // The flags are checked in the order gun, shotgun, machine gun. The texture is assigned
