@@ -418,11 +418,11 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 {
                     recoilPowerY = recoilUpSpeed * localTimer;
                     recoilDistanceCounterY += recoilPowerY;
-                    float factor = guiSight.pixelInset.center.y + recoilDistanceCounterY;
+                    float centreY = guiSight.pixelInset.center.y + recoilDistanceCounterY;
                     UnityEngine.Rect insetRect = guiSight.pixelInset;
                     UnityEngine.Vector2 insetVec = insetRect.center;
 
-                    insetVec.y = factor;
+                    insetVec.y = centreY;
                     insetRect.center = insetVec;
                     guiSight.pixelInset = insetRect;
 
@@ -441,11 +441,11 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 {
                     recoilPowerY = recoilDownSpeed * localTimer;
                     recoilDistanceCounterY -= recoilPowerY;
-                    float factor = guiSight.pixelInset.center.y + recoilDistanceCounterY;
+                    float centreY = guiSight.pixelInset.center.y + recoilDistanceCounterY;
                     UnityEngine.Rect insetRect = guiSight.pixelInset;
                     UnityEngine.Vector2 insetVec = insetRect.center;
 
-                    insetVec.y = factor;
+                    insetVec.y = centreY;
                     insetRect.center = insetVec;
                     guiSight.pixelInset = insetRect;
 
@@ -460,11 +460,11 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 else
                 {
                     // With no vertical recoil, the sight sits exactly on the finger position.
-                    float factor = currentPos.y;
+                    float centreY = currentPos.y;
                     UnityEngine.Rect insetRect = guiSight.pixelInset;
                     UnityEngine.Vector2 insetVec = insetRect.center;
 
-                    insetVec.y = factor;
+                    insetVec.y = centreY;
                     insetRect.center = insetVec;
                     guiSight.pixelInset = insetRect;
                 }
@@ -475,11 +475,11 @@ public class SightHandler : UnityEngine.MonoBehaviour
                     // and then back to 0.
                     recoilPowerX = recoilDownSpeed * localTimer;
                     recoilDistanceCounterX -= recoilPowerX;
-                    float factor = guiSight.pixelInset.center.x + recoilDistanceCounterX;
+                    float centreX = guiSight.pixelInset.center.x + recoilDistanceCounterX;
                     UnityEngine.Rect insetRect = guiSight.pixelInset;
                     UnityEngine.Vector2 insetVec = insetRect.center;
 
-                    insetVec.x = factor;
+                    insetVec.x = centreX;
                     insetRect.center = insetVec;
                     guiSight.pixelInset = insetRect;
 
@@ -495,11 +495,11 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 {
                     recoilPowerX = recoilDownSpeed * localTimer;
                     recoilDistanceCounterX += recoilPowerX;
-                    float factor = guiSight.pixelInset.center.x + recoilDistanceCounterX;
+                    float centreX = guiSight.pixelInset.center.x + recoilDistanceCounterX;
                     UnityEngine.Rect insetRect = guiSight.pixelInset;
                     UnityEngine.Vector2 insetVec = insetRect.center;
 
-                    insetVec.x = factor;
+                    insetVec.x = centreX;
                     insetRect.center = insetVec;
                     guiSight.pixelInset = insetRect;
 
@@ -515,11 +515,11 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 {
                     recoilPowerX = recoilDownSpeed * localTimer;
                     recoilDistanceCounterX += recoilPowerX;
-                    float factor = guiSight.pixelInset.center.x + recoilDistanceCounterX;
+                    float centreX = guiSight.pixelInset.center.x + recoilDistanceCounterX;
                     UnityEngine.Rect insetRect = guiSight.pixelInset;
                     UnityEngine.Vector2 insetVec = insetRect.center;
 
-                    insetVec.x = factor;
+                    insetVec.x = centreX;
                     insetRect.center = insetVec;
                     guiSight.pixelInset = insetRect;
 
@@ -535,11 +535,11 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 {
                     recoilPowerX = recoilDownSpeed * localTimer;
                     recoilDistanceCounterX -= recoilPowerX;
-                    float factor = guiSight.pixelInset.center.x + recoilDistanceCounterX;
+                    float centreX = guiSight.pixelInset.center.x + recoilDistanceCounterX;
                     UnityEngine.Rect insetRect = guiSight.pixelInset;
                     UnityEngine.Vector2 insetVec = insetRect.center;
 
-                    insetVec.x = factor;
+                    insetVec.x = centreX;
                     insetRect.center = insetVec;
                     guiSight.pixelInset = insetRect;
 
@@ -554,11 +554,11 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 else
                 {
                     // With no sideways recoil, x follows the finger position directly.
-                    float factor = currentPos.x;
+                    float centreX = currentPos.x;
                     UnityEngine.Rect insetRect = guiSight.pixelInset;
                     UnityEngine.Vector2 insetVec = insetRect.center;
 
-                    insetVec.x = factor;
+                    insetVec.x = centreX;
                     insetRect.center = insetVec;
                     guiSight.pixelInset = insetRect;
                 }
@@ -610,11 +610,11 @@ public class SightHandler : UnityEngine.MonoBehaviour
 
                         if (reloadBulletRenderer.material.color.a <= 0)
                         {
-                            float alpha1 = 0;
-                            UnityEngine.Color color2 = reloadBulletRenderer.material.color;
+                            float clampedAlpha = 0;
+                            UnityEngine.Color clampedColor = reloadBulletRenderer.material.color;
 
-                            color2.a = alpha1;
-                            reloadBulletRenderer.material.color = color2;
+                            clampedColor.a = clampedAlpha;
+                            reloadBulletRenderer.material.color = clampedColor;
                         }
                     }
                     
@@ -648,11 +648,11 @@ public class SightHandler : UnityEngine.MonoBehaviour
 
                         if (reloadBulletRenderer.material.color.a >= 1)
                         {
-                            float alpha1 = 1;
-                            UnityEngine.Color color2 = reloadBulletRenderer.material.color;
+                            float clampedAlpha = 1;
+                            UnityEngine.Color clampedColor = reloadBulletRenderer.material.color;
 
-                            color2.a = alpha1;
-                            reloadBulletRenderer.material.color = color2;
+                            clampedColor.a = clampedAlpha;
+                            reloadBulletRenderer.material.color = clampedColor;
                         }
 
                         // The bullet icon matches the active family. The checks run only while the
@@ -1225,49 +1225,49 @@ public class SightHandler : UnityEngine.MonoBehaviour
 
                                         // The machine-gun flash is twice the sight's height. The
                                         // pistol uses the same size and the shotgun four times.
-                                        float factor = guiSight.pixelInset.height * 2;
+                                        float flashSize = guiSight.pixelInset.height * 2;
                                         UnityEngine.Rect insetRect = guiMuzzle.pixelInset;
 
-                                        insetRect.width = factor;
+                                        insetRect.width = flashSize;
                                         guiMuzzle.pixelInset = insetRect;
 
                                         insetRect = guiMuzzle.pixelInset;
-                                        insetRect.height = factor;
+                                        insetRect.height = flashSize;
                                         guiMuzzle.pixelInset = insetRect;
                                     }
 
                                     if (PlayerHandler.gunEnabled)
                                     {
-                                        float factor = guiSight.pixelInset.height * 2;
+                                        float flashSize = guiSight.pixelInset.height * 2;
                                         UnityEngine.Rect insetRect = guiMuzzle.pixelInset;
 
-                                        insetRect.width = factor;
+                                        insetRect.width = flashSize;
                                         guiMuzzle.pixelInset = insetRect;
 
                                         insetRect = guiMuzzle.pixelInset;
-                                        insetRect.height = factor;
+                                        insetRect.height = flashSize;
                                         guiMuzzle.pixelInset = insetRect;
                                     }
                                     else if (PlayerHandler.shotgunEnabled)
                                     {
-                                        float factor = guiSight.pixelInset.height * 4;
+                                        float flashSize = guiSight.pixelInset.height * 4;
                                         UnityEngine.Rect insetRect = guiMuzzle.pixelInset;
 
-                                        insetRect.width = factor;
+                                        insetRect.width = flashSize;
                                         guiMuzzle.pixelInset = insetRect;
 
                                         insetRect = guiMuzzle.pixelInset;
-                                        insetRect.height = factor;
+                                        insetRect.height = flashSize;
                                         guiMuzzle.pixelInset = insetRect;
                                     }
 
                                     // The flash is centred on the sight as drawn this frame, after
                                     // recoil has been applied.
                                     UnityEngine.Vector2 insetVec = guiSight.pixelInset.center;
-                                    UnityEngine.Rect insetRect3 = guiMuzzle.pixelInset;
+                                    UnityEngine.Rect muzzleRect = guiMuzzle.pixelInset;
 
-                                    insetRect3.center = insetVec;
-                                    guiMuzzle.pixelInset = insetRect3;
+                                    muzzleRect.center = insetVec;
+                                    guiMuzzle.pixelInset = muzzleRect;
                                     guiMuzzle.enabled = true;
                                     shootTimer = 0;
                                     recoilState = RECOIL_UP;
@@ -1430,8 +1430,8 @@ public class SightHandler : UnityEngine.MonoBehaviour
 
                                         if (UnityEngine.Physics.Raycast(ray, out hit, distance, layerMask))
                                         {
-                                            UnityEngine.Transform t = hit.collider.transform;
-                                            BodyPartHandler bodyPartScript = (BodyPartHandler)t.GetComponent(typeof(BodyPartHandler));
+                                            UnityEngine.Transform hitTransform = hit.collider.transform;
+                                            BodyPartHandler bodyPartScript = (BodyPartHandler)hitTransform.GetComponent(typeof(BodyPartHandler));
 
                                             if (bodyPartScript != null)
                                             {
@@ -1455,9 +1455,9 @@ public class SightHandler : UnityEngine.MonoBehaviour
                                                 if (PlayerHandler.gunEnabled)
                                                     break;
                                             }
-                                            else if (t.gameObject.layer == StageHandler.MAIDEN_TARGET)
+                                            else if (hitTransform.gameObject.layer == StageHandler.MAIDEN_TARGET)
                                             {
-                                                UnityEngine.Transform parentTransform = t;
+                                                UnityEngine.Transform parentTransform = hitTransform;
 
                                                 // This requires an ancestor on the MAIDEN_RANGE
                                                 // layer that carries MaidenHandler. The walk has no
@@ -1481,15 +1481,15 @@ public class SightHandler : UnityEngine.MonoBehaviour
 
                                                 AudioManager.PlaySoundFX(AudioManager.ENEMY_SMASH);
                                             }
-                                            else if (t.gameObject.layer == StageHandler.KIT)
+                                            else if (hitTransform.gameObject.layer == StageHandler.KIT)
                                             {
-                                                BonusHandler bonusHandler = (BonusHandler)t.GetComponent(typeof(BonusHandler));
+                                                BonusHandler bonusHandler = (BonusHandler)hitTransform.GetComponent(typeof(BonusHandler));
 
                                                 bonusHandler.kitObtained = true;
                                             }
-                                            else if (t.gameObject.layer == StageHandler.ENEMY_SHOOT)
+                                            else if (hitTransform.gameObject.layer == StageHandler.ENEMY_SHOOT)
                                             {
-                                                KnifeHandler knifeHandler = (KnifeHandler)t.GetComponent(typeof(KnifeHandler));
+                                                KnifeHandler knifeHandler = (KnifeHandler)hitTransform.GetComponent(typeof(KnifeHandler));
 
                                                 knifeHandler.state = KnifeHandler.DEAD;
                                                 AudioManager.PlaySoundFX(AudioManager.PLAYER_KNIFE_HIT);
