@@ -111,26 +111,26 @@ public class SightHandler : UnityEngine.MonoBehaviour
         {
             for (i = 0; i < UnityScript.Lang.Extensions.get_length(PlayerHandler.holyArrowShootsPool); i++)
             {
-                System.Object o = UnityEngine.Object.Instantiate(holyArrowPrefab, objectTransform.position, holyArrowPrefab.rotation);
-                UnityEngine.Transform t = (UnityEngine.Transform)o;
+                System.Object clone = UnityEngine.Object.Instantiate(holyArrowPrefab, objectTransform.position, holyArrowPrefab.rotation);
+                UnityEngine.Transform arrowTransform = (UnityEngine.Transform)clone;
                 // Requires a "Game/Stage_Fx" object in the scene, and the pooled objects live
                 // under it.
-                t.parent = UnityEngine.GameObject.Find("Game/Stage_Fx").transform;
-                PlayerHandler.holyArrowShootsPool[i] = (HolyArrowHandler)t.GetComponentInChildren(typeof(HolyArrowHandler));
+                arrowTransform.parent = UnityEngine.GameObject.Find("Game/Stage_Fx").transform;
+                PlayerHandler.holyArrowShootsPool[i] = (HolyArrowHandler)arrowTransform.GetComponentInChildren(typeof(HolyArrowHandler));
                 // Arrows start inactive and free (nothing else frees a new one), and are taken from
                 // the pool by their isFree flag.
                 PlayerHandler.holyArrowShootsPool[i].isFree = true;
-                t.gameObject.SetActive(false);
+                arrowTransform.gameObject.SetActive(false);
             }
         }
         if (bloodHitPool[0] == null)
         {
             for (i = 0; i < UnityScript.Lang.Extensions.get_length(bloodHitPool); i++)
             {
-                System.Object o = UnityEngine.Object.Instantiate(fxBloodHitPrefab, fxBloodHitPrefab.position, fxBloodHitPrefab.rotation);
-                UnityEngine.Transform t = (UnityEngine.Transform)o;
-                t.parent = UnityEngine.GameObject.Find("Game/Stage_Fx").transform;
-                UnityEngine.ParticleSystem particle = t.particleSystem;
+                System.Object clone = UnityEngine.Object.Instantiate(fxBloodHitPrefab, fxBloodHitPrefab.position, fxBloodHitPrefab.rotation);
+                UnityEngine.Transform bloodTransform = (UnityEngine.Transform)clone;
+                bloodTransform.parent = UnityEngine.GameObject.Find("Game/Stage_Fx").transform;
+                UnityEngine.ParticleSystem particle = bloodTransform.particleSystem;
                 // Stopped systems report isPlaying false, and that is what marks a pool entry as
                 // free.
                 particle.Stop();
@@ -380,13 +380,13 @@ public class SightHandler : UnityEngine.MonoBehaviour
             }
             // The frame step is capped at 0.0625 s (1/16 s), so after a hitch the recoil, fades
             // and reload advance at most that much in one frame.
-            float localTimer = UnityEngine.Time.deltaTime;
+            float deltaTime = UnityEngine.Time.deltaTime;
 
-            if (localTimer > 0.0625f) localTimer = 0.0625f;
+            if (deltaTime > 0.0625f) deltaTime = 0.0625f;
             // Aiming, recoil, reloading, firing and input all run only while the player is alive.
             if (PlayerHandler.state == PlayerHandler.LIVE)
             {
-                shootTimer += localTimer;
+                shootTimer += deltaTime;
 
                 // The angles are read before the sight is moved back to currentPos, so the camera
                 // follows last frame's displayed sight, recoil offset included. Example: xWidth
@@ -416,7 +416,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 // twice as long at the default speeds.
                 if (recoilState == RECOIL_UP)
                 {
-                    recoilPowerY = recoilUpSpeed * localTimer;
+                    recoilPowerY = recoilUpSpeed * deltaTime;
                     recoilDistanceCounterY += recoilPowerY;
                     float centreY = guiSight.pixelInset.center.y + recoilDistanceCounterY;
                     UnityEngine.Rect insetRect = guiSight.pixelInset;
@@ -429,7 +429,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                     // The camera's euler angles are reassigned from the sight position at the top
                     // of every live frame, so this Rotate is a one-frame nudge that never
                     // accumulates.
-                    cameraTransform.Rotate(-recoilPower * 0.03f * localTimer, 0, 0);
+                    cameraTransform.Rotate(-recoilPower * 0.03f * deltaTime, 0, 0);
 
                     if (recoilDistanceCounterY >= recoilPower)
                     {
@@ -439,7 +439,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 }
                 else if (recoilState == RECOIL_DOWN)
                 {
-                    recoilPowerY = recoilDownSpeed * localTimer;
+                    recoilPowerY = recoilDownSpeed * deltaTime;
                     recoilDistanceCounterY -= recoilPowerY;
                     float centreY = guiSight.pixelInset.center.y + recoilDistanceCounterY;
                     UnityEngine.Rect insetRect = guiSight.pixelInset;
@@ -449,7 +449,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                     insetRect.center = insetVec;
                     guiSight.pixelInset = insetRect;
 
-                    cameraTransform.Rotate(recoilPower * 0.03f * localTimer, 0, 0);
+                    cameraTransform.Rotate(recoilPower * 0.03f * deltaTime, 0, 0);
 
                     if (recoilDistanceCounterY <= 0)
                     {
@@ -473,7 +473,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 {
                     // Both sideways phases use recoilDownSpeed. The kick goes out to ±recoilPower
                     // and then back to 0.
-                    recoilPowerX = recoilDownSpeed * localTimer;
+                    recoilPowerX = recoilDownSpeed * deltaTime;
                     recoilDistanceCounterX -= recoilPowerX;
                     float centreX = guiSight.pixelInset.center.x + recoilDistanceCounterX;
                     UnityEngine.Rect insetRect = guiSight.pixelInset;
@@ -483,7 +483,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                     insetRect.center = insetVec;
                     guiSight.pixelInset = insetRect;
 
-                    cameraTransform.Rotate(0, -recoilPower * 0.03f * localTimer, 0);
+                    cameraTransform.Rotate(0, -recoilPower * 0.03f * deltaTime, 0);
 
                     if (recoilDistanceCounterX <= -recoilPower)
                     {
@@ -493,7 +493,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 }
                 else if (recoilHorizontalState == RECOIL_LEFT_OFF)
                 {
-                    recoilPowerX = recoilDownSpeed * localTimer;
+                    recoilPowerX = recoilDownSpeed * deltaTime;
                     recoilDistanceCounterX += recoilPowerX;
                     float centreX = guiSight.pixelInset.center.x + recoilDistanceCounterX;
                     UnityEngine.Rect insetRect = guiSight.pixelInset;
@@ -503,7 +503,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                     insetRect.center = insetVec;
                     guiSight.pixelInset = insetRect;
 
-                    cameraTransform.Rotate(0, recoilPower * 0.03f * localTimer, 0);
+                    cameraTransform.Rotate(0, recoilPower * 0.03f * deltaTime, 0);
 
                     if (recoilDistanceCounterX >= 0)
                     {
@@ -513,7 +513,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 }
                 else if (recoilHorizontalState == RECOIL_RIGHT_ON)
                 {
-                    recoilPowerX = recoilDownSpeed * localTimer;
+                    recoilPowerX = recoilDownSpeed * deltaTime;
                     recoilDistanceCounterX += recoilPowerX;
                     float centreX = guiSight.pixelInset.center.x + recoilDistanceCounterX;
                     UnityEngine.Rect insetRect = guiSight.pixelInset;
@@ -523,7 +523,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                     insetRect.center = insetVec;
                     guiSight.pixelInset = insetRect;
 
-                    cameraTransform.Rotate(0, recoilPower * 0.03f * localTimer, 0);
+                    cameraTransform.Rotate(0, recoilPower * 0.03f * deltaTime, 0);
 
                     if (recoilDistanceCounterX >= recoilPower)
                     {
@@ -533,7 +533,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 }
                 else if (recoilHorizontalState == RECOIL_RIGHT_OFF)
                 {
-                    recoilPowerX = recoilDownSpeed * localTimer;
+                    recoilPowerX = recoilDownSpeed * deltaTime;
                     recoilDistanceCounterX -= recoilPowerX;
                     float centreX = guiSight.pixelInset.center.x + recoilDistanceCounterX;
                     UnityEngine.Rect insetRect = guiSight.pixelInset;
@@ -543,7 +543,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                     insetRect.center = insetVec;
                     guiSight.pixelInset = insetRect;
 
-                    cameraTransform.Rotate(0, -recoilPower * 0.03f * localTimer, 0);
+                    cameraTransform.Rotate(0, -recoilPower * 0.03f * deltaTime, 0);
 
                     if (recoilDistanceCounterX <= 0)
                     {
@@ -576,7 +576,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 // only while the flash is visible.
                 if (guiMuzzle.enabled)
                 {
-                    muzzleTimer += localTimer;
+                    muzzleTimer += deltaTime;
 
                     if (PlayerHandler.machinegunEnabled)
                     {
@@ -602,7 +602,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                 {
                     if (reloadBulletRenderer.material.color.a > 0)
                     {
-                        float alpha = reloadBulletRenderer.material.color.a - 7f * localTimer;
+                        float alpha = reloadBulletRenderer.material.color.a - 7f * deltaTime;
                         UnityEngine.Color color = reloadBulletRenderer.material.color;
 
                         color.a = alpha;
@@ -622,7 +622,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
 
                     if (tmpVec.x > 0)
                     {
-                        tmpVec.x -= 7f * localTimer;
+                        tmpVec.x -= 7f * deltaTime;
 
                         if (tmpVec.x <= 0)
                         {
@@ -640,7 +640,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                     // During a reload, the icon fades and grows back to full at the same rate.
                     if (reloadBulletRenderer.material.color.a < 1)
                     {
-                        float alpha = reloadBulletRenderer.material.color.a + 7f * localTimer;
+                        float alpha = reloadBulletRenderer.material.color.a + 7f * deltaTime;
                         UnityEngine.Color color = reloadBulletRenderer.material.color;
 
                         color.a = alpha;
@@ -669,7 +669,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
 
                     if (tmpVec.x < 1)
                     {
-                        tmpVec.x += 7f * localTimer;
+                        tmpVec.x += 7f * deltaTime;
 
                         if (tmpVec.x > 1)
                             tmpVec.x = 1;
@@ -682,7 +682,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                     // shootReloadSpeed is in degrees per second, and the reload ends after a full
                     // turn. Example: 250 gives 360 / 250 = 1.44 s, longer when frames are capped
                     // below.
-                    float reloadPower = PlayerHandler.shootReloadSpeed * localTimer;
+                    float reloadPower = PlayerHandler.shootReloadSpeed * deltaTime;
 
                     reloadBulletTransform.Rotate(0, 0, reloadPower);
                     rotationCounter += reloadPower;
@@ -1153,7 +1153,7 @@ public class SightHandler : UnityEngine.MonoBehaviour
                     {
                         // The timer runs even without a fire request, so the first arrow can leave
                         // as soon as fire is pressed once the TTL has passed.
-                        PlayerHandler.holyArrowTimer += localTimer;
+                        PlayerHandler.holyArrowTimer += deltaTime;
 
                         if (PlayerHandler.holyArrowNumShoots > 0)
                         {
