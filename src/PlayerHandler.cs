@@ -524,15 +524,15 @@ public class PlayerHandler : MonoBehaviour
 		// carries the camera along, and it is static so other scripts can read it.
 		cameraTransform = Camera.main.gameObject.transform.parent;
 		
-		GameObject tmp = null;
+		GameObject fxObject = null;
 		
 		// The effect objects are static and looked up by name only once. Later instances reuse
 		// them, and each scene must contain objects with these exact names.
 		if(hellBlastTransform == null)
 		{
-			tmp = GameObject.Find("FxHellBlast");
-			hellBlastTransform = tmp.transform;
-			hellBlastRenderer = tmp.renderer;
+			fxObject = GameObject.Find("FxHellBlast");
+			hellBlastTransform = fxObject.transform;
+			hellBlastRenderer = fxObject.renderer;
 			hellBlastParticles = hellBlastTransform.particleSystem;
 		}
 
@@ -544,23 +544,23 @@ public class PlayerHandler : MonoBehaviour
 		
 		if(timeFreezeTransform == null)
 		{
-			tmp = GameObject.Find("FxTimeFreeze");
-			timeFreezeTransform = tmp.transform;
-			timeFreezeRenderer = tmp.renderer;
+			fxObject = GameObject.Find("FxTimeFreeze");
+			timeFreezeTransform = fxObject.transform;
+			timeFreezeRenderer = fxObject.renderer;
 		}
 
 		if(invincibilityTransform == null)
 		{
-			tmp = GameObject.Find("FxInvincibility");
-			invincibilityTransform = tmp.transform;
-			invincibilityRenderer = tmp.renderer;
+			fxObject = GameObject.Find("FxInvincibility");
+			invincibilityTransform = fxObject.transform;
+			invincibilityRenderer = fxObject.renderer;
 		}
 
 		if(hitTransform == null)
 		{
-			tmp = GameObject.Find("FxHit");
-			hitTransform = tmp.transform;
-			hitRenderer = tmp.renderer;
+			fxObject = GameObject.Find("FxHit");
+			hitTransform = fxObject.transform;
+			hitRenderer = fxObject.renderer;
 		}
 
 		hellBlastTransform.gameObject.SetActive(false);
