@@ -2,8 +2,6 @@ using UnityEngine;
 
 public partial class LoopHandler : MonoBehaviour {
 	public virtual void Awake () {
-		var s = this;
-
 		// Cache TRANSFORMS
 		eGameTitleTransform = eGameTitleRenderer.transform;
 
@@ -338,13 +336,13 @@ public partial class LoopHandler : MonoBehaviour {
 		Application.targetFrameRate = 60;
 
 		// Init USER DATA
-		s.InitUserData();
+		InitUserData();
 
 		// Adjust UI POSITION and ALIGNMENT
-		s.AdjustUIToCurrentScreen();
+		AdjustUIToCurrentScreen();
 
 		//Activate UI to set its POSITION
-		s.ActivateUI();
+		ActivateUI();
 
 		// Move CAMERA to MENU position
 		cameraTransform.position = StageHandler.CAM_MENU_POS;
@@ -359,7 +357,7 @@ public partial class LoopHandler : MonoBehaviour {
 		memoryAllocations = null;
 
 		// Unload UNUSED ASSETS IN MEMORY
-		s.UnloadUnusedGameAssets();
+		UnloadUnusedGameAssets();
 	}
 
 	public virtual void Start () {
