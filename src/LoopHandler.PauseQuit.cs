@@ -20,7 +20,7 @@ public partial class LoopHandler : MonoBehaviour
 	/// was active.
 	/// </summary>
 	public virtual  void OnApplicationQuit(  )
-	{ LoopHandler _thisScript=this;
+	{
 		
 		// The platform branches are empty, so every platform takes the same path.
 		if(devicePlatform==PLATFORM_ANDROID ) {
@@ -29,8 +29,8 @@ public partial class LoopHandler : MonoBehaviour
 		} 
 		
 		// Menu assets are unloaded before in-game assets.
-		_thisScript.UnloadMenuAssets();
-		_thisScript.UnloadInGameAssets();
+		UnloadMenuAssets();
+		UnloadInGameAssets();
 	}
 
 	/// <summary>
