@@ -359,12 +359,11 @@ public partial class LoopHandler : MonoBehaviour
     /// </summary>
     private void ClearUserData()
     {
-        LoopHandler self = this;
-        int i = PlayerPrefs.GetInt("first_launch", 1);
+        int firstLaunch = PlayerPrefs.GetInt("first_launch", 1);
         PlayerPrefs.DeleteAll();
         // If first_launch is missing it defaults to 1, so a reset never triggers the first-launch
         // grant again.
-        PlayerPrefs.SetInt("first_launch", i);
+        PlayerPrefs.SetInt("first_launch", firstLaunch);
         if (this.needFetchingCoins)
         {
             PlayerPrefs.SetInt("need_coins", 1);
@@ -411,7 +410,7 @@ public partial class LoopHandler : MonoBehaviour
         {
             PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stage", j), "State"), LoopHandler.stagesUnlockedState[j]);
         }
-        self.InitUserData();
+        this.InitUserData();
         SocialGaming.ClearSocialGamingData();
         if ((LoopHandler.devicePlatform == PLATFORM_ANDROID))
         {
