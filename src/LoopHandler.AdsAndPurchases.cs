@@ -73,20 +73,20 @@ public partial class LoopHandler : MonoBehaviour
 		}
 		if (interstitialTimer >= INTERSTITIAL_TTL)
 		{
-			bool flag = false;
+			bool interstitialShown = false;
 			if (UnityEngine.Random.Range(1, 101) <= 50)
 			{
 				if (Prime31.AdMobAndroid.isInterstitalReady())
 				{
 					Prime31.AdMobAndroid.displayInterstital();
-					flag = true;
+					interstitialShown = true;
 				}
 				else
 				{
 					if (Prime31.ChartboostAndroid.hasCachedInterstitial("Default"))
 					{
 						Prime31.ChartboostAndroid.showInterstitial("Default");
-						flag = true;
+						interstitialShown = true;
 					}
 				}
 			}
@@ -95,18 +95,18 @@ public partial class LoopHandler : MonoBehaviour
 				if (Prime31.ChartboostAndroid.hasCachedInterstitial("Default"))
 				{
 					Prime31.ChartboostAndroid.showInterstitial("Default");
-					flag = true;
+					interstitialShown = true;
 				}
 				else
 				{
 					if (Prime31.AdMobAndroid.isInterstitalReady())
 					{
 						Prime31.AdMobAndroid.displayInterstital();
-						flag = true;
+						interstitialShown = true;
 					}
 				}
 			}
-			if (flag)
+			if (interstitialShown)
 			{
 				interstitialTimer = 0f;
 			}
