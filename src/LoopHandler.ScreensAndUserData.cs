@@ -192,13 +192,13 @@ public partial class LoopHandler : MonoBehaviour
                                 {
                                     this.energyBarBackgroundRenderer.gameObject.SetActive(false);
                                     this.energyBarForegroundRenderer.gameObject.SetActive(false);
-                                    for (int a2 = 0, k2 = this.eLifeStepsRenderer.Length; (a2 < k2); a2++)
+                                    for (int a = 0, k = this.eLifeStepsRenderer.Length; (a < k); a++)
                                     {
-                                        this.eLifeStepsRenderer[a2].gameObject.SetActive(false);
+                                        this.eLifeStepsRenderer[a].gameObject.SetActive(false);
                                     }
-                                    for (int a2 = 0, k2 = this.eWpnBulletsRenderer.Length; (a2 < k2); a2++)
+                                    for (int a = 0, k = this.eWpnBulletsRenderer.Length; (a < k); a++)
                                     {
-                                        this.eWpnBulletsRenderer[a2].gameObject.SetActive(false);
+                                        this.eWpnBulletsRenderer[a].gameObject.SetActive(false);
                                     }
                                     this.buttonPauseRenderer.gameObject.SetActive(false);
                                     this.buttonPowerUpRenderer.gameObject.SetActive(false);
@@ -695,9 +695,9 @@ public partial class LoopHandler : MonoBehaviour
         energyBarForegroundMesh.vertices = vertices;
         Mesh saveTimeBarMesh = this.saveTimeBarMeshFilter.mesh;
         vertices = saveTimeBarMesh.vertices;
-        for (int a2 = 0, k2 = vertices.Length; (a2 < k2); a2++)
+        for (int a = 0, k = vertices.Length; (a < k); a++)
         {
-            vertices[a2].x = (vertices[a2].x - 0.0118f);
+            vertices[a].x = (vertices[a].x - 0.0118f);
         }
         saveTimeBarMesh.vertices = vertices;
     }
