@@ -197,7 +197,6 @@ using UnityEngine;
 		else if(stationState == LIVE){
 			bool tmpStationStillLive = true;
 			bool tmpStationEnnemiVampire = false;
-			EnemyGenerator gen = null;
 			
 			if(maidenList != null){
 				foreach(MaidenHandler currentMaiden in maidenList){
@@ -266,8 +265,7 @@ using UnityEngine;
 					// The scan stops at the first generator not yet in END, so the station can
 					// only die once every generator has ended and been cleared. A generator in END
 					// that is still enabled is cleared here and counts as dead on a later frame.
-					foreach(EnemyGenerator currentGen in enemyGenList){				// stationEnemyGenList loop
-						gen = currentGen;	
+					foreach(EnemyGenerator gen in enemyGenList){				// stationEnemyGenList loop
 						if(gen.genState == EnemyGenerator.END && gen.enabled) gen.Clear();
 						else if(gen.genState == EnemyGenerator.END && !gen.enabled) tmpStationStillLive = false;
 						else{
@@ -291,8 +289,7 @@ using UnityEngine;
 				}
 				
 				tmpStationStillLive = true;
-				foreach(EnemyGenerator currentGen in enemyGenList){				// stationEnemyGenList loop
-					gen = currentGen;	
+				foreach(EnemyGenerator gen in enemyGenList){				// stationEnemyGenList loop
 					if(gen.genState == EnemyGenerator.END && gen.enabled) gen.Clear();
 					else if(gen.genState == EnemyGenerator.END && !gen.enabled) tmpStationStillLive = false;
 					else{
