@@ -17,11 +17,10 @@ public partial class LoopHandler : MonoBehaviour
 		// accumulates.
 		if(interstitialTimer >= 0) interstitialTimer += actDeltaTime;
 		//Temp values to use releases on Android and iOS devices
-		var origin = new Vector2();
 		var rayOrigin = new Ray();
 		var hitinfo = new RaycastHit();
 		var bClicked = false;
-		var bClickedd00 = false;
+		var bTouchHeld = false;
 		var bGplusClose = false;
 		var bGplusSignIn = false;
 		var bStartClicked = false;
@@ -244,7 +243,7 @@ public partial class LoopHandler : MonoBehaviour
 				{
 					// A held finger only matters for automatic fire and for the shop scroll
 					// arrows.
-					bClickedd00 = true;
+					bTouchHeld = true;
 				    if(loopMainState == PLAY_STATE)
 					{
 						var actWeaponShots = 0;
@@ -1785,10 +1784,9 @@ public partial class LoopHandler : MonoBehaviour
 				{
 					// Only the list of the current category is read, so a hit on a hidden list
 					// cannot select anything.
-					var i = 0;
 					if(currentSelectedCategory == CATEGORY_PRIMARY_WPN || currentSelectedCategory == CATEGORY_SECONDARY_WPN)
 					{
-						for(i = 0; i < bPurchaseWpolist.Length; i++) if(bPurchaseWpolist[i] && shopItemsScreenTransitionScript.state == ScreenTransition.NONE)
+						for(var i = 0; i < bPurchaseWpolist.Length; i++) if(bPurchaseWpolist[i] && shopItemsScreenTransitionScript.state == ScreenTransition.NONE)
 						{
 							switch(i)
 							{
@@ -1826,7 +1824,7 @@ public partial class LoopHandler : MonoBehaviour
 					}
 					else if(currentSelectedCategory == CATEGORY_POWERS)
 					{
-						for(i = 0; i < bPurchasePowerslist.Length; i++) if(bPurchasePowerslist[i] && shopItemsScreenTransitionScript.state == ScreenTransition.NONE)
+						for(var i = 0; i < bPurchasePowerslist.Length; i++) if(bPurchasePowerslist[i] && shopItemsScreenTransitionScript.state == ScreenTransition.NONE)
 						{
 							buttonItemsPowersPurchaseScript[i].Init(ButtonStandardHandler.SCALE_DOWN, AudioManager.UI_BUTTON_PRESSED);
 							currentSelectedItem = i;
@@ -1836,7 +1834,7 @@ public partial class LoopHandler : MonoBehaviour
 					}
 					else if(currentSelectedCategory == CATEGORY_KIT)
 					{
-						for(i = 0; i < bPurchaseKitlist.Length; i++) if(bPurchaseKitlist[i] && shopItemsScreenTransitionScript.state == ScreenTransition.NONE)
+						for(var i = 0; i < bPurchaseKitlist.Length; i++) if(bPurchaseKitlist[i] && shopItemsScreenTransitionScript.state == ScreenTransition.NONE)
 						{
 							buttonItemsKitPurchaseScript[i].Init(ButtonStandardHandler.SCALE_DOWN, AudioManager.UI_BUTTON_PRESSED);
 							currentSelectedItem = i;
