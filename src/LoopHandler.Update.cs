@@ -432,7 +432,7 @@ public partial class LoopHandler : MonoBehaviour
 				{
 					AudioManager.PlayMusic(AudioManager.MENU_MUSIC);
 					//Load MoreApps on Android devices (Chartboost)
-					if(devicePlatform == PLATFORM_ANDROID) Prime31.ChartboostAndroid.cacheMoreApps("Default");
+					if(devicePlatform == PLATFORM_ANDROID) ChartboostAndroid.cacheMoreApps("Default");
 					else if(devicePlatform == PLATFORM_IOS) { /* iOS CACHE! */ }
 					//
 					loopSubState = EXIT_STATE;
@@ -557,12 +557,12 @@ public partial class LoopHandler : MonoBehaviour
 					{
 						// If the page is cached it is shown and cached again right away, so the
 						// next press does not wait.
-						if(!Prime31.ChartboostAndroid.hasCachedMoreApps("Default")) Prime31.ChartboostAndroid.cacheMoreApps("Default");  
+						if(!ChartboostAndroid.hasCachedMoreApps("Default")) ChartboostAndroid.cacheMoreApps("Default");  
 						else
 						{
 							requestMoreApps = false;
-							Prime31.ChartboostAndroid.showMoreApps("Default");
-							Prime31.ChartboostAndroid.cacheMoreApps("Default");
+							ChartboostAndroid.showMoreApps("Default");
+							ChartboostAndroid.cacheMoreApps("Default");
 						}
 					}
 					else if(devicePlatform == PLATFORM_IOS)
@@ -808,14 +808,14 @@ public partial class LoopHandler : MonoBehaviour
 				{
 					buttonWatchVideoScript.Init(ButtonStandardHandler.SCALE_DOWN, AudioManager.UI_BUTTON_PRESSED);
 					//Show rewarded video ad, or cache it if not ready (Chartboost)
-					if(Prime31.ChartboostAndroid.hasCachedRewardedVideo("Default"))
+					if(ChartboostAndroid.hasCachedRewardedVideo("Default"))
 					{
-						Prime31.ChartboostAndroid.showRewardedVideo("Default");
+						ChartboostAndroid.showRewardedVideo("Default");
 						requestVideo = false;
 					}
 					else
 					{
-						Prime31.ChartboostAndroid.cacheRewardedVideo("Default");
+						ChartboostAndroid.cacheRewardedVideo("Default");
 						requestVideo = true;
 					}
 				}
@@ -2113,8 +2113,8 @@ public partial class LoopHandler : MonoBehaviour
 					// The banner waits 15 s on a new stage and 5 s on a resume.
 					if(!adsRemoved) StartCoroutine(ShowBannerAd(false, 15f));
 					//
-					if(!adsRemoved && !Prime31.ChartboostAndroid.hasCachedRewardedVideo("Default"))
-						Prime31.ChartboostAndroid.cacheRewardedVideo("Default");
+					if(!adsRemoved && !ChartboostAndroid.hasCachedRewardedVideo("Default"))
+						ChartboostAndroid.cacheRewardedVideo("Default");
 					loopSubState = UPDATE_STATE;
 				}
 				else if(StageHandler.stageState == StageHandler.UPDATING)
@@ -2691,7 +2691,7 @@ public partial class LoopHandler : MonoBehaviour
 					if(adsRemoved)
 					{
 						//Share on G+ if the user is connected AND has no shared before or has desired probability
-						if(devicePlatform == PLATFORM_ANDROID && Application.internetReachability != NetworkReachability.NotReachable && Prime31.PlayGameServices.isSignedIn() && 
+						if(devicePlatform == PLATFORM_ANDROID && Application.internetReachability != NetworkReachability.NotReachable && PlayGameServices.isSignedIn() && 
 						(sharedOnGooglePlus == 0 || saveMeLabelIndex <= 15))
 						{
 							saveMeForAction = SHARE_ON_GOOGLE_PLUS;
@@ -2713,7 +2713,7 @@ public partial class LoopHandler : MonoBehaviour
 					else
 					{
 						//Show ready to watch video label only if the video is cached
-						if(Prime31.ChartboostAndroid.hasCachedRewardedVideo("Default"))
+						if(ChartboostAndroid.hasCachedRewardedVideo("Default"))
 						{
 							saveMeForAction = WATCH_VIDEO;
 							textSaveMeAction.text = "Watch a few-sec Video-Ad!";
@@ -2721,7 +2721,7 @@ public partial class LoopHandler : MonoBehaviour
 						else
 						{
 							//Share on G+ if the user is connected AND has no shared before or has desired probability
-							if(devicePlatform == PLATFORM_ANDROID && Application.internetReachability != NetworkReachability.NotReachable && Prime31.PlayGameServices.isSignedIn() && 
+							if(devicePlatform == PLATFORM_ANDROID && Application.internetReachability != NetworkReachability.NotReachable && PlayGameServices.isSignedIn() && 
 							(sharedOnGooglePlus == 0 || saveMeLabelIndex <= 15))
 							{
 								saveMeForAction = SHARE_ON_GOOGLE_PLUS;
@@ -2803,13 +2803,13 @@ public partial class LoopHandler : MonoBehaviour
 					buttonSaveMeScript.Init(ButtonStandardHandler.SCALE_DOWN, AudioManager.UI_BUTTON_PRESSED);
 					//Show video if it's available without free actions AND player selected this action
 					if(saveMeForAction == WATCH_VIDEO ||
-					   (!adsRemoved && Prime31.ChartboostAndroid.hasCachedRewardedVideo("Default")))
+					   (!adsRemoved && ChartboostAndroid.hasCachedRewardedVideo("Default")))
 					{
 						saveMeForAction = WATCH_VIDEO;
 						// safeSavePause stops the save timer below while the external video or
 						// share dialog is open, so the offer cannot expire behind it.
 						safeSavePause = true;
-						Prime31.ChartboostAndroid.showRewardedVideo("Default");
+						ChartboostAndroid.showRewardedVideo("Default");
 					}
 					//If the user can share on G+ AND player selected this action
 					else if(saveMeForAction == SHARE_ON_GOOGLE_PLUS)
@@ -2819,7 +2819,7 @@ public partial class LoopHandler : MonoBehaviour
 						if(StageHandler.currentStage < 10) stageString = "0" + StageHandler.currentStage;
 						else stageString = string.Empty + StageHandler.currentStage;
 						safeSavePause = true;
-						Prime31.PlayGameServices.showShareDialog("Playing stage " + stageString +" in Devil Slayer Gunman for Android! Try it now!",
+						PlayGameServices.showShareDialog("Playing stage " + stageString +" in Devil Slayer Gunman for Android! Try it now!",
 						                                         "https://play.google.com/store/apps/details?id=com.CyroLin.DevilSlayerGunman");
 					}
 					//If the player has enough money AND player selected this action
