@@ -26,7 +26,7 @@ public partial class LoopHandler : MonoBehaviour
 		powersModelTexList[1] = (Texture2D)Resources.Load("UI/UserInterface_Menu/ui_ShopItemButtonTimeFreeze");
 		powersModelTexList[2] = (Texture2D)Resources.Load("UI/UserInterface_Menu/ui_ShopItemButtonHolyLight");
 		powersModelTexList[3] = (Texture2D)Resources.Load("UI/UserInterface_Menu/ui_ShopItemButtonHolyArrow");
-		Renderer component = null;
+		Renderer childRenderer = null;
 		// The true flag includes inactive children, so hidden buttons and images get their
 		// textures too and are ready when they are later shown.
 		Component[] componentsInChildren = playScreenTransform.GetComponentsInChildren(typeof(Renderer), true);
@@ -41,72 +41,72 @@ public partial class LoopHandler : MonoBehaviour
 			{
 				current = RuntimeServices.Coerce(current, typeof(Renderer));
 			}
-			component = (Renderer)current;
+			childRenderer = (Renderer)current;
 			// Assigning to sharedMaterial changes the material asset itself, so every renderer
 			// that uses a material with this name shows the new texture, not only this child.
-			if (component.sharedMaterial.name.Contains("button_action_reload"))
+			if (childRenderer.sharedMaterial.name.Contains("button_action_reload"))
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Buttons/ui_Reload");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Buttons/ui_Reload");
 			}
-			else if (component.sharedMaterial.name.Contains("button_action_shoot"))
+			else if (childRenderer.sharedMaterial.name.Contains("button_action_shoot"))
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Buttons/ui_Shoot");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Buttons/ui_Shoot");
 			}
-			else if (component.sharedMaterial.name.Contains("button_wpn_primary"))
+			else if (childRenderer.sharedMaterial.name.Contains("button_wpn_primary"))
 			{
 				// Both weapon buttons start on fixed slots: primary uses slot 0 and secondary uses
 				// slot 2. Slot 1 is loaded but not assigned here.
-				component.sharedMaterial.mainTexture = weaponsTypeTexList[0];
+				childRenderer.sharedMaterial.mainTexture = weaponsTypeTexList[0];
 			}
-			else if (component.sharedMaterial.name.Contains("button_wpn_secondary"))
+			else if (childRenderer.sharedMaterial.name.Contains("button_wpn_secondary"))
 			{
-				component.sharedMaterial.mainTexture = weaponsTypeTexList[2];
+				childRenderer.sharedMaterial.mainTexture = weaponsTypeTexList[2];
 			}
-			else if (component.sharedMaterial.name == "button_power")
+			else if (childRenderer.sharedMaterial.name == "button_power")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ShopItemButton");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ShopItemButton");
 			}
-			else if (component.sharedMaterial.name == "button_pause")
+			else if (childRenderer.sharedMaterial.name == "button_pause")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Pause");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Pause");
 			}
-			else if (component.sharedMaterial.name == "button_resume")
+			else if (childRenderer.sharedMaterial.name == "button_resume")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Resume");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Resume");
 			}
-			else if (component.sharedMaterial.name == "img_ingame_coin")
+			else if (childRenderer.sharedMaterial.name == "img_ingame_coin")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_VirtualCurrency");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_VirtualCurrency");
 			}
-			else if (component.sharedMaterial.name == "img_ingame_bar_background")
+			else if (childRenderer.sharedMaterial.name == "img_ingame_bar_background")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Bars/ui_EnergyBarBGR");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Bars/ui_EnergyBarBGR");
 			}
-			else if (component.sharedMaterial.name == "img_ingame_bar_foreground")
+			else if (childRenderer.sharedMaterial.name == "img_ingame_bar_foreground")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Bars/ui_EnergyBarFGR");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/Bars/ui_EnergyBarFGR");
 			}
-			else if (component.sharedMaterial.name == "img_ingame_life_step")
+			else if (childRenderer.sharedMaterial.name == "img_ingame_life_step")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/ui_HealthBarStep1");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/ui_HealthBarStep1");
 			}
-			else if (component.sharedMaterial.name == "img_ingame_life_step_lost")
+			else if (childRenderer.sharedMaterial.name == "img_ingame_life_step_lost")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/ui_HealthBarStep2");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_InGame/ui_HealthBarStep2");
 			}
-			else if (component.sharedMaterial.name == "img_ingame_bullet")
+			else if (childRenderer.sharedMaterial.name == "img_ingame_bullet")
 			{
 				// The bullet counter and the reload bullet both start with the slot 0 bullet
 				// image.
-				component.sharedMaterial.mainTexture = bulletsTypeTexList[0];
+				childRenderer.sharedMaterial.mainTexture = bulletsTypeTexList[0];
 			}
-			else if (component.sharedMaterial.name == "img_ingame_reload_bullet")
+			else if (childRenderer.sharedMaterial.name == "img_ingame_reload_bullet")
 			{
-				component.sharedMaterial.mainTexture = bulletsTypeTexList[0];
+				childRenderer.sharedMaterial.mainTexture = bulletsTypeTexList[0];
 			}
-			else if (component.sharedMaterial.name == "img_ingame_reload_bullet_fx")
+			else if (childRenderer.sharedMaterial.name == "img_ingame_reload_bullet_fx")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/FxParticleExplode");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/FxParticleExplode");
 			}
 		}
 		// The pause and game-over screens are reached through the parent of their transition
@@ -121,14 +121,14 @@ public partial class LoopHandler : MonoBehaviour
 			{
 				current2 = RuntimeServices.Coerce(current2, typeof(Renderer));
 			}
-			component = (Renderer)current2;
-			if (component.sharedMaterial.name == "button_menu")
+			childRenderer = (Renderer)current2;
+			if (childRenderer.sharedMaterial.name == "button_menu")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Menu");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Menu");
 			}
-			else if (component.sharedMaterial.name == "button_resume")
+			else if (childRenderer.sharedMaterial.name == "button_resume")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Resume");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Resume");
 			}
 		}
 		componentsInChildren = gameoverScreenTransitionScript.transform.parent.GetComponentsInChildren(typeof(Renderer), true);
@@ -140,35 +140,35 @@ public partial class LoopHandler : MonoBehaviour
 			{
 				current3 = RuntimeServices.Coerce(current3, typeof(Renderer));
 			}
-			component = (Renderer)current3;
-			if (component.sharedMaterial.name == "button_menu")
+			childRenderer = (Renderer)current3;
+			if (childRenderer.sharedMaterial.name == "button_menu")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Menu");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Menu");
 			}
-			else if (component.sharedMaterial.name == "button_retry")
+			else if (childRenderer.sharedMaterial.name == "button_retry")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Retry");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Retry");
 			}
-			else if (component.sharedMaterial.name == "button_next")
+			else if (childRenderer.sharedMaterial.name == "button_next")
 			{
 				// The next button reuses the resume texture.
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Resume");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIButtons_Resume");
 			}
-			else if (component.sharedMaterial.name == "button_saveMe")
+			else if (childRenderer.sharedMaterial.name == "button_saveMe")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ButtonLargeEmpty");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ButtonLargeEmpty");
 			}
-			else if (component.sharedMaterial.name == "img_gameover_frame")
+			else if (childRenderer.sharedMaterial.name == "img_gameover_frame")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIFrame");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/UIFrame");
 			}
-			else if (component.sharedMaterial.name == "img_gameover_star")
+			else if (childRenderer.sharedMaterial.name == "img_gameover_star")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ButtonLevelStar");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ButtonLevelStar");
 			}
-			else if (component.sharedMaterial.name == "img_gameover_star_empty")
+			else if (childRenderer.sharedMaterial.name == "img_gameover_star_empty")
 			{
-				component.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ButtonLevelStar");
+				childRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load("UI/UserInterface_Menu/ui_ButtonLevelStar");
 			}
 		}
 		// Audio and how-to assets load after all textures. Each is a separate call, so nothing
@@ -183,7 +183,7 @@ public partial class LoopHandler : MonoBehaviour
 	/// </summary>
 	private void UnloadMenuAssets()
 	{
-		Renderer component = null;
+		Renderer childRenderer = null;
 		Component[] componentsInChildren = mainScreenTransitionScript.transform.parent.GetComponentsInChildren(typeof(Renderer), true);
 		IEnumerator enumerator = componentsInChildren.GetEnumerator();
 		while (enumerator.MoveNext())
@@ -193,15 +193,15 @@ public partial class LoopHandler : MonoBehaviour
 			{
 				current = RuntimeServices.Coerce(current, typeof(Renderer));
 			}
-			component = (Renderer)current;
+			childRenderer = (Renderer)current;
 			// Children whose object name contains "Text_" are skipped so their text materials keep
 			// their textures. Every other renderer's shared material loses its main texture until
 			// something assigns it again.
-			if (!component.gameObject.name.Contains("Text_"))
+			if (!childRenderer.gameObject.name.Contains("Text_"))
 			{
 				// Because this is the shared material, any in-game renderer using the same
 				// material also loses its texture at this point.
-				component.sharedMaterial.mainTexture = null;
+				childRenderer.sharedMaterial.mainTexture = null;
 			}
 		}
 		componentsInChildren = creditsScreenTransitionScript.GetComponentsInChildren(typeof(Renderer), true);
@@ -213,10 +213,10 @@ public partial class LoopHandler : MonoBehaviour
 			{
 				current2 = RuntimeServices.Coerce(current2, typeof(Renderer));
 			}
-			component = (Renderer)current2;
-			if (!component.gameObject.name.Contains("Text_"))
+			childRenderer = (Renderer)current2;
+			if (!childRenderer.gameObject.name.Contains("Text_"))
 			{
-				component.sharedMaterial.mainTexture = null;
+				childRenderer.sharedMaterial.mainTexture = null;
 			}
 		}
 		componentsInChildren = stagesScreenTransitionScript.GetComponentsInChildren(typeof(Renderer), true);
@@ -228,10 +228,10 @@ public partial class LoopHandler : MonoBehaviour
 			{
 				current3 = RuntimeServices.Coerce(current3, typeof(Renderer));
 			}
-			component = (Renderer)current3;
-			if (!component.gameObject.name.Contains("Text_"))
+			childRenderer = (Renderer)current3;
+			if (!childRenderer.gameObject.name.Contains("Text_"))
 			{
-				component.sharedMaterial.mainTexture = null;
+				childRenderer.sharedMaterial.mainTexture = null;
 			}
 		}
 		componentsInChildren = shopItemsScreenTransitionScript.GetComponentsInChildren(typeof(Renderer), true);
@@ -243,10 +243,10 @@ public partial class LoopHandler : MonoBehaviour
 			{
 				current4 = RuntimeServices.Coerce(current4, typeof(Renderer));
 			}
-			component = (Renderer)current4;
-			if (!component.gameObject.name.Contains("Text_"))
+			childRenderer = (Renderer)current4;
+			if (!childRenderer.gameObject.name.Contains("Text_"))
 			{
-				component.sharedMaterial.mainTexture = null;
+				childRenderer.sharedMaterial.mainTexture = null;
 			}
 		}
 		componentsInChildren = shopCoinsScreenTransitionScript.GetComponentsInChildren(typeof(Renderer), true);
@@ -258,10 +258,10 @@ public partial class LoopHandler : MonoBehaviour
 			{
 				current5 = RuntimeServices.Coerce(current5, typeof(Renderer));
 			}
-			component = (Renderer)current5;
-			if (!component.gameObject.name.Contains("Text_"))
+			childRenderer = (Renderer)current5;
+			if (!childRenderer.gameObject.name.Contains("Text_"))
 			{
-				component.sharedMaterial.mainTexture = null;
+				childRenderer.sharedMaterial.mainTexture = null;
 			}
 		}
 		// Dropping these references means the menu textures are no longer held by this object or
@@ -301,7 +301,7 @@ public partial class LoopHandler : MonoBehaviour
 	/// </summary>
 	private void UnloadInGameAssets()
 	{
-		Renderer component = null;
+		Renderer childRenderer = null;
 		Component[] componentsInChildren = playScreenTransform.GetComponentsInChildren(typeof(Renderer), true);
 		IEnumerator enumerator = componentsInChildren.GetEnumerator();
 		while (enumerator.MoveNext())
@@ -311,10 +311,10 @@ public partial class LoopHandler : MonoBehaviour
 			{
 				current = RuntimeServices.Coerce(current, typeof(Renderer));
 			}
-			component = (Renderer)current;
-			if (!component.gameObject.name.Contains("Text_"))
+			childRenderer = (Renderer)current;
+			if (!childRenderer.gameObject.name.Contains("Text_"))
 			{
-				component.sharedMaterial.mainTexture = null;
+				childRenderer.sharedMaterial.mainTexture = null;
 			}
 		}
 		componentsInChildren = pauseScreenTransitionScript.transform.parent.GetComponentsInChildren(typeof(Renderer), true);
@@ -326,10 +326,10 @@ public partial class LoopHandler : MonoBehaviour
 			{
 				current2 = RuntimeServices.Coerce(current2, typeof(Renderer));
 			}
-			component = (Renderer)current2;
-			if (!component.gameObject.name.Contains("Text_"))
+			childRenderer = (Renderer)current2;
+			if (!childRenderer.gameObject.name.Contains("Text_"))
 			{
-				component.sharedMaterial.mainTexture = null;
+				childRenderer.sharedMaterial.mainTexture = null;
 			}
 		}
 		componentsInChildren = gameoverScreenTransitionScript.transform.parent.GetComponentsInChildren(typeof(Renderer), true);
@@ -341,10 +341,10 @@ public partial class LoopHandler : MonoBehaviour
 			{
 				current3 = RuntimeServices.Coerce(current3, typeof(Renderer));
 			}
-			component = (Renderer)current3;
-			if (!component.gameObject.name.Contains("Text_"))
+			childRenderer = (Renderer)current3;
+			if (!childRenderer.gameObject.name.Contains("Text_"))
 			{
-				component.sharedMaterial.mainTexture = null;
+				childRenderer.sharedMaterial.mainTexture = null;
 			}
 		}
 		weaponsTypeTexList[0] = null;

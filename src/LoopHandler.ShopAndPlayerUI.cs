@@ -146,11 +146,11 @@ public partial class LoopHandler : MonoBehaviour
 		float selectedX;
 		Vector3 localPosition;
 		float infoSelectedX;
-		Vector3 localPosition2;
+		Vector3 infoPosition;
 		float statSelectedX;
-		Vector3 localPosition3;
+		Vector3 statPosition;
 		float kitSelectedX;
-		Vector3 localPosition4;
+		Vector3 kitPosition;
 		float checkMarkX;
 		Vector3 checkMarkPosition;
 
@@ -173,9 +173,9 @@ public partial class LoopHandler : MonoBehaviour
 				if (eWpnInfoTransform.gameObject.activeSelf)
 				{
 					infoSelectedX = -0.0045f;
-					localPosition2 = eItemSelectedRenderer.transform.localPosition;
-					localPosition2.x = infoSelectedX;
-					eItemSelectedRenderer.transform.localPosition = localPosition2;
+					infoPosition = eItemSelectedRenderer.transform.localPosition;
+					infoPosition.x = infoSelectedX;
+					eItemSelectedRenderer.transform.localPosition = infoPosition;
 				}
 			}
 		}
@@ -184,16 +184,16 @@ public partial class LoopHandler : MonoBehaviour
 			if (currentSelectedItem < 3)
 			{
 				statSelectedX = (-0.00115f);
-				localPosition3 = eItemSelectedRenderer.transform.localPosition;
-				localPosition3.x = statSelectedX;
-				eItemSelectedRenderer.transform.localPosition = localPosition3;
+				statPosition = eItemSelectedRenderer.transform.localPosition;
+				statPosition.x = statSelectedX;
+				eItemSelectedRenderer.transform.localPosition = statPosition;
 			}
 			else
 			{
 				kitSelectedX = 0.00115f;
-				localPosition4 = eItemSelectedRenderer.transform.localPosition;
-				localPosition4.x = kitSelectedX;
-				eItemSelectedRenderer.transform.localPosition = localPosition4;
+				kitPosition = eItemSelectedRenderer.transform.localPosition;
+				kitPosition.x = kitSelectedX;
+				eItemSelectedRenderer.transform.localPosition = kitPosition;
 			}
 			// Each stat item has its own preview scale. All kits share 0.7.
 			if (currentSelectedItem == 0)
@@ -264,7 +264,7 @@ public partial class LoopHandler : MonoBehaviour
 			textMesh = null;
 			// Labels are given by child order: the first four TextMesh children show accuracy,
 			// damage, speed and critical in that order. Any further children are left unchanged.
-			for (statIndex = 0; statIndex < Extensions.get_length((System.Array)componentsInChildren); statIndex++)
+			for (statIndex = 0; statIndex < Extensions.get_length(componentsInChildren); statIndex++)
 			{
 				statList = null;
 				textMesh = (TextMesh)componentsInChildren[statIndex];
@@ -306,7 +306,7 @@ public partial class LoopHandler : MonoBehaviour
 		if (currentSelectedCategory == CATEGORY_PRIMARY_WPN || currentSelectedCategory == CATEGORY_SECONDARY_WPN)
 		{
 			itemIndex = 0;
-			for (; itemIndex < Extensions.get_length((System.Array)buttonItemsWeaponsPurchaseCollider); itemIndex++)
+			for (; itemIndex < Extensions.get_length(buttonItemsWeaponsPurchaseCollider); itemIndex++)
 			{
 				// The check mark takes the equipped item's button position, then moves 0.1 world
 				// units left.
@@ -321,25 +321,25 @@ public partial class LoopHandler : MonoBehaviour
 				// The preview shows the texture at the selected index, so each texture list must
 				// be at least as long as its button collider array.
 				if (currentSelectedItem == itemIndex)
-					((Renderer)eItemSelectedRenderer).material.mainTexture = weaponsModelTexList[itemIndex];
+					eItemSelectedRenderer.material.mainTexture = weaponsModelTexList[itemIndex];
 			}
 		}
 		else if (currentSelectedCategory == CATEGORY_POWERS)
 		{
 			itemIndex = 0;
-			for (; itemIndex < Extensions.get_length((System.Array)buttonItemsPowersPurchaseCollider); itemIndex++)
+			for (; itemIndex < Extensions.get_length(buttonItemsPowersPurchaseCollider); itemIndex++)
 			{
 				if (currentSelectedItem == itemIndex)
-					((Renderer)eItemSelectedRenderer).material.mainTexture = powersModelTexList[itemIndex];
+					eItemSelectedRenderer.material.mainTexture = powersModelTexList[itemIndex];
 			}
 		}
 		else if (currentSelectedCategory == CATEGORY_KIT)
 		{
 			itemIndex = 0;
-			for (; itemIndex < Extensions.get_length((System.Array)buttonItemsKitPurchaseCollider); itemIndex++)
+			for (; itemIndex < Extensions.get_length(buttonItemsKitPurchaseCollider); itemIndex++)
 			{
 				if (currentSelectedItem == itemIndex)
-					((Renderer)eItemSelectedRenderer).material.mainTexture = kitModelTexList[itemIndex];
+					eItemSelectedRenderer.material.mainTexture = kitModelTexList[itemIndex];
 			}
 		}
 	}
@@ -369,7 +369,7 @@ public partial class LoopHandler : MonoBehaviour
 
 	private void SetupUIForPlayer()
 	{
-		for (int lifeIndex = 0; lifeIndex < Extensions.get_length((System.Array)eLifeStepsRenderer); lifeIndex++)
+		for (int lifeIndex = 0; lifeIndex < Extensions.get_length(eLifeStepsRenderer); lifeIndex++)
 		{
 			// Slots above index 6 always stay visible whatever hp is. Slots 0 to 6 show only below
 			// hp, so hp 3 lights slots 0, 1 and 2 plus every slot past 6.
@@ -378,7 +378,7 @@ public partial class LoopHandler : MonoBehaviour
 			else
 				eLifeStepsRenderer[lifeIndex].gameObject.SetActive(false);
 		}
-		for (int bulletIndex = 0; bulletIndex < Extensions.get_length((System.Array)eWpnBulletsRenderer); bulletIndex++)
+		for (int bulletIndex = 0; bulletIndex < Extensions.get_length(eWpnBulletsRenderer); bulletIndex++)
 		{
 			if (bulletIndex < PlayerHandler.primaryCurrentShots)
 				eWpnBulletsRenderer[bulletIndex].gameObject.SetActive(true);
@@ -387,26 +387,26 @@ public partial class LoopHandler : MonoBehaviour
 			// This writes sharedMaterial, so every renderer using that material gets the texture.
 			// If none of the three weapon flags is set, the texture is left as it was.
 			if (PlayerHandler.gunEnabled)
-				((Renderer)eWpnBulletsRenderer[bulletIndex]).sharedMaterial.mainTexture = bulletsTypeTexList[0];
+				eWpnBulletsRenderer[bulletIndex].sharedMaterial.mainTexture = bulletsTypeTexList[0];
 			else if (PlayerHandler.machinegunEnabled)
-				((Renderer)eWpnBulletsRenderer[bulletIndex]).sharedMaterial.mainTexture = bulletsTypeTexList[1];
+				eWpnBulletsRenderer[bulletIndex].sharedMaterial.mainTexture = bulletsTypeTexList[1];
 			else if (PlayerHandler.shotgunEnabled)
-				((Renderer)eWpnBulletsRenderer[bulletIndex]).sharedMaterial.mainTexture = bulletsTypeTexList[2];
+				eWpnBulletsRenderer[bulletIndex].sharedMaterial.mainTexture = bulletsTypeTexList[2];
 		}
 		// The button icon follows the weapon family, decided by index range: GUN_1..GUN_4 uses
 		// texture 0, MACHINEGUN_1..4 uses 1, and SHOTGUN_1..4 uses 2.
 		if (primaryWeaponEquipped >= PlayerHandler.GUN_1 && primaryWeaponEquipped <= PlayerHandler.GUN_4)
-			((Renderer)buttonWpnPrimaryRenderer).material.mainTexture = weaponsTypeTexList[0];
+			buttonWpnPrimaryRenderer.material.mainTexture = weaponsTypeTexList[0];
 		else if (primaryWeaponEquipped >= PlayerHandler.MACHINEGUN_1 && primaryWeaponEquipped <= PlayerHandler.MACHINEGUN_4)
-			((Renderer)buttonWpnPrimaryRenderer).material.mainTexture = weaponsTypeTexList[1];
+			buttonWpnPrimaryRenderer.material.mainTexture = weaponsTypeTexList[1];
 		else if (primaryWeaponEquipped >= PlayerHandler.SHOTGUN_1 && primaryWeaponEquipped <= PlayerHandler.SHOTGUN_4)
-			((Renderer)buttonWpnPrimaryRenderer).material.mainTexture = weaponsTypeTexList[2];
+			buttonWpnPrimaryRenderer.material.mainTexture = weaponsTypeTexList[2];
 		if (secondaryWeaponEquipped >= PlayerHandler.GUN_1 && secondaryWeaponEquipped <= PlayerHandler.GUN_4)
-			((Renderer)buttonWpnSecondaryRenderer).material.mainTexture = weaponsTypeTexList[0];
+			buttonWpnSecondaryRenderer.material.mainTexture = weaponsTypeTexList[0];
 		else if (secondaryWeaponEquipped >= PlayerHandler.MACHINEGUN_1 && secondaryWeaponEquipped <= PlayerHandler.MACHINEGUN_4)
-			((Renderer)buttonWpnSecondaryRenderer).material.mainTexture = weaponsTypeTexList[1];
+			buttonWpnSecondaryRenderer.material.mainTexture = weaponsTypeTexList[1];
 		else if (secondaryWeaponEquipped >= PlayerHandler.SHOTGUN_1 && secondaryWeaponEquipped <= PlayerHandler.SHOTGUN_4)
-			((Renderer)buttonWpnSecondaryRenderer).material.mainTexture = weaponsTypeTexList[2];
+			buttonWpnSecondaryRenderer.material.mainTexture = weaponsTypeTexList[2];
 		// On return from pause the HUD keeps its state and only a pending power-up button is
 		// restored. Any other entry resets power flags, weapon highlight, reload button, energy
 		// bar and score.
@@ -419,17 +419,17 @@ public partial class LoopHandler : MonoBehaviour
 			// The active weapon slot is tinted cyan and the other one white.
 			if (PlayerHandler.primaryEnabled)
 			{
-				((Renderer)buttonWpnPrimaryRenderer).material.color = Color.cyan;
-				((Renderer)buttonWpnSecondaryRenderer).material.color = Color.white;
+				buttonWpnPrimaryRenderer.material.color = Color.cyan;
+				buttonWpnSecondaryRenderer.material.color = Color.white;
 			}
 			else
 			{
-				((Renderer)buttonWpnPrimaryRenderer).material.color = Color.white;
-				((Renderer)buttonWpnSecondaryRenderer).material.color = Color.cyan;
+				buttonWpnPrimaryRenderer.material.color = Color.white;
+				buttonWpnSecondaryRenderer.material.color = Color.cyan;
 			}
 			buttonActionReloadTransform.localEulerAngles = new Vector3(0f, 0f, 180f);
-			((Renderer)buttonActionReloadRenderer).material.color = Color.white;
-			((Renderer)buttonActionShootRenderer).material.color = Color.white;
+			buttonActionReloadRenderer.material.color = Color.white;
+			buttonActionShootRenderer.material.color = Color.white;
 			// X scale 0 collapses the energy bar foreground to empty.
 			int emptyEnergy = 0;
 			Vector3 localScale = energyBarForegroundTransform.localScale;
