@@ -3,8 +3,7 @@ using System;
 
 /// <summary>
 /// The values kept per hint in LoopHandler.howToTextsNeededList (and saved as "howTo<i>-show"):
-/// a hint is shown in play only while NOT_SHOWN_YET, and is then set to SHOWED_ONCE. StageHandler
-/// writes the same two values as the literals 0 and 1.
+/// a hint is shown in play only while NOT_SHOWN_YET, and is then set to SHOWED_ONCE.
 /// </summary>
 [Serializable]
 public class HowToPrefab : MonoBehaviour {

@@ -383,9 +383,9 @@ public class StageHandler : UnityEngine.MonoBehaviour {
         else if (stageState ==  UPDATING) {
             // Only the first HOW_TO_COUNT - 9 hints are shown from here. Each one is shown once,
             // then stored as 1 under "howTo<k>-show" so it does not show again in later sessions.
-            for (var k = 0; k < LoopHandler.HOW_TO_COUNT - 9; k++) if ((LoopHandler.enableHowToPlay ==  1 && LoopHandler.howToTextsNeededList[k] ==  0)) {
+            for (var k = 0; k < LoopHandler.HOW_TO_COUNT - 9; k++) if ((LoopHandler.enableHowToPlay ==  1 && LoopHandler.howToTextsNeededList[k] == HowToPrefab.NOT_SHOWN_YET)) {
                 LoopHandler.needHowToPlayPause = true;
-                LoopHandler.howToTextsNeededList[k] = 1;
+                LoopHandler.howToTextsNeededList[k] = HowToPrefab.SHOWED_ONCE;
                 UnityEngine.PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("howTo", (object)k), "-show"), (System.Int32)(LoopHandler.howToTextsNeededList[(System.Int32)(k)]));
             }
             // Stations are visited in the order given by stationID. Reaching END on the last
