@@ -30,7 +30,7 @@ public class HowToPlayManager : UnityEngine.MonoBehaviour
         // scaleFactorX is the screen aspect ratio relative to 3:2; for example 4:3 gives 1.333 / 1.5 =
         // 0.889, then 0.97 makes it about 0.862.
         float screenAR = LoopHandler.xWidth / LoopHandler.yHeight;
-        float scaleFactorX = screenAR / 1.5f;
+        float scaleFactorX = screenAR / LoopHandler.SCREEN_AR_3_2;
         float scaleFactorCorrection = 1f;
         if (LoopHandler.deviceScreenAR == LoopHandler.SCREEN_AR_3_2)
         {

@@ -446,7 +446,7 @@ public partial class LoopHandler : MonoBehaviour
         // screen gives 1.777 / 1.5 ≈ 1.185, while a 3:2 screen gives exactly 1. xWidth and yHeight
         // must be floats or this division truncates.
         float screenARConst = (LoopHandler.xWidth / LoopHandler.yHeight);
-        float newScaleFactor = (screenARConst / 1.5f);
+        float newScaleFactor = (screenARConst / SCREEN_AR_3_2);
         float factor = 1f;
         if ((LoopHandler.deviceScreenAR == SCREEN_AR_3_2))
         {
